@@ -72,6 +72,7 @@ public class CarUserControl : MonoObjectGame
     public void Init(TypeCarControl typeControl_)
     {
         this.transform = GetComponent<Transform>();
+        rigidBody = GetComponent<Rigidbody>();
 
         typeControl = typeControl_;
         int index = 0;

@@ -50,6 +50,7 @@ public class GameData
 
 	public static void SaveToCloud()
 	{
+		GameSparksManager.Request_SaveToCloud(JsonUtility.ToJson(userData));
 	}
 
 	public static void Cash(int value)

@@ -56,7 +56,7 @@ public class GameSparksManager : SingletonPersistent<GameSparksManager>
 
 	void Update(){
 		if(Input.GetKeyDown(KeyCode.C)){
-			Authentication();
+			StartCoroutine(Authentication());
 		}
 	}
 
@@ -84,7 +84,7 @@ public class GameSparksManager : SingletonPersistent<GameSparksManager>
 				isNewUser = response.NewPlayer;
 
 				if(isNewUser == false){
-					isLoadDataUser = true;
+					Request_LoadFromCloud();
 					Request_GetRank(true);
 				}else {
 					isLoadDataUser = true;

@@ -90,9 +90,7 @@ public class MainQuest : MonoObjectGame {
 
 
         yield return new WaitForSeconds(.5f);
-        // Random.Range with int bounds excludes the upper bound, so only cases 0 to 2 are ever
-        // picked.
-        switch (Random.Range(0, 3))
+        switch (Random.Range(0, 4))
         {
             case 0:
                 UI_Manager.Show_Notify("+10% MAX HP", SingletonMono<ResourceManager>.Instance.ColorInGame[2]);

@@ -49,6 +49,7 @@ public class UI_Manager : SingletonMono<UI_Manager>
         // Loads every MonoUIMenu under any Resources folder. GetUIPrefab searches this array, so
         // Init must run before the first menu is created.
         listPrefabMenu = Resources.LoadAll<MonoUIMenu>(string.Empty);
+        ui_notify.Init();
     }
 
     public static void SetUpForMainMenu()

@@ -1,0 +1,8 @@
+public enum GUNTYPE
+{
+	PISTOL,
+	SMG,
+	SHOTGUN,
+	RIFLE,
+	MACHINEGUN
+}

@@ -1,0 +1,5 @@
+public enum STATE
+{
+	Menu,
+	Play
+}

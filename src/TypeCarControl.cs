@@ -1,0 +1,7 @@
+public enum TypeCarControl
+{
+	User,
+	NPC,
+	Cop,
+	PLAYER = User
+}

@@ -1,0 +1,6 @@
+public enum VideoRewardType
+{
+	OneMoreLife,
+	DoubleEarnEndGame,
+	ClearWanted
+}
