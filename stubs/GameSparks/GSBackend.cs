@@ -23,14 +23,14 @@ namespace GameSparks.Core
 		static JObject Load()
 		{
 			var state = File.Exists(FilePath) ? JObject.Parse(File.ReadAllText(FilePath)) : new JObject();
-			if (state["players"] == null)
-			{
-				state["players"] = new JObject();
-			}
 			if (state["device"] == null)
 			{
 				state["device"] = Guid.NewGuid().ToString("N");
 				Save(state);
+			}
+			if (state["players"] == null)
+			{
+				state["players"] = new JObject();
 			}
 			return state;
 		}

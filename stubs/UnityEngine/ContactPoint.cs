@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine: a contact of a collision.
+namespace UnityEngine
+{
+	public struct ContactPoint
+	{
+		public Vector3 point;
+		public Vector3 normal;
+		public Collider thisCollider;
+		public Collider otherCollider;
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine: a wheel's ground contact.
+namespace UnityEngine
+{
+	public struct WheelHit
+	{
+		public Vector3 point;
+		public Vector3 normal;
+		public float force;
+		public float forwardSlip;
+		public float sidewaysSlip;
+		public Collider collider;
+	}
+}
