@@ -1,27 +1,26 @@
 // Stand-in for the Unity engine: an animation clip (its length and its events, kept in time order).
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class AnimationClip : Object
 {
-	public sealed class AnimationClip : Object
+	public float length = 1f;
+	public bool legacy = true;
+	List<AnimationEvent> list = new List<AnimationEvent>();
+
+	public AnimationEvent[] events { get { return list.ToArray(); } }
+
+	public void AddEvent(AnimationEvent evt)
 	{
-		public float length = 1f;
-		public bool legacy = true;
-		List<AnimationEvent> list = new List<AnimationEvent>();
+		list.Add(evt);
+		list.Sort((a, b) => a.time.CompareTo(b.time));
+	}
 
-		public AnimationEvent[] events { get { return list.ToArray(); } }
-
-		public void AddEvent(AnimationEvent evt)
-		{
-			list.Add(evt);
-			list.Sort((a, b) => a.time.CompareTo(b.time));
-		}
-
-		internal override Object CloneRaw()
-		{
-			AnimationClip c = (AnimationClip)base.CloneRaw();
-			c.list = new List<AnimationEvent>(list);
-			return c;
-		}
+	internal override Object CloneRaw()
+	{
+		AnimationClip c = (AnimationClip)base.CloneRaw();
+		c.list = new List<AnimationEvent>(list);
+		return c;
 	}
 }

@@ -1,8 +1,7 @@
 // Stand-in for the Unity engine: an audio clip (a name and a length; no samples).
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class AudioClip : Object
 {
-	public sealed class AudioClip : Object
-	{
-		public float length = 1f;
-	}
+	public float length = 1f;
 }

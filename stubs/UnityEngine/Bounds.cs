@@ -1,38 +1,30 @@
 // Stand-in for the Unity engine: an axis-aligned box.
-namespace UnityEngine
+namespace UnityEngine;
+
+public struct Bounds
 {
-	public struct Bounds
+	public Vector3 center;
+	public Vector3 extents;
+
+	public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
+
+	public Vector3 size => extents * 2f;
+	public Vector3 min => center - extents;
+	public Vector3 max => center + extents;
+
+	public bool Intersects(Bounds o) => min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
+
+	public Vector3 ClosestPoint(Vector3 p) => new Vector3(Mathf.Clamp(p.x, min.x, max.x), Mathf.Clamp(p.y, min.y, max.y), Mathf.Clamp(p.z, min.z, max.z));
+
+	public void Encapsulate(Vector3 p)
 	{
-		public Vector3 center;
-		public Vector3 extents;
-
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-
-		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
-		public Vector3 min { get { return center - extents; } }
-		public Vector3 max { get { return center + extents; } }
-
-		public bool Intersects(Bounds o)
+		Vector3 a = min, b = max;
+		for (int i = 0; i < 3; i++)
 		{
-			Vector3 a = min, b = max, c = o.min, d = o.max;
-			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
+			a[i] = Mathf.Min(a[i], p[i]);
+			b[i] = Mathf.Max(b[i], p[i]);
 		}
-
-		public bool Contains(Vector3 p)
-		{
-			Vector3 a = min, b = max;
-			return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
-		}
-
-		public Vector3 ClosestPoint(Vector3 p) { return Vector3.Min(Vector3.Max(p, min), max); }
-
-		public void Encapsulate(Vector3 p)
-		{
-			Vector3 a = Vector3.Min(min, p), b = Vector3.Max(max, p);
-			center = (a + b) * 0.5f;
-			extents = (b - a) * 0.5f;
-		}
-
-		public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
+		center = (a + b) * 0.5f;
+		extents = (b - a) * 0.5f;
 	}
 }

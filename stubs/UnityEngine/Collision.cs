@@ -1,17 +1,13 @@
 // Stand-in for the Unity engine: what OnCollisionEnter/Exit receive, seen from one side (the other side's body, collider and motion).
-namespace UnityEngine
-{
-	public class Collision
-	{
-		public Vector3 impulse;
-		public Vector3 relativeVelocity;
-		public Rigidbody rigidbody;
-		public Collider collider;
-		public Transform transform;
-		public GameObject gameObject;
-		public ContactPoint[] contacts;
+namespace UnityEngine;
 
-		public int contactCount { get { return contacts.Length; } }
-		public ContactPoint GetContact(int index) { return contacts[index]; }
-	}
+public class Collision
+{
+	public Vector3 impulse;
+	public Vector3 relativeVelocity;
+	public Rigidbody rigidbody;
+	public Collider collider;
+	public Transform transform;
+	public GameObject gameObject;
+	public ContactPoint[] contacts;
 }

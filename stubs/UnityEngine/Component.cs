@@ -1,40 +1,32 @@
 // Stand-in for the Unity engine: the base of everything attached to a GameObject.
 using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Component : Object
 {
-	public class Component : Object
-	{
-		internal GameObject go;
+	internal GameObject go;
 
-		public GameObject gameObject { get { return go; } }
-		public Transform transform { get { return go.tr; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public override string name { get { return go.name; } set { go.name = value; } }
+	public GameObject gameObject => go;
+	public Transform transform => go.tr;
+	public string tag { get => go.tag; set => go.tag = value; }
+	public override string name { get => go.name; set => go.name = value; }
 
-		public bool CompareTag(string t) { return go.tag == t; }
-		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type t) { return go.GetComponent(t); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
+	public bool CompareTag(string t) => go.tag == t;
+	public T GetComponent<T>() => go.GetComponent<T>();
+	public Component GetComponent(Type t) => go.GetComponent(t);
+	public T[] GetComponents<T>() => go.GetComponents<T>();
+	public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
+	public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
+	public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
+	public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
+	public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			go.SendMessage(methodName, value, options);
-		}
+	/// <summary>Its object became live (active in hierarchy, Awake not deferred).</summary>
+	internal virtual void Activated() { }
+	internal virtual void Deactivated() { }
+	internal virtual void Destroyed() { }
 
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
-
-		/// <summary>Its object became live (active in hierarchy, Awake not deferred).</summary>
-		internal virtual void Activated() { }
-
-		internal virtual void Deactivated() { }
-
-		internal virtual void Destroyed() { }
-
-		/// <summary>Once a frame after LateUpdate while its object is live.</summary>
-		internal virtual void Tick() { }
-	}
+	/// <summary>Once a frame after LateUpdate while its object is live.</summary>
+	internal virtual void Tick() { }
 }

@@ -1,11 +1,9 @@
 // Stand-in for the Unity engine: a contact of a collision.
-namespace UnityEngine
+namespace UnityEngine;
+
+public struct ContactPoint
 {
-	public struct ContactPoint
-	{
-		public Vector3 point;
-		public Vector3 normal;
-		public Collider thisCollider;
-		public Collider otherCollider;
-	}
+	public Vector3 point;
+	public Collider thisCollider;
+	public Collider otherCollider;
 }

@@ -3,73 +3,72 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class Coroutine : YieldInstruction
 {
-	public sealed class Coroutine : YieldInstruction
+	internal readonly MonoBehaviour owner;
+	internal readonly IEnumerator root;
+	readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+	internal bool done;
+	int resumeFrame;
+	float until;
+	Coroutine waitFor;
+	AsyncOperation waitOp;
+
+	internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 	{
-		internal readonly MonoBehaviour owner;
-		internal readonly IEnumerator root;
-		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal bool done;
-		int resumeFrame;
-		float until;
-		Coroutine waitFor;
-		AsyncOperation waitOp;
+		this.owner = owner;
+		root = routine;
+		stack.Push(routine);
+	}
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+	internal bool Ready
+	{
+		get
 		{
-			this.owner = owner;
-			root = routine;
-			stack.Push(routine);
+			return !done && Time.frameCount >= resumeFrame && PlayerLoop.Due(until)
+				&& (waitFor == null || waitFor.done) && (waitOp == null || waitOp.isDone);
 		}
+	}
 
-		internal bool Ready
+	internal void Step()
+	{
+		waitFor = null;
+		waitOp = null;
+		until = 0f;
+		while (!done && stack.Count > 0)
 		{
-			get
+			IEnumerator e = stack.Peek();
+			bool more;
+			try
 			{
-				return !done && Time.frameCount >= resumeFrame && Time.time >= until
-					&& (waitFor == null || waitFor.done) && (waitOp == null || waitOp.isDone);
+				more = e.MoveNext();
 			}
-		}
-
-		internal void Step()
-		{
-			waitFor = null;
-			waitOp = null;
-			until = 0f;
-			while (!done && stack.Count > 0)
+			catch (Exception ex)
 			{
-				IEnumerator e = stack.Peek();
-				bool more;
-				try
-				{
-					more = e.MoveNext();
-				}
-				catch (Exception ex)
-				{
-					Debug.LogException(ex);
-					done = true;
-					return;
-				}
-				if (!more)
-				{
-					stack.Pop();
-					continue;
-				}
-				object y = e.Current;
-				resumeFrame = Time.frameCount + 1;
-				if (y is WaitForEndOfFrame && !PlayerLoop.inCoroutinePhase) resumeFrame = Time.frameCount;
-				else if (y is WaitForSeconds) until = Time.time + ((WaitForSeconds)y).seconds;
-				else if (y is Coroutine) waitFor = (Coroutine)y;
-				else if (y is AsyncOperation) waitOp = (AsyncOperation)y;
-				else if (y is IEnumerator)
-				{
-					stack.Push((IEnumerator)y);
-					continue;
-				}
+				Debug.LogException(ex);
+				done = true;
 				return;
 			}
-			done = true;
+			if (!more)
+			{
+				stack.Pop();
+				continue;
+			}
+			object y = e.Current;
+			resumeFrame = Time.frameCount + (PlayerLoop.running ? 1 : 0);
+			if (y is WaitForEndOfFrame && !PlayerLoop.inCoroutinePhase) resumeFrame = Time.frameCount;
+			else if (y is WaitForSeconds) until = Time.time + ((WaitForSeconds)y).seconds;
+			else if (y is Coroutine) waitFor = (Coroutine)y;
+			else if (y is AsyncOperation) waitOp = (AsyncOperation)y;
+			else if (y is IEnumerator)
+			{
+				stack.Push((IEnumerator)y);
+				continue;
+			}
+			return;
 		}
+		done = true;
 	}
 }

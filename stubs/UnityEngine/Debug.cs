@@ -1,16 +1,12 @@
-// Stand-in for the Unity engine: the log, written to standard output one line per call.
+// Stand-in for the Unity engine: the log, written to standard output, one line a call.
 using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public static class Debug
 {
-	public static class Debug
-	{
-		public static void Log(object message, Object context = null) { Console.Out.WriteLine(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message, Object context = null) { Log(message); }
-		public static void LogError(object message, Object context = null) { Log(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogException(Exception e, Object context = null) { Log(e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Trim()); }
-		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawRay(Vector3 from, Vector3 dir) { }
-	}
+	public static void Log(object message, Object context = null) { Console.Out.WriteLine(message == null ? "Null" : message.ToString()); }
+	public static void LogWarning(object message, Object context = null) { Log(message); }
+	public static void LogError(object message, Object context = null) { Log(message); }
+	public static void LogException(Exception e, Object context = null) { Log(e.GetType().Name + ": " + e.Message + " " + e.StackTrace); }
 }

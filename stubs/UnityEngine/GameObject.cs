@@ -1,207 +1,140 @@
 // Stand-in for the Unity engine: the scene object holding components, with activation and component lookup.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class GameObject : Object
 {
-	public sealed class GameObject : Object
+	internal readonly List<Component> components = new List<Component>();
+	internal Transform tr;
+	internal bool active = true;
+	internal bool wasActive;
+	internal bool pending;
+	internal bool asset;
+	internal bool keep;
+
+	public string tag = "Untagged";
+	public int layer;
+	public bool isStatic;
+
+	/// <summary>Host API: counter value stamped each time this object became active in hierarchy.</summary>
+	public int activationOrder { get; internal set; }
+
+	public GameObject() : this("New Game Object") { }
+
+	public GameObject(string name) : this(name, true) { }
+
+	public GameObject(string name, params Type[] components) : this(name, true)
 	{
-		internal readonly List<Component> components = new List<Component>();
-		internal Transform tr;
-		internal bool active = true;
-		internal bool wasActive;
-		internal bool pending;
-		internal bool asset;
-		internal bool keep;
+		foreach (Type t in components) AddComponent(t);
+	}
 
-		public string tag = "Untagged";
-		public int layer;
-		public bool isStatic;
+	internal GameObject(string name, bool register)
+	{
+		this.name = name;
+		tr = new Transform();
+		tr.go = this;
+		components.Add(tr);
+		PlayerLoop.objects.Add(this);
+		if (register) PlayerLoop.Refresh(this);
+	}
 
-		/// <summary>Host API: counter value stamped each time this object became active in hierarchy.</summary>
-		public int activationOrder { get; internal set; }
+	public GameObject gameObject => this;
+	public Transform transform => tr;
+	public bool activeSelf => active;
+	public bool activeInHierarchy => active && !destroyed && (tr.par == null ? !asset : tr.par.go.activeInHierarchy);
+	internal bool ActiveChain => active && (tr.par == null || tr.par.go.ActiveChain);
 
-		public GameObject() : this("New Game Object") { }
+	/// <summary>Activated and past any deferred Awake.</summary>
+	internal bool Live => wasActive && !pending && !destroyed;
 
-		public GameObject(string name) : this(name, true) { }
+	public void SetActive(bool value)
+	{
+		if (active == value) return;
+		active = value;
+		PlayerLoop.Refresh(this);
+	}
 
-		public GameObject(string name, params Type[] components) : this(name, true)
+	public bool CompareTag(string t) => tag == t;
+	public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+	public Component AddComponent(Type t)
+	{
+		if (t == typeof(RectTransform)) return ToRect();
+		Component c = (Component)Activator.CreateInstance(t, true);
+		Attach(c);
+		return c;
+	}
+
+	internal void Attach(Component c)
+	{
+		c.go = this;
+		components.Add(c);
+		if (wasActive && PlayerLoop.deferDepth > 0) PlayerLoop.Defer(this);
+		else if (Live) c.Activated();
+	}
+
+	RectTransform ToRect()
+	{
+		if (tr is RectTransform) return (RectTransform)tr;
+		RectTransform rt = new RectTransform();
+		rt.go = this;
+		rt.lp = tr.lp;
+		rt.lr = tr.lr;
+		rt.ls = tr.ls;
+		rt.par = tr.par;
+		if (rt.par != null) rt.par.kids[rt.par.kids.IndexOf(tr)] = rt;
+		foreach (Transform k in tr.kids)
 		{
-			foreach (Type t in components) AddComponent(t);
+			k.par = rt;
+			rt.kids.Add(k);
 		}
+		tr.destroyed = true;
+		components[0] = rt;
+		tr = rt;
+		return rt;
+	}
 
-		internal GameObject(string name, bool register)
+	public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+	public Component GetComponent(Type t) => components.FirstOrDefault(t.IsInstanceOfType);
+	public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+	public T GetComponentInChildren<T>(bool includeInactive = false) => Tree(includeInactive).OfType<T>().FirstOrDefault();
+	public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).OfType<T>().ToArray();
+
+	/// <summary>Components depth first, skipping inactive objects unless asked (a prefab asset counts as active).</summary>
+	IEnumerable<Component> Tree(bool includeInactive)
+	{
+		if (!includeInactive && !ActiveChain) yield break;
+		foreach (Component c in components) yield return c;
+		foreach (Transform k in tr.kids.ToArray())
 		{
-			this.name = name;
-			tr = new Transform();
-			tr.go = this;
-			components.Add(tr);
-			PlayerLoop.objects.Add(this);
-			if (register) PlayerLoop.Refresh(this);
-		}
-
-		public GameObject gameObject { get { return this; } }
-		public Transform transform { get { return tr; } }
-		public bool activeSelf { get { return active; } }
-
-		public bool activeInHierarchy
-		{
-			get { return active && !destroyed && (tr.par == null ? !asset : tr.par.go.activeInHierarchy); }
-		}
-
-		internal bool ActiveChain { get { return active && (tr.par == null || tr.par.go.ActiveChain); } }
-
-		/// <summary>Live: activated and past any deferred Awake.</summary>
-		internal bool Live { get { return wasActive && !pending && !destroyed; } }
-
-		public void SetActive(bool value)
-		{
-			if (active == value) return;
-			active = value;
-			PlayerLoop.Refresh(this);
-		}
-
-		public bool CompareTag(string t) { return tag == t; }
-
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
-		public Component AddComponent(Type t)
-		{
-			if (t == typeof(RectTransform)) return ToRect();
-			Component c = (Component)Activator.CreateInstance(t, true);
-			Attach(c);
-			return c;
-		}
-
-		internal void Attach(Component c)
-		{
-			c.go = this;
-			components.Add(c);
-			if (wasActive && PlayerLoop.deferDepth > 0) PlayerLoop.Defer(this);
-			else if (Live) c.Activated();
-		}
-
-		RectTransform ToRect()
-		{
-			if (tr is RectTransform) return (RectTransform)tr;
-			RectTransform rt = new RectTransform();
-			rt.go = this;
-			rt.lp = tr.lp;
-			rt.lr = tr.lr;
-			rt.ls = tr.ls;
-			rt.par = tr.par;
-			if (rt.par != null) rt.par.kids[rt.par.kids.IndexOf(tr)] = rt;
-			foreach (Transform k in tr.kids)
-			{
-				k.par = rt;
-				rt.kids.Add(k);
-			}
-			tr.destroyed = true;
-			components[0] = rt;
-			tr = rt;
-			return rt;
-		}
-
-		public T GetComponent<T>()
-		{
-			foreach (Component c in components)
-			{
-				if (c is T) return (T)(object)c;
-			}
-			return default(T);
-		}
-
-		public Component GetComponent(Type t)
-		{
-			foreach (Component c in components)
-			{
-				if (t.IsInstanceOfType(c)) return c;
-			}
-			return null;
-		}
-
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in components)
-			{
-				if (c is T) list.Add((T)(object)c);
-			}
-			return list.ToArray();
-		}
-
-		public T GetComponentInChildren<T>(bool includeInactive = false)
-		{
-			List<T> list = new List<T>();
-			Collect(list, includeInactive, true);
-			return list.Count > 0 ? list[0] : default(T);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-		{
-			List<T> list = new List<T>();
-			Collect(list, includeInactive, false);
-			return list.ToArray();
-		}
-
-		void Collect<T>(List<T> list, bool includeInactive, bool first)
-		{
-			if (!includeInactive && !ActiveChain) return;
-			foreach (Component c in components)
-			{
-				if (c is T)
-				{
-					list.Add((T)(object)c);
-					if (first) return;
-				}
-			}
-			foreach (Transform k in tr.kids)
-			{
-				k.go.Collect(list, includeInactive, first);
-				if (first && list.Count > 0) return;
-			}
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = tr; t != null; t = t.par)
-			{
-				T c = t.go.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!activeInHierarchy) return;
-			bool found = false;
-			foreach (Component c in components.ToArray())
-			{
-				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null && !mb.destroyed) found |= MonoBehaviour.Call(mb, methodName, value);
-			}
-			if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in PlayerLoop.objects)
-			{
-				if (go.name == name && go.activeInHierarchy) return go;
-			}
-			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in PlayerLoop.objects)
-			{
-				if (go.tag == tag && go.activeInHierarchy) return go;
-			}
-			return null;
+			foreach (Component c in k.go.Tree(includeInactive)) yield return c;
 		}
 	}
+
+	public T GetComponentInParent<T>()
+	{
+		for (Transform t = tr; t != null; t = t.par)
+		{
+			T c = t.go.GetComponent<T>();
+			if (c != null) return c;
+		}
+		return default(T);
+	}
+
+	public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+	{
+		if (!activeInHierarchy) return;
+		bool found = false;
+		foreach (Component c in components.ToArray())
+		{
+			MonoBehaviour mb = c as MonoBehaviour;
+			if (mb != null && !mb.destroyed) found |= MonoBehaviour.Call(mb, methodName, value);
+		}
+		if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+	}
+
+	public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 }

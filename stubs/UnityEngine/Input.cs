@@ -1,27 +1,25 @@
 // Stand-in for the Unity engine: input as the host sets it (held axes, one-frame key presses).
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public static class Input
 {
-	public static class Input
-	{
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-		static HashSet<KeyCode> pressed = new HashSet<KeyCode>();
-		static HashSet<KeyCode> down = new HashSet<KeyCode>();
+	static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+	static HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 
-		/// <summary>Host: hold an axis at a value until changed.</summary>
-		public static void SetAxis(string name, float value) { axes[name] = value; }
+	/// <summary>Host API: holds an axis at value until changed.</summary>
+	public static void SetAxis(string name, float value) { axes[name] = value; }
 
-		/// <summary>Host: GetKeyDown(key) is true during the next frame only.</summary>
-		public static void PressKey(KeyCode key) { pressed.Add(key); }
+	/// <summary>Host API: GetKeyDown(key) is true during the next frame only.</summary>
+	public static void PressKey(KeyCode key) { pressed.Add(key); }
 
-		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-		public static float GetAxisRaw(string name) { return GetAxis(name); }
-		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
+	public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0f;
+	public static float GetAxisRaw(string name) => GetAxis(name);
+	public static bool GetKeyDown(KeyCode key) => down.Contains(key);
+	public static bool GetKey(KeyCode key) => down.Contains(key);
 
-		internal static void BeginFrame() { down = pressed; pressed = new HashSet<KeyCode>(); }
-		internal static void EndFrame() { down.Clear(); }
-		internal static void Reset() { axes.Clear(); pressed.Clear(); down.Clear(); }
-	}
+	internal static void BeginFrame() { down = pressed; pressed = new HashSet<KeyCode>(); }
+	internal static void EndFrame() { down.Clear(); }
+	internal static void Reset() { axes.Clear(); pressed.Clear(); down.Clear(); }
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: a mesh renderer.
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class MeshRenderer : Renderer
 {
-	public sealed class MeshRenderer : Renderer
-	{
-	}
 }

@@ -1,79 +1,49 @@
-// Stand-in for the Unity engine: a particle system's state (playing for its duration unless it loops, emission rate, emitted count).
+// Stand-in for the Unity engine: a particle system's state (plays on activation, stops after its duration unless it loops; emission rate; emitted count).
 using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class ParticleSystem : Component
 {
-	public sealed class ParticleSystem : Component
+	public float duration = 1f;
+	public bool loop = true;
+	public bool playOnAwake = true;
+	float rate = 10f;
+	[NonSerialized] float t = -1f;
+
+	public bool isPlaying => t >= 0f;
+	public bool isStopped => t < 0f;
+	public int particleCount { get; private set; }
+	public EmissionModule emission => new EmissionModule { ps = this };
+
+	public void Play(bool withChildren = true) { foreach (ParticleSystem p in Family(withChildren)) p.t = 0f; }
+	public void Stop(bool withChildren = true) { foreach (ParticleSystem p in Family(withChildren)) p.t = -1f; }
+	public void Emit(int count) { particleCount += count; }
+
+	ParticleSystem[] Family(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
+
+	internal override void Activated() { if (playOnAwake) t = 0f; }
+	internal override void Deactivated() { t = -1f; }
+
+	internal override void Tick()
 	{
-		public float duration = 1f;
-		public bool loop = true;
-		public bool playOnAwake = true;
-		float rate = 10f;
-		[NonSerialized] bool playing;
-		[NonSerialized] float t;
+		if (t >= 0f) t += Time.deltaTime;
+		if (t >= duration) t = loop ? t - duration : -1f;
+	}
 
-		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing; } }
-		public float time { get { return t; } }
-		public int particleCount { get; private set; }
-		public EmissionModule emission { get { return new EmissionModule(this); } }
-		public MainModule main { get { return new MainModule(this); } }
+	public struct EmissionModule
+	{
+		internal ParticleSystem ps;
 
-		public void Play(bool withChildren = true) { Each(withChildren, p => { p.playing = true; p.t = 0f; }); }
-		public void Stop(bool withChildren = true) { Each(withChildren, p => p.playing = false); }
-		public void Clear(bool withChildren = true) { Each(withChildren, p => p.particleCount = 0); }
-		public void Emit(int count) { particleCount += count; }
+		public MinMaxCurve rateOverTime { get => new MinMaxCurve(ps.rate); set => ps.rate = value.constant; }
+	}
 
-		void Each(bool withChildren, Action<ParticleSystem> a)
-		{
-			if (!withChildren) a(this);
-			else foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) a(p);
-		}
+	public struct MinMaxCurve
+	{
+		public float constant;
 
-		internal override void Activated() { if (playOnAwake) Play(false); }
-		internal override void Deactivated() { playing = false; }
+		public MinMaxCurve(float constant) { this.constant = constant; }
 
-		internal override void Tick()
-		{
-			if (!playing) return;
-			t += Time.deltaTime;
-			if (t >= duration)
-			{
-				if (loop) t -= duration;
-				else playing = false;
-			}
-		}
-
-		public struct EmissionModule
-		{
-			readonly ParticleSystem ps;
-
-			internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
-
-			public MinMaxCurve rateOverTime
-			{
-				get { return new MinMaxCurve(ps.rate); }
-				set { ps.rate = value.constant; }
-			}
-		}
-
-		public struct MainModule
-		{
-			readonly ParticleSystem ps;
-
-			internal MainModule(ParticleSystem ps) { this.ps = ps; }
-
-			public float duration { get { return ps.duration; } set { ps.duration = value; } }
-			public bool loop { get { return ps.loop; } set { ps.loop = value; } }
-		}
-
-		public struct MinMaxCurve
-		{
-			public float constant;
-
-			public MinMaxCurve(float constant) { this.constant = constant; }
-
-			public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
-		}
+		public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
 	}
 }

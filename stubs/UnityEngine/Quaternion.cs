@@ -1,158 +1,111 @@
-// Stand-in for the Unity engine: rotations as quaternions, with Unity's left-handed Euler conventions (Z, then X, then Y).
+// Stand-in for the Unity engine: rotations as quaternions, with Unity's left-handed Euler order (Z, then X, then Y).
 using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public struct Quaternion
 {
-	public struct Quaternion
+	public float x;
+	public float y;
+	public float z;
+	public float w;
+
+	public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+	public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
+
+	public static Quaternion AngleAxis(float angle, Vector3 axis)
 	{
-		public float x;
-		public float y;
-		public float z;
-		public float w;
-
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
-		{
-			axis = axis.normalized;
-			double h = angle * Math.PI / 360.0;
-			float s = (float)Math.Sin(h);
-			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
-		}
-
-		public static Quaternion Euler(float x, float y, float z)
-		{
-			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-		}
-
-		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
-
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float m12 = 2f * (y * z - w * x);
-				float ax, ay, az;
-				if (Math.Abs(m12) < 0.99999f)
-				{
-					ax = (float)Math.Asin(-m12);
-					ay = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-					az = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-				}
-				else
-				{
-					ax = (float)(m12 < 0 ? Math.PI / 2 : -Math.PI / 2);
-					ay = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
-					az = 0f;
-				}
-				return new Vector3(Wrap(ax * Mathf.Rad2Deg), Wrap(ay * Mathf.Rad2Deg), Wrap(az * Mathf.Rad2Deg));
-			}
-			set { this = Euler(value); }
-		}
-
-		static float Wrap(float a) { a %= 360f; if (a < 0f) a += 360f; return a >= 360f ? 0f : a; }
-
-		public Quaternion normalized
-		{
-			get
-			{
-				float m = (float)Math.Sqrt(Dot(this, this));
-				return m < Mathf.Epsilon ? identity : new Quaternion(x / m, y / m, z / m, w / m);
-			}
-		}
-
-		public static Quaternion Inverse(Quaternion q)
-		{
-			float n = Dot(q, q);
-			return n < Mathf.Epsilon ? identity : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-		}
-
-		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-			return d > 0.999999f ? 0f : (float)(Math.Acos(d) * 2.0 * 180.0 / Math.PI);
-		}
-
-		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-
-		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
-		{
-			Vector3 f = forward.normalized;
-			if (f == Vector3.zero) return identity;
-			Vector3 r = Vector3.Cross(up, f).normalized;
-			if (r == Vector3.zero) r = Vector3.Cross(Math.Abs(f.y) < 0.9f ? Vector3.up : Vector3.forward, f).normalized;
-			Vector3 u = Vector3.Cross(f, r);
-			float m00 = r.x, m01 = u.x, m02 = f.x, m10 = r.y, m11 = u.y, m12 = f.y, m20 = r.z, m21 = u.z, m22 = f.z;
-			float t = m00 + m11 + m22;
-			float s;
-			if (t > 0f)
-			{
-				s = (float)Math.Sqrt(t + 1f) * 2f;
-				return new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, s / 4f);
-			}
-			if (m00 > m11 && m00 > m22)
-			{
-				s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
-				return new Quaternion(s / 4f, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
-			}
-			if (m11 > m22)
-			{
-				s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
-				return new Quaternion((m01 + m10) / s, s / 4f, (m12 + m21) / s, (m02 - m20) / s);
-			}
-			s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
-			return new Quaternion((m02 + m20) / s, (m12 + m21) / s, s / 4f, (m10 - m01) / s);
-		}
-
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
-		}
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float d = Dot(a, b);
-			if (d < 0f) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
-			if (d > 0.9995f) return Lerp(a, b, t);
-			double th = Math.Acos(d), sn = Math.Sin(th);
-			float wa = (float)(Math.Sin((1 - t) * th) / sn), wb = (float)(Math.Sin(t * th) / sn);
-			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegrees)
-		{
-			float a = Angle(from, to);
-			return a == 0f ? to : Slerp(from, to, Math.Min(1f, maxDegrees / a));
-		}
-
-		public static Quaternion operator *(Quaternion a, Quaternion b)
-		{
-			return new Quaternion(
-				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
-				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
-				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-		}
-
-		public static Vector3 operator *(Quaternion q, Vector3 v)
-		{
-			Vector3 u = new Vector3(q.x, q.y, q.z);
-			Vector3 t = 2f * Vector3.Cross(u, v);
-			return v + q.w * t + Vector3.Cross(u, t);
-		}
-
-		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-		public override bool Equals(object o) { return o is Quaternion && this == (Quaternion)o; }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w); }
+		axis = axis.normalized;
+		float s = (float)Math.Sin(angle * Math.PI / 360.0);
+		return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(angle * Math.PI / 360.0));
 	}
+
+	public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+	public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
+
+	/// <summary>Degrees in 0..360, read back from the rotation matrix.</summary>
+	public Vector3 eulerAngles
+	{
+		get
+		{
+			double m12 = 2.0 * (y * z - w * x), ax, ay, az = 0.0;
+			if (Math.Abs(m12) < 0.99999)
+			{
+				ax = Math.Asin(-m12);
+				ay = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
+				az = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
+			}
+			else
+			{
+				ax = m12 < 0 ? Math.PI / 2 : -Math.PI / 2;
+				ay = Math.Atan2(2.0 * (w * y - x * z), 1.0 - 2.0 * (y * y + z * z));
+			}
+			return new Vector3(Wrap(ax), Wrap(ay), Wrap(az));
+		}
+		set { this = Euler(value); }
+	}
+
+	static float Wrap(double r)
+	{
+		float a = (float)(r * 180.0 / Math.PI) % 360f;
+		return a < 0f ? (a + 360f) % 360f : a;
+	}
+
+	public Quaternion normalized
+	{
+		get
+		{
+			float m = (float)Math.Sqrt(Dot(this, this));
+			return m < 1E-10f ? identity : new Quaternion(x / m, y / m, z / m, w / m);
+		}
+	}
+
+	public static Quaternion Inverse(Quaternion q)
+	{
+		float n = Dot(q, q);
+		return n < 1E-20f ? identity : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
+	}
+
+	public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+
+	public static float Angle(Quaternion a, Quaternion b)
+	{
+		float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
+		return d > 0.999999f ? 0f : (float)(Math.Acos(d) * 360.0 / Math.PI);
+	}
+
+	/// <summary>Facing forward with no roll (the up given is taken as world up).</summary>
+	public static Quaternion LookRotation(Vector3 forward, Vector3 up = default(Vector3))
+	{
+		Vector3 f = forward.normalized;
+		return f == Vector3.zero ? identity : Euler((float)(-Math.Asin(f.y) * 180.0 / Math.PI), (float)(Math.Atan2(f.x, f.z) * 180.0 / Math.PI), 0f);
+	}
+
+	public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => Slerp(a, b, t);
+
+	public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+	{
+		Quaternion r = Inverse(a) * b;
+		float angle = Angle(a, b) * (r.w < 0f ? -1f : 1f);
+		return angle == 0f ? b : a * AngleAxis(angle * Mathf.Clamp01(t), new Vector3(r.x, r.y, r.z));
+	}
+
+	public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
+		a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+		a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+		a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+		a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+
+	public static Vector3 operator *(Quaternion q, Vector3 v)
+	{
+		Vector3 u = new Vector3(q.x, q.y, q.z), t = 2f * Vector3.Cross(u, v);
+		return v + q.w * t + Vector3.Cross(u, t);
+	}
+
+	public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
+	public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
+
+	public override bool Equals(object o) => o is Quaternion && this == (Quaternion)o;
+	public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
 }

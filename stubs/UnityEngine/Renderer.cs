@@ -2,30 +2,29 @@
 using System;
 using UnityEngine.Rendering;
 
-namespace UnityEngine
-{
-	public class Renderer : Component
-	{
-		public bool enabled = true;
-		public Material sharedMaterial;
-		public bool receiveShadows = true;
-		public LightProbeUsage lightProbeUsage = LightProbeUsage.BlendProbes;
-		[NonSerialized] Material own;
+namespace UnityEngine;
 
-		public Material material
+public class Renderer : Component
+{
+	public bool enabled = true;
+	public Material sharedMaterial;
+	public bool receiveShadows = true;
+	public LightProbeUsage lightProbeUsage = LightProbeUsage.BlendProbes;
+	[NonSerialized] Material own;
+
+	public Material material
+	{
+		get
 		{
-			get
+			if (sharedMaterial == null) sharedMaterial = own = new Material();
+			if (own != sharedMaterial)
 			{
-				if (sharedMaterial == null) sharedMaterial = own = new Material();
-				if (own != sharedMaterial)
-				{
-					own = new Material(sharedMaterial);
-					own.name = sharedMaterial.name + " (Instance)";
-					sharedMaterial = own;
-				}
-				return own;
+				own = new Material(sharedMaterial);
+				own.name = sharedMaterial.name + " (Instance)";
+				sharedMaterial = own;
 			}
-			set { sharedMaterial = value; }
+			return own;
 		}
+		set { sharedMaterial = value; }
 	}
 }

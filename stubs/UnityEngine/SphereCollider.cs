@@ -1,19 +1,18 @@
 // Stand-in for the Unity engine: a sphere collider.
-namespace UnityEngine
-{
-	public sealed class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
+namespace UnityEngine;
 
-		public override Bounds bounds
+public sealed class SphereCollider : Collider
+{
+	public Vector3 center;
+	public float radius = 0.5f;
+
+	public override Bounds bounds
+	{
+		get
 		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-				return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * r));
-			}
+			Vector3 s = transform.lossyScale;
+			float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+			return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * r));
 		}
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: a sprite asset (a name only).
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class Sprite : Object
 {
-	public sealed class Sprite : Object
-	{
-	}
 }

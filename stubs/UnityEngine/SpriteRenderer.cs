@@ -1,9 +1,8 @@
 // Stand-in for the Unity engine: a sprite renderer (sprite and tint).
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class SpriteRenderer : Renderer
 {
-	public sealed class SpriteRenderer : Renderer
-	{
-		public Sprite sprite;
-		public Color color = Color.white;
-	}
+	public Sprite sprite;
+	public Color color = Color.white;
 }

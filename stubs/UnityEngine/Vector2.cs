@@ -1,42 +1,27 @@
 // Stand-in for the Unity engine: the 2D vector.
-namespace UnityEngine
+namespace UnityEngine;
+
+public struct Vector2
 {
-	public struct Vector2
-	{
-		public float x;
-		public float y;
+	public float x;
+	public float y;
 
-		public Vector2(float x, float y) { this.x = x; this.y = y; }
+	public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-		public static Vector2 one { get { return new Vector2(1f, 1f); } }
-		public static Vector2 up { get { return new Vector2(0f, 1f); } }
-		public static Vector2 right { get { return new Vector2(1f, 0f); } }
+	public static Vector2 zero => new Vector2(0f, 0f);
+	public float sqrMagnitude => x * x + y * y;
+	public float magnitude => (float)System.Math.Sqrt(x * x + y * y);
+	public Vector2 normalized => magnitude > 1E-05f ? this / magnitude : zero;
 
-		public float sqrMagnitude { get { return x * x + y * y; } }
-		public float magnitude { get { return (float)System.Math.Sqrt(x * x + y * y); } }
-		public Vector2 normalized
-		{
-			get { float m = magnitude; return m > 1E-05f ? this / m : zero; }
-		}
+	public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
+	public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
+	public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
+	public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
+	public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
+	public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
+	public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+	public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
 
-		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
-		public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
-		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
-		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
-		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-
-		public override bool Equals(object o) { return o is Vector2 && ((Vector2)o).x == x && ((Vector2)o).y == y; }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
-		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y); }
-	}
+	public override bool Equals(object o) => o is Vector2 && this == (Vector2)o;
+	public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2);
 }

@@ -1,13 +1,12 @@
 // Stand-in for the Unity engine: a wheel's ground contact.
-namespace UnityEngine
+namespace UnityEngine;
+
+public struct WheelHit
 {
-	public struct WheelHit
-	{
-		public Vector3 point;
-		public Vector3 normal;
-		public float force;
-		public float forwardSlip;
-		public float sidewaysSlip;
-		public Collider collider;
-	}
+	public Vector3 point;
+	public Vector3 normal;
+	public float force;
+	public float forwardSlip;
+	public float sidewaysSlip;
+	public Collider collider;
 }

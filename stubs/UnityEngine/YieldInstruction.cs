@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: the base of what coroutines yield.
-namespace UnityEngine
+namespace UnityEngine;
+
+public class YieldInstruction
 {
-	public class YieldInstruction
-	{
-	}
 }

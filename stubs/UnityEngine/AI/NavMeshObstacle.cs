@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: a navigation obstacle (nothing navigates around it here).
-namespace UnityEngine.AI
+namespace UnityEngine.AI;
+
+public sealed class NavMeshObstacle : Behaviour
 {
-	public sealed class NavMeshObstacle : Behaviour
-	{
-	}
 }

@@ -1,8 +1,7 @@
 // Stand-in for the Unity engine: a loaded scene (its name).
-namespace UnityEngine.SceneManagement
+namespace UnityEngine.SceneManagement;
+
+public struct Scene
 {
-	public struct Scene
-	{
-		public string name { get; internal set; }
-	}
+	public string name { get; internal set; }
 }

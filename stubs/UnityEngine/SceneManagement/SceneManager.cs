@@ -2,81 +2,80 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine.SceneManagement
+namespace UnityEngine.SceneManagement;
+
+public static class SceneManager
 {
-	public static class SceneManager
+	static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+	static string pendingLoad;
+	static AsyncOperation pendingAsync;
+	static Scene active;
+
+	/// <summary>Host API: the builder that makes the scene's objects.</summary>
+	public static void Register(string name, Action build) { builders[name] = build; }
+
+	public static void LoadScene(string sceneName) { pendingLoad = sceneName; }
+
+	public static AsyncOperation LoadSceneAsync(string sceneName)
 	{
-		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-		static string pendingLoad;
-		static AsyncOperation pendingAsync;
-		static Scene active;
+		pendingAsync = new AsyncOperation { scene = sceneName };
+		return pendingAsync;
+	}
 
-		/// <summary>Host API: the builder that makes the scene's objects.</summary>
-		public static void Register(string name, Action build) { builders[name] = build; }
+	public static Scene GetActiveScene() { return active; }
 
-		public static void LoadScene(string sceneName) { pendingLoad = sceneName; }
+	internal static void Reset()
+	{
+		pendingLoad = null;
+		pendingAsync = null;
+	}
 
-		public static AsyncOperation LoadSceneAsync(string sceneName)
+	internal static void Process()
+	{
+		AsyncOperation op = pendingAsync;
+		if (op != null)
 		{
-			pendingAsync = new AsyncOperation { scene = sceneName };
-			return pendingAsync;
+			if (op.progress >= 0.9f && op.allowSceneActivation)
+			{
+				pendingAsync = null;
+				Load(op.scene);
+				op.progress = 1f;
+				op.isDone = true;
+			}
+			else if (op.progress < 0.9f)
+			{
+				op.progress = Math.Min(0.9f, ++op.frames / 20f);
+			}
 		}
-
-		public static Scene GetActiveScene() { return active; }
-
-		internal static void Reset()
+		if (pendingLoad != null)
 		{
+			string name = pendingLoad;
 			pendingLoad = null;
-			pendingAsync = null;
+			Load(name);
 		}
+	}
 
-		internal static void Process()
+	static void Load(string name)
+	{
+		Action build;
+		if (!builders.TryGetValue(name, out build))
 		{
-			AsyncOperation op = pendingAsync;
-			if (op != null)
-			{
-				if (op.progress >= 0.9f && op.allowSceneActivation)
-				{
-					pendingAsync = null;
-					Load(op.scene);
-					op.progress = 1f;
-					op.isDone = true;
-				}
-				else if (op.progress < 0.9f)
-				{
-					op.progress = Math.Min(0.9f, ++op.frames / 20f);
-				}
-			}
-			if (pendingLoad != null)
-			{
-				string name = pendingLoad;
-				pendingLoad = null;
-				Load(name);
-			}
+			Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been registered.");
+			return;
 		}
-
-		static void Load(string name)
+		foreach (GameObject go in PlayerLoop.objects.ToArray())
 		{
-			Action build;
-			if (!builders.TryGetValue(name, out build))
-			{
-				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been registered.");
-				return;
-			}
-			foreach (GameObject go in PlayerLoop.objects.ToArray())
-			{
-				if (go.transform.parent == null && !go.keep && !go.asset) PlayerLoop.DestroyNow(go);
-			}
-			active = new Scene { name = name };
-			PlayerLoop.BeginDefer();
-			try
-			{
-				build();
-			}
-			finally
-			{
-				PlayerLoop.EndDefer();
-			}
+			if (go.transform.parent == null && !go.keep && !go.asset) PlayerLoop.DestroyNow(go);
+		}
+		active = new Scene { name = name };
+		PlayerLoop.BeginDefer();
+		try
+		{
+			build();
+		}
+		finally
+		{
+			PlayerLoop.EndDefer();
 		}
 	}
 }

@@ -1,8 +1,7 @@
 // Stand-in for the Unity engine: the base of UI graphics (a colour).
-namespace UnityEngine.UI
+namespace UnityEngine.UI;
+
+public class Graphic : Behaviour
 {
-	public class Graphic : Behaviour
-	{
-		public Color color = Color.white;
-	}
+	public Color color = Color.white;
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: a UI graphic that masks can clip.
-namespace UnityEngine.UI
+namespace UnityEngine.UI;
+
+public class MaskableGraphic : Graphic
 {
-	public class MaskableGraphic : Graphic
-	{
-	}
 }

@@ -1,8 +1,7 @@
 // Stand-in for the Unity engine: a UI text label.
-namespace UnityEngine.UI
+namespace UnityEngine.UI;
+
+public class Text : MaskableGraphic
 {
-	public class Text : MaskableGraphic
-	{
-		public string text = "";
-	}
+	public string text = "";
 }
