@@ -41,11 +41,11 @@ public static class Prefabs
 		GameObject smoke = Fx("smoke_lowhp", 1f, true, false);
 		smoke.AddComponent<ParticleFollow>();
 		Resources.Register("smoke_lowhp", smoke);
-		foreach (string name in new[] { "relive_effect", "CarImpact_1", "explosive_car_1", "BurntGround", "smoke_1", "checkPoint_effect" })
+		foreach (string name in new[] { "relive_effect", "CarImpact_1", "explosive_car_1", "BurntGround", "smoke_1", "checkPoint_effect", "prop_hit" })
 		{
 			Resources.Register(name, Fx(name, name == "BurntGround" ? 3f : name == "CarImpact_1" ? 0.5f : name == "smoke_1" ? 2f : 1.5f, false, true));
 		}
-		Scenes.PropEffects();
+		Resources.Register("prop_fractured", Fractured());
 	}
 
 	/// <summary>A particle effect; pooled ones (PoolParticle) go back to the pool once stopped.</summary>
@@ -312,6 +312,24 @@ public static class Prefabs
 			wm.barrel = Ui.Go("barrel", wm.transform, 0f, 0f, 0.6f);
 			wm.gameObject.SetActive(false);
 			gc.listGun[i] = wm;
+		}
+		return go;
+	}
+
+	/// <summary>A smashed prop: a few loose chunks that FracturedDieTimer removes later.</summary>
+	static GameObject Fractured()
+	{
+		GameObject go = Ui.Root("prop_fractured");
+		FracturedDieTimer timer = go.AddComponent<FracturedDieTimer>();
+		timer.listRigid = new Rigidbody[4];
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject chunk = Ui.Go("chunk_" + i, go.transform, i % 2 * 0.6f - 0.3f, 0.5f + i / 2 * 0.6f, 0f);
+			chunk.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
+			Rigidbody rb = timer.listRigid[i] = chunk.AddComponent<Rigidbody>();
+			rb.drag = 1f;
+			rb.angularDrag = 1f;
+			rb.maxDepenetrationVelocity = 10f;
 		}
 		return go;
 	}

@@ -147,11 +147,77 @@ public static class Scenes
 		clock.spr_needle = Ui.Add<SpriteRenderer>("spr_needle", clock.content.transform);
 	}
 
+	/// <summary>
+	/// A blank placeholder map: an 11 x 11 grid of road nodes 40 apart, checkpoints in the blocks
+	/// between the roads, props on the roads near the centre and a pool of water past the east edge.
+	/// </summary>
 	static void Map(CameraSpecialFollow rig, CameraSizeDependOnSpeedCar zoom)
 	{
+		MapControl map = Ui.Add<MapControl>("MapControl");
+		Transform t = map.transform;
+		map.camerafollow = rig;
+		map.cameraSizeDependOnSpeedCar = zoom;
+		Transform roads = Ui.Go("Nodes", t).transform;
+		GizmobCell[,] grid = new GizmobCell[11, 11];
+		map.AllNodeOnMap = new GizmobCell[121];
+		for (int i = 0; i < 121; i++)
+		{
+			map.AllNodeOnMap[i] = grid[i % 11, i / 11] = Ui.Add<GizmobCell>("node_" + i, roads, (i % 11 - 5) * 40f, 0f, (i / 11 - 5) * 40f);
+		}
+		for (int i = 0; i < 121; i++)
+		{
+			int x = i % 11, z = i / 11;
+			foreach (var d in new[] { (1, 0), (0, 1), (-1, 0), (0, -1) })
+			{
+				if (x + d.Item1 >= 0 && x + d.Item1 < 11 && z + d.Item2 >= 0 && z + d.Item2 < 11)
+				{
+					grid[x, z].connectList.Add(grid[x + d.Item1, z + d.Item2]);
+				}
+			}
+		}
+		map.copManager = Ui.Add<CopManager>("CopManager", t);
+		map.npcManager = Ui.Add<CarNPCManager>("CarNPCManager", t);
+		map.bulletManager = Ui.Add<BulletManager>("BulletManager", t);
+		map.navigator_mainquest = Ui.Add<Navigator>("Navigator", t);
+		Ui.Add<MeshRenderer>("arrow", map.navigator_mainquest.transform, 0f, 2f, 4f);
+		map.navigator_mainquest.gameObject.SetActive(false);
+
+		MainQuest quest = map.mainQuest = Ui.Add<MainQuest>("MainQuest", t);
+		quest.navigator = map.navigator_mainquest;
+		quest.focus_main_quest = Ui.Go("focus_main_quest", quest.transform).transform;
+		quest.focus_main_quest.gameObject.SetActive(false);
+		float[] spots = { 60, 60, -60, 60, 60, -60, -60, -60, 140, -20, -140, 20, 20, 140, -20, -140 };
+		quest.listCheckPoint = new MainQuestCheckPoint[spots.Length / 2];
+		for (int i = 0; i < quest.listCheckPoint.Length; i++)
+		{
+			MainQuestCheckPoint cp = quest.listCheckPoint[i] = Ui.Add<MainQuestCheckPoint>("checkpoint_" + i, quest.transform, spots[2 * i], 0f, spots[2 * i + 1]);
+			Trigger(cp.gameObject, new Vector3(6f, 3f, 6f));
+			cp.particleEffect = Ui.Go("particle", cp.transform);
+			Ui.Particle(cp.particleEffect, 1f, true, true);
+			cp.mainQuest = quest;
+		}
+
+		GameObject fractured = Resources.Load<GameObject>("prop_fractured");
+		float[] props = { 0, 20, 0, -20, 20, 0, -20, 0, 40, 20, -40, -20 };
+		for (int i = 0; i < props.Length; i += 2)
+		{
+			GameObject prop = Ui.Go("prop_" + i / 2, t, props[i], 0f, props[i + 1]);
+			Trigger(prop, new Vector3(1.5f, 2f, 1.5f));
+			ColliderTriggerParticle hit = prop.AddComponent<ColliderTriggerParticle>();
+			hit.nameParicle = "prop_hit";
+			hit.posActive = prop.transform;
+			prop.AddComponent<Prop>().fracturedPrefab = fractured;
+		}
+		GameObject water = Ui.Go("Water", t, 225f, 0f, 0f);
+		Trigger(water, new Vector3(30f, 4f, 80f));
+		water.AddComponent<Water>();
 	}
 
-	public static void PropEffects()
+	static void Trigger(GameObject go, Vector3 size)
 	{
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = size;
+		box.center = new Vector3(0f, size.y * 0.5f, 0f);
 	}
 }

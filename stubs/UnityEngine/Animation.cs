@@ -12,7 +12,7 @@ public sealed class Animation : Behaviour
 	[NonSerialized] int next;
 	[NonSerialized] int plays;
 
-	public bool isPlaying { get { return current != null; } }
+	public bool isPlaying => current != null;
 
 	public bool Play()
 	{

@@ -9,7 +9,7 @@ public sealed class AnimationClip : Object
 	public bool legacy = true;
 	List<AnimationEvent> list = new List<AnimationEvent>();
 
-	public AnimationEvent[] events { get { return list.ToArray(); } }
+	public AnimationEvent[] events => list.ToArray();
 
 	public void AddEvent(AnimationEvent evt)
 	{

@@ -4,7 +4,7 @@ namespace UnityEngine;
 public static class Application
 {
 	public static int targetFrameRate = -1;
-	public static bool isPlaying { get { return true; } }
+	public static bool isPlaying => true;
 	public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
 	public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }

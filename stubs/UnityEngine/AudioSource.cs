@@ -17,8 +17,8 @@ public sealed class AudioSource : Behaviour
 	[NonSerialized] bool playing, paused;
 	[NonSerialized] float pos, oneShots;
 
-	public float time { get { return pos; } set { pos = value; } }
-	public bool isPlaying { get { return (playing && !paused) || oneShots > 0f; } }
+	public float time { get => pos; set => pos = value; }
+	public bool isPlaying => (playing && !paused) || oneShots > 0f;
 
 	public void Play()
 	{

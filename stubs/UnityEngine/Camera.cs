@@ -20,7 +20,7 @@ public sealed class Camera : Behaviour
 		}
 	}
 
-	public float aspect { get { return (float)Screen.width / Screen.height; } }
+	public float aspect => (float)Screen.width / Screen.height;
 
 	/// <summary>x, y in 0..1 across the view; z the distance in front of the camera.</summary>
 	public Vector3 WorldToViewportPoint(Vector3 position)

@@ -6,8 +6,8 @@ public class Collider : Component
 	public bool isTrigger;
 	public bool enabled = true;
 
-	public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.one * 2f); } }
-	public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+	public virtual Bounds bounds => new Bounds(transform.position, Vector3.one * 2f);
+	public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
 	public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
 }

@@ -22,7 +22,7 @@ public class Component : Object
 	public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
 	public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
 
-	/// <summary>Its object became live (active in hierarchy, Awake not deferred).</summary>
+	/// <summary>Its object became live (active in hierarchy, Awake not deferred) or stopped being so.</summary>
 	internal virtual void Activated() { }
 	internal virtual void Deactivated() { }
 	internal virtual void Destroyed() { }

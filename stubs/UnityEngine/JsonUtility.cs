@@ -24,7 +24,6 @@ public static class JsonUtility
 	}
 
 	public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, settings); }
-	public static object FromJson(string json, Type type) { return JsonConvert.DeserializeObject(json, type, settings); }
 	public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, settings); }
 
 	sealed class FieldsOnly : DefaultContractResolver

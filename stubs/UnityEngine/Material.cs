@@ -15,7 +15,7 @@ public sealed class Material : Object
 		colors = new Dictionary<string, Color>(source.colors);
 	}
 
-	public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+	public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 
 	public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
 

@@ -48,7 +48,6 @@ public static class Mathf
 		return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
 	}
 
-	/// <summary>A critically damped spring toward target that takes about smoothTime.</summary>
 	public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
 	{
 		smoothTime = Max(0.0001f, smoothTime);

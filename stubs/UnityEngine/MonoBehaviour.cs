@@ -8,7 +8,7 @@ namespace UnityEngine;
 
 public class MonoBehaviour : Behaviour
 {
-	static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+	static readonly Dictionary<(Type, string, Type), (MethodInfo m, Type p)> methods = new Dictionary<(Type, string, Type), (MethodInfo, Type)>();
 	[NonSerialized] internal bool awoken, started;
 
 	internal override void Activated()
@@ -52,12 +52,12 @@ public class MonoBehaviour : Behaviour
 	/// <summary>Calls mb's instance method of that name (most derived, any access, none or one parameter); false when it has none.</summary>
 	internal static bool Call(MonoBehaviour mb, string method, object arg)
 	{
-		MethodInfo m = Find(mb.GetType(), method, arg);
-		if (m == null) return false;
-		ParameterInfo[] ps = m.GetParameters();
+		var key = (mb.GetType(), method, arg?.GetType());
+		if (!methods.TryGetValue(key, out var found)) methods[key] = found = Find(key.Item1, method, arg);
+		if (found.m == null) return false;
 		try
 		{
-			m.Invoke(mb, ps.Length == 0 ? null : new[] { Argument(ps[0].ParameterType, arg) });
+			found.m.Invoke(mb, found.p == null ? null : new[] { Argument(found.p, arg) });
 		}
 		catch (TargetInvocationException e)
 		{
@@ -66,11 +66,9 @@ public class MonoBehaviour : Behaviour
 		return true;
 	}
 
-	static MethodInfo Find(Type type, string name, object arg)
+	static (MethodInfo m, Type p) Find(Type type, string name, object arg)
 	{
-		string key = type.FullName + ":" + name + ":" + arg?.GetType().Name;
-		MethodInfo found;
-		if (methods.TryGetValue(key, out found)) return found;
+		MethodInfo found = null;
 		for (Type t = type; t != null && found == null && t != typeof(MonoBehaviour); t = t.BaseType)
 		{
 			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -82,7 +80,8 @@ public class MonoBehaviour : Behaviour
 				if (exact) break;
 			}
 		}
-		return methods[key] = found;
+		ParameterInfo[] fp = found?.GetParameters();
+		return (found, fp != null && fp.Length == 1 ? fp[0].ParameterType : null);
 	}
 
 	static object Argument(Type p, object arg)

@@ -47,7 +47,6 @@ public class Object
 
 	public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
-	/// <summary>Scene objects only (never prefab assets).</summary>
 	public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
 	{
 		List<T> list = new List<T>();

@@ -69,7 +69,6 @@ public static class PlayerLoop
 	/// <summary>Time has reached at (less a hair for float sums of 1/60).</summary>
 	internal static bool Due(float at) => Time.time >= at - 1E-04f;
 
-	/// <summary>Runs round(seconds * 60) frames.</summary>
 	public static void Run(float seconds)
 	{
 		for (int i = (int)Math.Round(seconds * 60.0); i > 0; i--) Frame();

@@ -46,7 +46,6 @@ public static class PlayerPrefs
 		File.WriteAllText(FilePath, JsonConvert.SerializeObject(Data, Formatting.Indented));
 	}
 
-	/// <summary>Removes every key and the file.</summary>
 	public static void DeleteAll()
 	{
 		data = new Dictionary<string, object>();

@@ -24,7 +24,6 @@ public struct Quaternion
 	public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 	public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
-	/// <summary>Degrees in 0..360, read back from the rotation matrix.</summary>
 	public Vector3 eulerAngles
 	{
 		get

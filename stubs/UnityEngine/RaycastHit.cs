@@ -7,6 +7,4 @@ public struct RaycastHit
 	public Vector3 normal;
 	public float distance;
 	public Collider collider;
-
-	public Transform transform { get { return collider != null ? collider.transform : null; } }
 }

@@ -5,9 +5,5 @@ public sealed class RectTransform : Transform
 {
 	public Vector2 sizeDelta = new Vector2(100f, 100f);
 
-	public Vector2 anchoredPosition
-	{
-		get { return new Vector2(lp.x, lp.y); }
-		set { lp = new Vector3(value.x, value.y, lp.z); }
-	}
+	public Vector2 anchoredPosition { get => new Vector2(lp.x, lp.y); set => lp = new Vector3(value.x, value.y, lp.z); }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: a plain rigid body (forces gathered and applied each fixed step, gravity, drag, ground at y = 0, tyre grip).
 using System;
+using System.Linq;
 
 namespace UnityEngine;
 
@@ -15,41 +16,27 @@ public sealed class Rigidbody : Component
 	public float maxDepenetrationVelocity = float.PositiveInfinity;
 	public float maxAngularVelocity = 7f;
 	float m = 1f;
-	[NonSerialized] Vector3 force, accel, impulse, dv, torque, angAccel, angImpulse, dw;
+	[NonSerialized] readonly Vector3[] push = new Vector3[6], turn = new Vector3[6];
 
-	public float mass { get { return m; } set { m = Math.Max(1E-07f, value); } }
-	public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-	public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+	public float mass { get => m; set => m = Math.Max(1E-07f, value); }
+	public Vector3 position { get => transform.position; set => transform.position = value; }
+	public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
-	public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
-	{
-		if (mode == ForceMode.Force) force += f;
-		else if (mode == ForceMode.Acceleration) accel += f;
-		else if (mode == ForceMode.Impulse) impulse += f;
-		else dv += f;
-	}
+	public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) { push[(int)mode] += f; }
 
 	/// <summary>Torque over a plain inertia equal to the mass.</summary>
-	public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force)
-	{
-		if (mode == ForceMode.Force) torque += t;
-		else if (mode == ForceMode.Acceleration) angAccel += t;
-		else if (mode == ForceMode.Impulse) angImpulse += t;
-		else dw += t;
-	}
+	public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { turn[(int)mode] += t; }
+
+	Vector3 Change(Vector3[] a, Vector3 g, float dt) => (a[0] / m + a[5] + g) * dt + a[1] / m + a[2];
 
 	internal void Integrate(float dt)
 	{
-		if (!isKinematic)
-		{
-			Vector3 g = useGravity ? Physics.gravity : Vector3.zero;
-			velocity += (force / m + accel + g) * dt + impulse / m + dv;
-			angularVelocity += (torque / m + angAccel) * dt + angImpulse / m + dw;
-		}
-		force = accel = impulse = dv = torque = angAccel = angImpulse = dw = Vector3.zero;
+		Vector3 dv = Change(push, useGravity ? Physics.gravity : Vector3.zero, dt), dw = Change(turn, Vector3.zero, dt);
+		Array.Clear(push);
+		Array.Clear(turn);
 		if (isKinematic) return;
-		velocity *= Math.Max(0f, 1f - drag * dt);
-		angularVelocity *= Math.Max(0f, 1f - angularDrag * dt);
+		velocity = (velocity + dv) * Math.Max(0f, 1f - drag * dt);
+		angularVelocity = (angularVelocity + dw) * Math.Max(0f, 1f - angularDrag * dt);
 		if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
 		Transform t = transform;
 		if (Grounded())
@@ -68,13 +55,5 @@ public sealed class Rigidbody : Component
 		if (w > 0f) t.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity / w) * t.rotation;
 	}
 
-	bool Grounded()
-	{
-		WheelHit hit;
-		foreach (WheelCollider w in GetComponentsInChildren<WheelCollider>())
-		{
-			if (w.enabled && w.GetGroundHit(out hit)) return true;
-		}
-		return false;
-	}
+	bool Grounded() => GetComponentsInChildren<WheelCollider>().Any(w => w.GetGroundHit(out WheelHit hit));
 }

@@ -66,7 +66,6 @@ public class Transform : Component, IEnumerable
 		PlayerLoop.Refresh(go);
 	}
 
-	/// <summary>A descendant by a path of child names, e.g. "a/b".</summary>
 	public Transform Find(string path)
 	{
 		Transform t = this;

@@ -5,8 +5,5 @@ public struct WheelHit
 {
 	public Vector3 point;
 	public Vector3 normal;
-	public float force;
-	public float forwardSlip;
-	public float sidewaysSlip;
 	public Collider collider;
 }

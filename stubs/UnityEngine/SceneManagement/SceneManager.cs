@@ -9,7 +9,6 @@ public static class SceneManager
 	static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 	static string pendingLoad;
 	static AsyncOperation pendingAsync;
-	static Scene active;
 
 	/// <summary>Host API: the builder that makes the scene's objects.</summary>
 	public static void Register(string name, Action build) { builders[name] = build; }
@@ -21,8 +20,6 @@ public static class SceneManager
 		pendingAsync = new AsyncOperation { scene = sceneName };
 		return pendingAsync;
 	}
-
-	public static Scene GetActiveScene() { return active; }
 
 	internal static void Reset()
 	{
@@ -67,7 +64,6 @@ public static class SceneManager
 		{
 			if (go.transform.parent == null && !go.keep && !go.asset) PlayerLoop.DestroyNow(go);
 		}
-		active = new Scene { name = name };
 		PlayerLoop.BeginDefer();
 		try
 		{

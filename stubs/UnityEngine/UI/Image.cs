@@ -6,5 +6,5 @@ public class Image : MaskableGraphic
 	public Sprite sprite;
 	float fill = 1f;
 
-	public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
+	public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
 }

@@ -8,7 +8,7 @@ public class InputField : Selectable
 	public string text = "";
 	[NonSerialized] bool focused;
 
-	public bool isFocused { get { return focused && isActiveAndEnabled; } }
+	public bool isFocused => focused && isActiveAndEnabled;
 
 	public override void Select() { focused = true; }
 	public void ActivateInputField() { focused = true; }
