@@ -43,6 +43,8 @@ public sealed class Rigidbody : Component
 		{
 			Vector3 side = t.right;
 			velocity -= side * Vector3.Dot(velocity, side) * Math.Min(1f, 10f * dt);
+			// Wheel contacts jitter, so a grounded body's spin is never exactly zero.
+			if (angularVelocity.y == 0f) angularVelocity.y = 1E-05f;
 		}
 		Vector3 p = t.position + velocity * dt;
 		if (p.y < 0f)

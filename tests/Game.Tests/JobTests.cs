@@ -1,0 +1,408 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>One short test for each job of the game, run as the player runs it.</summary>
+public class JobTests : GameTest
+{
+	static MonoUIMenu Menu(UI type)
+	{
+		return UnityEngine.Object.FindObjectsOfType<MonoUIMenu>().FirstOrDefault(m => m.UI_Type == type);
+	}
+
+	static void KillMainCar()
+	{
+		MainCar.AIControl.GetDamage(MainCar.AIControl.HpCur + 1f);
+	}
+
+	[Fact]
+	public void Job01_IntroCountsWhilePlaySceneLoadsThenFades()
+	{
+		Load("Intro");
+		UnityEngine.UI.Text text = Find<IntroControl>().m_Text;
+		var seen = new HashSet<string>();
+		for (int i = 0; i < 900 && Find<IntroControl>() != null; i++)
+		{
+			seen.Add(text.text);
+			PlayerLoop.Frame();
+		}
+		Assert.Contains("1%", seen);
+		Assert.Contains("89%", seen);
+		Assert.Contains("100%", seen);
+		Assert.Null(Find<IntroControl>());
+		Assert.NotNull(Find<GamePlay>());
+	}
+
+	[Fact]
+	public void Job02_FirstRunCreatesTheSaveAndLaterRunsLoadIt()
+	{
+		ToMenu();
+		Assert.Equal(15000, GameData.userData.cash);
+		Assert.Equal(new List<int> { 0 }, GameData.userData.listCarOwned);
+		Assert.Equal(0, GameData.userData.curIDCar);
+		GameData.Cash(-2500);
+		GameData.Save();
+		GameData.userData = null;
+		GameSparksManager.isLoadDataUser = false;
+		Load("Scene_Play");
+		Do("wait 4");
+		Assert.Equal(12500, GameData.userData.cash);
+		Assert.Equal("Driver", GameData.userData.displayName);
+		Assert.Contains("12,500", Screen());
+	}
+
+	[Fact]
+	public void Job03_BackendSignsInPostsScoresAndLoadsTheCloudSaveOfAReturningPlayer()
+	{
+		ToMenu();
+		Assert.True(GameSparksManager.isNewUser);
+		Assert.Contains("-->response EVENT_SAVE", log.ToString());
+		GameSparksManager.PostScore(120);
+		Assert.Equal(1, GameSparksManager.GetRank_World());
+		Assert.Equal(1, GameSparksManager.GetRank_Last());
+		GameData.userData.cash = 7;
+		Do("key C", "wait 0.2");
+		Assert.False(GameSparksManager.isNewUser);
+		Assert.Contains("-->response EVENT_LOAD", log.ToString());
+		Assert.Equal(15000, GameData.userData.cash);
+	}
+
+	[Fact]
+	public void Job04_ShortNameIsRefusedAndAGoodOneIsSavedAndSent()
+	{
+		Load("Scene_Play");
+		Do("wait 1", "type Bob", "tap UI_InputName.OnClick_continue");
+		Assert.Contains("NAME MUST BE AT LEAST 4 CHARACTERS LONG", Screen());
+		Assert.False(GameData.userData.isInputName);
+		Do("type Bobby", "tap UI_InputName.OnClick_continue", "wait 0.1");
+		Assert.Null(Find<UI_InputName>());
+		Assert.Contains("\"displayName\":\"Bobby\"", PlayerPrefs.GetString(TagDefine.saveData));
+		Assert.Contains("response AccountDetailsRequest succeeded", log.ToString());
+		Assert.True(GameData.userData.isInputNameSaveToClould);
+	}
+
+	[Fact]
+	public void Job05_OpeningCruisesBehindTheFilterThenFadesInTheMenu()
+	{
+		Load("Scene_Play");
+		Do("wait 1");
+		GamePlay game = Find<GamePlay>();
+		Assert.True(game.cameraFilterPack_TV_80.enabled);
+		Assert.Equal(0f, game.cameraFilterPack_Colors_Brightness._Brightness);
+		Assert.Equal(TypeCarControl.NPC, MainCar.typeControl);
+		Vector3 start = MainCar.transform.position;
+		Do("type Driver", "tap UI_InputName.OnClick_continue", "wait 1.5");
+		float brightness = game.cameraFilterPack_Colors_Brightness._Brightness;
+		Assert.InRange(brightness, 0.1f, 0.99f);
+		Do("wait 2.5");
+		Assert.False(game.cameraFilterPack_Colors_Brightness.enabled);
+		Assert.True(Vector3.Distance(start, MainCar.transform.position) > 3f);
+		string screen = Screen();
+		Assert.Contains("15,000", screen);
+		Assert.Contains("button: btn_play enabled", screen);
+		Assert.NotNull(Menu(UI.Wanted));
+		Assert.False(((UI_MainMenu)Menu(UI.Main)).challengeNotify.activeSelf);
+	}
+
+	[Fact]
+	public void Job06_PlayStartsTheRunWithHudTutorialAndCheckpoint()
+	{
+		ToMenu();
+		Do("tap UI_MainMenu.OnClick_StartGame", "wait 3");
+		Assert.Equal(STATE.Play, Find<GamePlay>().curState);
+		Assert.Equal(TypeCarControl.User, MainCar.typeControl);
+		Assert.Contains("button: btn_pause enabled", Screen());
+		Assert.NotNull(Menu(UI.Tutorial));
+		Assert.True(GameData.userData.isTutorial_1);
+		Assert.NotNull(SingletonMono<MapControl>.Instance.mainQuest.curCheckPoint);
+	}
+
+	[Fact]
+	public void Job07_JoystickSteersAndThrottles()
+	{
+		ToPlay();
+		Vector3 start = MainCar.transform.position;
+		Do("axis 1 0", "wait 3");
+		// Stick right is 90 degrees, less the 45 degree turn of the player's input.
+		Assert.InRange(Mathf.Abs(Mathf.DeltaAngle(MainCar.transform.eulerAngles.y, 45f)), 0f, 15f);
+		Assert.True(MainCar.carController.GetVelocityMagnitude > 5f);
+		Assert.True(Vector3.Distance(start, MainCar.transform.position) > 10f);
+		Do("axis 0 0", "wait 3");
+		Assert.True(MainCar.carController.GetVelocityMagnitude < 1f);
+	}
+
+	[Fact]
+	public void Job08_TurboBurnsTheGaugeAndRefillsOnRelease()
+	{
+		ToPlay();
+		UnityEngine.UI.Image gauge = Find<UI_Turbo>().img_turbo;
+		Assert.Equal(1f, gauge.fillAmount);
+		Do("tap UI_Manager.Turn_On", "wait 0.5");
+		float burnt = gauge.fillAmount;
+		Assert.True(burnt < 0.8f);
+		Assert.True(MainCar.carController.turbo_anchor.GetComponentInChildren<ParticleSystem>().isPlaying);
+		Do("tap UI_Manager.Turn_Off", "wait 2");
+		Assert.True(gauge.fillAmount > burnt);
+	}
+
+	[Fact]
+	public void Job09_TrafficSpawnsOffScreenDrivesAndIsRecycled()
+	{
+		ToMenu();
+		CarNPCManager traffic = SingletonMono<MapControl>.Instance.npcManager;
+		Assert.NotEmpty(traffic.listNPCCar);
+		CarUserControl car = traffic.listNPCCar[0];
+		Vector3 from = car.transform.position;
+		Do("wait 1");
+		Assert.True(Vector3.Distance(from, car.transform.position) > 1f);
+		Assert.All(traffic.listNPCCar, c => Assert.True(MyUtils.CheckInScreen(c.transform.position, MainCar.transform.position, 1f)));
+		MainCar.transform.position += new Vector3(150f, 0f, 150f);
+		Do("wait 2");
+		Assert.DoesNotContain(car, traffic.listNPCCar);
+		Assert.NotEmpty(traffic.listNPCCar);
+	}
+
+	[Fact]
+	public void Job10_CopsSpawnOffScreenAndChase()
+	{
+		ToPlay();
+		CopManager cops = SingletonMono<MapControl>.Instance.copManager;
+		Do("wait 3");
+		Assert.NotEmpty(cops.listCop);
+		CarUserControl cop = cops.listCop[0];
+		float before = Vector3.Distance(cop.transform.position, MainCar.transform.position);
+		Assert.True(before > 20f);
+		Do("wait 3");
+		Assert.True(Vector3.Distance(cop.transform.position, MainCar.transform.position) < before);
+	}
+
+	[Fact]
+	public void Job11_CrashDamagesThePlayerWithinTheClampAndKillsAWeakCop()
+	{
+		ToPlay();
+		Do("wait 2");
+		CarUserControl cop = SingletonMono<MapControl>.Instance.copManager.listCop[0];
+		cop.transform.position = MainCar.transform.position + MainCar.transform.forward * 4f;
+		cop.rigidBody.velocity = -MainCar.transform.forward * 30f;
+		float hp = MainCar.AIControl.HpCur;
+		Do("wait 0.2");
+		float lost = hp - MainCar.AIControl.HpCur;
+		Assert.InRange(lost, 75f, MainCar.AIControl.HpMax / 3f);
+		Assert.True(Find<UI_Manager>().tw_pov.enabled);
+		cop.AIControl.HpCur = 1f;
+		cop.GetDamage(10f);
+		Assert.True(cop.IsDie());
+		Do("wait 3");
+		Assert.DoesNotContain(cop, SingletonMono<MapControl>.Instance.copManager.listCop);
+	}
+
+	[Fact]
+	public void Job12_GunnerShootsTheNearestCopInRange()
+	{
+		ToPlay();
+		Do("wait 2");
+		CarUserControl cop = SingletonMono<MapControl>.Instance.copManager.listCop[0];
+		cop.transform.position = MainCar.transform.position + new Vector3(8f, 0f, 0f);
+		cop.rigidBody.velocity = Vector3.zero;
+		float hp = cop.AIControl.HpCur;
+		Do("wait 1.5");
+		Assert.True(cop.AIControl.HpCur < hp);
+	}
+
+	[Fact]
+	public void Job13_CheckpointRaisesMultiplierHealsAndSetsTheNext()
+	{
+		ToPlay();
+		MainQuestCheckPoint first = SingletonMono<MapControl>.Instance.mainQuest.curCheckPoint;
+		MainCar.AIControl.HpCur = 100f;
+		MainCar.transform.position = first.transform.position;
+		Do("wait 1.5");
+		Assert.Equal(1.5f, LogicGame.multiplyFactor);
+		Assert.Equal(100f + MainCar.AIControl.HpMax_begin / 4f, MainCar.AIControl.HpCur, 3);
+		Assert.Contains("+25% HP", Screen());
+		Assert.NotSame(first, SingletonMono<MapControl>.Instance.mainQuest.curCheckPoint);
+	}
+
+	[Fact]
+	public void Job14_KillsScoreBaseTimesMultiplierTimesFiveWithPopupAndCount()
+	{
+		ToPlay();
+		LogicGame.multiplyFactor = 2.5f;
+		Do("wait 2");
+		CarUserControl cop = SingletonMono<MapControl>.Instance.copManager.listCop[0];
+		cop.transform.position = MainCar.transform.position + new Vector3(6f, 0f, 0f);
+		cop.GetDamage(100000f);
+		Assert.Equal(37.5f, LogicGame.totalScore);
+		Assert.Equal(1, GameData.userData.Challenge_Get(ChallengeType.HIT_POLICE).count);
+		Assert.Contains("text: 38", Screen());
+	}
+
+	[Fact]
+	public void Job15_PropBreaksIntoDebrisAndWaterSinksTheCarAndEndsTheRun()
+	{
+		ToPlay();
+		MainCar.transform.position = new Vector3(20f, 0f, 0f);
+		Do("wait 0.1");
+		Assert.Equal(5f, LogicGame.totalScore);
+		Assert.NotNull(Find<FracturedDieTimer>());
+		MainCar.transform.position = new Vector3(225f, 0f, 0f);
+		Do("wait 0.1");
+		Assert.True(MainCar.IsDie());
+		Assert.True(MainCar.carController.isDieBySinking);
+		Do("wait 6");
+		Assert.NotNull(Menu(UI.EndGame));
+	}
+
+	[Fact]
+	public void Job16_BustedClockShowsAndTurnsRedZToggles()
+	{
+		ToPlay();
+		ClockBustedControl clock = Find<ClockBustedControl>();
+		Do("key Z", "wait 0.7");
+		Assert.True(clock.content.activeSelf);
+		Do("wait 1.2");
+		Assert.True(clock.content.GetComponent<TweenColor>().value.g < 0.5f);
+		Do("key Z", "wait 3");
+		Assert.Equal(Vector3.zero, clock.content.transform.localScale);
+	}
+
+	[Fact]
+	public void Job17_DeathEndsTheRunWithCashScoreStatsAndAWantedStar()
+	{
+		ToPlay();
+		LogicGame.totalScore = 600f;
+		KillMainCar();
+		Do("wait 8");
+		Assert.Equal(15600, GameData.userData.cash);
+		Assert.Equal(1, GameSparksManager.GetRank_World());
+		Assert.Equal(1, GameData.userData.wanted);
+		string screen = Screen();
+		Assert.Contains("text: 600", screen);
+		Assert.Contains("button: buttonHome enabled", screen.Replace("btn_home", "buttonHome"));
+		Do("tap UI_EndGame.Onclick_Home", "wait 1");
+		Assert.Null(Menu(UI.EndGame));
+		Assert.Equal(STATE.Menu, Find<GamePlay>().curState);
+	}
+
+	[Fact]
+	public void Job18_ReadyVideoRevivesTheCar()
+	{
+		ToPlay();
+		AdsControl.Instance.SetVideoReady(true);
+		KillMainCar();
+		Do("wait 5");
+		Assert.NotNull(Menu(UI.WatchAdsGetLife));
+		Do("tap UI_WatchAdsGetLife.OnClick_Watch", "wait 3");
+		Assert.False(MainCar.IsDie());
+		Assert.Equal(MainCar.AIControl.HpMax, MainCar.AIControl.HpCur);
+		Assert.Null(Menu(UI.EndGame));
+		Assert.False(AdsControl.Instance.IsVideoReady());
+	}
+
+	[Fact]
+	public void Job19_PauseResumeAndSoundSwitches()
+	{
+		ToPlay();
+		Do("tap UI_Manager.OnClick_Pause");
+		Assert.True(Time.timeScale < 0.001f);
+		Do("tap UI_PauseControl.OnClick_SFX", "tap UI_PauseControl.OnClick_MBG");
+		Assert.False(SoundManager.Instance.isSoundOn);
+		Assert.False(SoundManager.Instance.isMusicOn);
+		Do("tap UI_PauseControl.OnClick_Resume", "wait 0.1");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(Menu(UI.Pause));
+	}
+
+	[Fact]
+	public void Job20_GarageBuysACarAfterConfirmAndPutsItOnTheCar()
+	{
+		ToMenu();
+		Do("tap UI_MainMenu.OnClick_Garage", "tap UI_GarageControl.OnClick_Arrow_right");
+		CarInfo car = SingletonMono<ResourceManager>.Instance.GetCar(1);
+		Assert.Contains("text: " + car.name, Screen());
+		Do("tap UI_GarageControl.OnClick_buy");
+		Assert.Contains("ARE YOU SURE?", Screen());
+		Do("tap UI_PopUpBox.OnClick_Yes", "wait 0.5");
+		Assert.Equal(15000 - car.price, GameData.userData.cash);
+		Assert.True(GameData.CheckOwnCar(1));
+		Assert.Equal(1, GameData.userData.curIDCar);
+		Do("tap UI_PopUpBox.OnClick_OK", "tap UI_GarageControl.OnClick_Back", "wait 0.1");
+		Assert.NotNull(MainCar.transform.Find("CarBody_main_1"));
+		Assert.Equal(car.hp, MainCar.AIControl.HpMax);
+	}
+
+	[Fact]
+	public void Job21_FullChallengeIsClaimedForItsRewardAndMovesOn()
+	{
+		ToMenu();
+		ChallengeInfo info = Find<ChallengeControl>().list_Challenge.First(c => c.type == ChallengeType.PASS_CHECKPOINT);
+		GameData.userData.Challenge_Get(ChallengeType.PASS_CHECKPOINT).count = info.level_list[0].amount;
+		Do("tap UI_MainMenu.OnClick_Challenge");
+		UI_Challenge_Item row = UnityEngine.Object.FindObjectsOfType<UI_Challenge_Item>().First(r => r.txt_des.text == string.Format(info.des, info.level_list[0].amount));
+		Assert.True(row.btn_claim.interactable);
+		row.OnClick_Claim();
+		Assert.Equal(15000 + info.level_list[0].reward_list[0].amount, GameData.userData.cash);
+		Assert.Equal(1, GameData.userData.Challenge_Get(ChallengeType.PASS_CHECKPOINT).level);
+		Assert.False(row.btn_claim.interactable);
+	}
+
+	[Fact]
+	public void Job22_OneWantedStarDropsPerFullHour()
+	{
+		ToMenu();
+		double now = new System.TimeSpan(System.DateTime.Now.Ticks).TotalSeconds;
+		GameData.userData.wanted = 3;
+		GameData.userData.wanted_time = now - 2.5 * 3600.0;
+		Do("wait 1.1");
+		Assert.Equal(1, GameData.userData.wanted);
+		Assert.Contains("text: 30:0", Screen());
+	}
+
+	[Fact]
+	public void Job23_PopupsCallBackAndNoticesStackAndClear()
+	{
+		ToMenu();
+		int yes = 0;
+		Find<UI_Manager>().Show_PopUp_YESNO("TITLE", "QUESTION", () => yes++);
+		Assert.Contains("text: QUESTION", Screen());
+		Do("tap UI_PopUpBox.OnClick_Yes");
+		Assert.Equal(1, yes);
+		UI_Manager.Show_PopUp_OK_With_Item_Amount("GIFT", new[] { new Item_Amount { type = ItemType.CASH, amount = 500 } });
+		Assert.Contains("500", Screen());
+		Do("tap UI_PopUpBox.OnClick_OK");
+		for (int i = 0; i < 4; i++)
+		{
+			UI_Manager.Show_Notify("NOTICE " + i);
+		}
+		Assert.Equal(4, UnityEngine.Object.FindObjectsOfType<UI_NotifyItem>().Length);
+		Do("wait 2");
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<UI_NotifyItem>());
+	}
+
+	[Fact]
+	public void Job24_TestApiLogsTheUserNameSignIn()
+	{
+		Load("TestAPI");
+		Assert.Contains("DeviceAuthenticationRequest.HasErrors:True", log.ToString());
+	}
+
+	[Fact]
+	public void Job25_HudCashRollsMultiplierShowsAndJoystickLineFollows()
+	{
+		ToPlay();
+		UnityEngine.UI.Text cash = Find<UI_CashControl>().text_cash;
+		LogicGame.totalScore = 1000f;
+		UI_Manager.Refresh_GameplayScore();
+		Do("wait 0.05");
+		Assert.NotEqual("1,000", cash.text);
+		Do("wait 1");
+		Assert.Equal("1,000", cash.text);
+		LogicGame.PlusMultiply();
+		Assert.Equal("X1.5", Find<UI_Multiply>().text_cash.text);
+		Do("axis 1 0", "wait 0.05");
+		UI_LineConnectJoystick pad = Find<UI_LineConnectJoystick>();
+		Assert.True(pad.imageRectTransform.enabled);
+		Assert.True(pad.rectTransform.sizeDelta.x > 10f);
+	}
+}
