@@ -19,9 +19,16 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
-		PlayerLoop.Reset();
 		PlayerPrefs.FilePath = Path.Combine(folder, "PlayerPrefs.json");
 		PlayerPrefs.DeleteAll();
+		Console.SetOut(log);
+		NewProcess();
+	}
+
+	/// <summary>As a new start of the program: the engine and the game's statics reset, the save kept.</summary>
+	protected static void NewProcess()
+	{
+		PlayerLoop.Reset();
 		GameData.userData = null;
 		GameData.isLoad = false;
 		GameSparksManager.isLoadDataUser = false;
@@ -36,7 +43,6 @@ public abstract class GameTest : IDisposable
 		Time.timeScale = 1f;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		UnityEngine.Random.InitState(7);
-		Console.SetOut(log);
 		Host.RegisterAll();
 	}
 
