@@ -11,45 +11,52 @@ public static class Prefabs
 	public static void RegisterAll()
 	{
 		Menus();
-		Resources.Register("CarControl", CarControl());
+		Register(CarControl());
 		for (int i = 0; i <= 10; i++)
 		{
-			Resources.Register("CarBody_main_" + i, Body("CarBody_main_" + i, false));
+			Register(Body("CarBody_main_" + i, false));
 		}
 		for (int i = 0; i < 10; i++)
 		{
-			Resources.Register("CarBody_" + i, Body("CarBody_" + i, false));
+			Register(Body("CarBody_" + i, false));
 		}
 		for (int i = 0; i < 5; i++)
 		{
-			Resources.Register("Cop_" + i, Body("Cop_" + i, true));
+			Register(Body("Cop_" + i, true));
 		}
-		Resources.Register("gunner", Gunner());
+		Register(Gunner());
 		GameObject follow = Ui.Root("follow");
 		for (int i = 0; i < 4; i++)
 		{
 			Ui.Go("follow_" + i, follow.transform, i % 2 == 0 ? -4f : 4f, 0f, i < 2 ? 6f : -6f);
 		}
-		Resources.Register("follow", follow);
+		Register(follow);
 		GameObject hp = Ui.Root("Canvas_hp");
 		hp.AddComponent<RectTransform>();
 		hp.AddComponent<UI_AHpBar>().imgFullBar = Ui.Image("cop_hp", hp.transform, Color.red);
-		Resources.Register("Canvas_hp", hp);
-		Resources.Register("bullet", Bullet());
-		Resources.Register("barrel_gun_fire", Fx("barrel_gun_fire", 0.1f, false, false));
-		Resources.Register("Turbo_Particle", Fx("Turbo_Particle", 1f, true, false));
+		Register(hp);
+		GameObject bullet = Ui.Root("bullet");
+		bullet.AddComponent<BulletControl>();
+		Register(bullet);
+		Register(Fx("barrel_gun_fire", 0.1f, false, false));
+		Register(Fx("Turbo_Particle", 1f, true, false));
 		GameObject smoke = Fx("smoke_lowhp", 1f, true, false);
 		smoke.AddComponent<ParticleFollow>();
-		Resources.Register("smoke_lowhp", smoke);
+		Register(smoke);
 		foreach (string name in new[] { "relive_effect", "CarImpact_1", "explosive_car_1", "BurntGround", "smoke_1", "checkPoint_effect", "prop_hit" })
 		{
-			Resources.Register(name, Fx(name, name == "BurntGround" ? 3f : name == "CarImpact_1" ? 0.5f : name == "smoke_1" ? 2f : 1.5f, false, true));
+			Register(Fx(name, name == "BurntGround" ? 3f : name == "CarImpact_1" ? 0.5f : name == "smoke_1" ? 2f : 1.5f, false, true));
 		}
-		Resources.Register("prop_fractured", Fractured());
+		Register(Fractured());
+	}
+
+	static void Register(GameObject go)
+	{
+		Resources.Register(go.name, go);
 	}
 
 	/// <summary>A particle effect; pooled ones (PoolParticle) go back to the pool once stopped.</summary>
-	public static GameObject Fx(string name, float duration, bool loop, bool pooled)
+	static GameObject Fx(string name, float duration, bool loop, bool pooled)
 	{
 		GameObject go = Ui.Root(name);
 		ParticleSystem ps = Ui.Particle(go, duration, loop);
@@ -72,7 +79,7 @@ public static class Prefabs
 
 	static void Register(Component c)
 	{
-		Resources.Register(c.name, c.gameObject);
+		Register(c.gameObject);
 	}
 
 	static void Menus()
@@ -221,7 +228,7 @@ public static class Prefabs
 		go.AddComponent<RectTransform>();
 		UI_An_Item item = go.AddComponent<UI_An_Item>();
 		item.txt_amount = go.AddComponent<Text>();
-		Resources.Register("UI_An_Item", go);
+		Register(go);
 		return item;
 	}
 
@@ -239,7 +246,7 @@ public static class Prefabs
 		c.img_claimed = Ui.Image("img_claimed", t);
 		Ui.Text("txt_claimed", c.img_claimed.transform, "CLAIMED");
 		c.item_prefab = item;
-		Resources.Register("UI_Challenge_Item", go);
+		Register(go);
 		return c;
 	}
 
@@ -331,13 +338,6 @@ public static class Prefabs
 			rb.angularDrag = 1f;
 			rb.maxDepenetrationVelocity = 10f;
 		}
-		return go;
-	}
-
-	static GameObject Bullet()
-	{
-		GameObject go = Ui.Root("bullet");
-		go.AddComponent<BulletControl>();
 		return go;
 	}
 }

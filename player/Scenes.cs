@@ -195,6 +195,7 @@ public static class Scenes
 			cp.particleEffect = Ui.Go("particle", cp.transform);
 			Ui.Particle(cp.particleEffect, 1f, true, true);
 			cp.mainQuest = quest;
+			cp.gameObject.SetActive(false);
 		}
 
 		GameObject fractured = Resources.Load<GameObject>("prop_fractured");

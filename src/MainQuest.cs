@@ -51,6 +51,7 @@ public class MainQuest : MonoObjectGame {
 
 	public void CreateQuest(){
 		curCheckPoint = RandomCheckPoint();
+		curCheckPoint.gameObject.SetActive(true);
 		focus_main_quest.position = curCheckPoint.transform.position;
 		focus_main_quest.gameObject.SetActive(true);
 	}

@@ -1,5 +1,8 @@
 // Stand-in for the ad network: banners do nothing; a rewarded video is ready only when a test says so, and watching it grants the reward.
+using System.Runtime.CompilerServices;
 using UnityEngine;
+
+[assembly: InternalsVisibleTo("Game.Tests")]
 
 public class AdsControl : SingletonPersistent<AdsControl>
 {
@@ -22,7 +25,8 @@ public class AdsControl : SingletonPersistent<AdsControl>
 		return videoReady;
 	}
 
-	public void SetVideoReady(bool ready)
+	/// <summary>Only a test's own call makes a video ready (internal: the player's tap cannot reach it).</summary>
+	internal void SetVideoReady(bool ready)
 	{
 		videoReady = ready;
 	}

@@ -10,7 +10,7 @@ namespace UnityEngine;
 public static class PlayerPrefs
 {
 	/// <summary>Host API: the file the keys live in (read again when it changes).</summary>
-	public static string FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CarChase", "PlayerPrefs.json");
+	public static string FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "CarChase", "PlayerPrefs.json");
 	static Dictionary<string, object> data;
 	static string loadedFrom;
 
