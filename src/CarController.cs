@@ -311,16 +311,13 @@ public class CarController : MonoObjectGame
                         // a diagonal of the world rather than to world forward.
                         targetAngle.y = targetAngle.y - 45;
                     }
-                    // Once reversing, the car stays in reverse until the raw heading difference is
+                    // Once reversing, the car stays in reverse until the heading difference is
                     // within 120 degrees. That is looser than the 150 degrees needed to enter
                     // reverse, so the state does not flicker at the boundary.
                     if (this.isLastBackward == true)
                     {
                         isBackward = true;
-                        // Both angles are normalized to 0..360 but the difference is not wrapped,
-                        // so it can range from -360 to 360; e.g. 350 vs 10 gives 340 and keeps
-                        // reversing.
-                        float cos = CarController.normalAngle(targetAngle.y) - CarController.normalAngle(rootTrasform.localEulerAngles.y);
+                        float cos = MyUtils.normalAngle2(CarController.normalAngle(targetAngle.y) - CarController.normalAngle(rootTrasform.localEulerAngles.y));
                         if (Math.Abs(cos) <= 120)
                         {
                             isBackward = false;

@@ -1,0 +1,81 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The garage's three ways to unlock a car: cash, invitations and a page like.</summary>
+public class GarageRuleTests : GameTest
+{
+	/// <summary>From the main menu into the garage, then right to car id.</summary>
+	CarInfo ToCar(int id)
+	{
+		ToMenu();
+		Do("tap UI_MainMenu.OnClick_Garage");
+		for (int i = 0; i < id; i++)
+		{
+			Do("tap UI_GarageControl.OnClick_Arrow_right");
+		}
+		CarInfo car = SingletonMono<ResourceManager>.Instance.GetCar(id);
+		Assert.Contains("text: " + car.name, Screen());
+		return car;
+	}
+
+	[Fact]
+	public void Cash_TooLittleGetsANoticeEnoughAsksThenChargesAndUnlocks()
+	{
+		CarInfo car = ToCar(1);
+		GameData.userData.cash = car.price - 1;
+		Do("tap UI_GarageControl.OnClick_buy");
+		Assert.Contains("text: NOT ENOUGH MONEY", Screen());
+		Assert.Null(Find<UI_PopUpBox>());
+		GameData.userData.cash = car.price + 100;
+		Do("tap UI_GarageControl.OnClick_buy");
+		Assert.Contains("text: ARE YOU SURE?", Screen());
+		Assert.Equal(car.price + 100, GameData.userData.cash);
+		Assert.False(GameData.CheckOwnCar(car.id));
+		Do("tap UI_PopUpBox.OnClick_Yes", "wait 0.2");
+		Assert.Equal(100, GameData.userData.cash);
+		Assert.True(GameData.CheckOwnCar(car.id));
+		Assert.Contains("text: CONGRATULATION", Screen());
+	}
+
+	[Fact]
+	public void Invitations_EnoughInvitesUnlockWithoutCharge()
+	{
+		CarInfo car = ToCar(5);
+		Assert.True(car.isInvitePrice);
+		for (int i = 1; i < car.price; i++)
+		{
+			GameData.userData.AddInviteFriends("friend" + i);
+		}
+		Do("tap UI_GarageControl.OnClick_buy", "wait 0.2");
+		Assert.Contains("Facebook invite", log.ToString());
+		Assert.False(GameData.CheckOwnCar(car.id));
+		GameData.userData.AddInviteFriends("friend0");
+		Do("tap UI_GarageControl.OnClick_buy", "wait 0.2");
+		Assert.True(GameData.CheckOwnCar(car.id));
+		Assert.Equal(car.id, GameData.userData.curIDCar);
+		Assert.Equal(15000, GameData.userData.cash);
+	}
+
+	[Fact]
+	public void PageLike_NeedsAConnectionThenOpensThePageAndUnlocks()
+	{
+		CarInfo car = ToCar(3);
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Do("tap UI_GarageControl.OnClick_buy");
+		Assert.Contains("text: LIKE OUR FACEBOOK?", Screen());
+		Do("tap UI_PopUpBox.OnClick_Yes", "wait 1.1");
+		Assert.Contains("text: NO INTERNET", Screen());
+		Assert.DoesNotContain("OpenURL", log.ToString());
+		Assert.False(GameData.CheckOwnCar(car.id));
+
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Do("tap UI_PopUpBox.OnClick_OK", "tap UI_GarageControl.OnClick_buy", "tap UI_PopUpBox.OnClick_Yes", "wait 1.1");
+		Assert.Contains("OpenURL", log.ToString());
+		Assert.False(GameData.CheckOwnCar(car.id));
+		Do("wait 2");
+		Assert.True(GameData.CheckOwnCar(car.id));
+		Assert.Equal(15000, GameData.userData.cash);
+		Assert.Contains("text: CONGRATULATION", Screen());
+	}
+}
