@@ -16,7 +16,6 @@ public static class EffectManager
 		{
 			return null;
 		}
-		p.burstCount = 0;
 		p.transform.localRotation = p.baseRotation;
 		if (rotation.HasValue)
 		{
@@ -35,7 +34,6 @@ public static class EffectManager
 		PoolParticle p = Create(name, pos, mainPos);
 		if (p != null && p.particle != null)
 		{
-			p.burstCount = count;
 			p.particle.Emit(count);
 		}
 		return p;

@@ -8,9 +8,6 @@ public class PoolParticle : MonoBehaviour
 	public ParticleSystem particle;
 
 	[HideInInspector]
-	public int burstCount;
-
-	[HideInInspector]
 	public Quaternion baseRotation;
 
 	private void Awake()

@@ -140,25 +140,32 @@ public class SoundManager : SingletonMono<SoundManager>
 	public static void Pause_SFX_In_Game()
 	{
 		isPause_SFX_InGame = true;
-		SoundManager s = Instance;
-		foreach (AudioSource a in Object.FindObjectsOfType<AudioSource>())
+		foreach (AudioSource a in InGameSources())
 		{
-			if (s == null || (a != s.src_menu && a != s.src_action && a != s.src_ui))
-			{
-				a.Pause();
-			}
+			a.Pause();
 		}
 	}
 
 	public static void Resume_SFX_In_Game()
 	{
 		isPause_SFX_InGame = false;
+		foreach (AudioSource a in InGameSources())
+		{
+			a.UnPause();
+		}
+	}
+
+	/// <summary>
+	/// Every scene sound but the music and the buttons.
+	/// </summary>
+	static IEnumerable<AudioSource> InGameSources()
+	{
 		SoundManager s = Instance;
 		foreach (AudioSource a in Object.FindObjectsOfType<AudioSource>())
 		{
 			if (s == null || (a != s.src_menu && a != s.src_action && a != s.src_ui))
 			{
-				a.UnPause();
+				yield return a;
 			}
 		}
 	}
