@@ -105,12 +105,12 @@ public static class Prefabs
 		g.img_bar_speed = Ui.Image("bar_speed", t);
 		g.img_bar_hp = Ui.Image("bar_hp", t);
 		g.img_bar_att = Ui.Image("bar_att", t);
-		g.text_price = Ui.Text("txt_price", t);
 		g.go_lock = Ui.Image("img_lock", t).gameObject;
 		g.img_lock_FB = Ui.Image("img_lock_FB", t);
 		g.btn_left = Ui.Button("btn_left", t);
 		g.btn_right = Ui.Button("btn_right", t);
 		g.btn_buy = Ui.Button("btn_buy", t);
+		g.text_price = Ui.Text("txt_price", g.btn_buy.transform);
 		g.btn_drive = Ui.Button("btn_drive", t);
 		g.btn_likeFB = Ui.Button("btn_likeFB", t);
 		g.btn_InviteFB = Ui.Button("btn_InviteFB", t);

@@ -424,6 +424,8 @@ public class CarController : MonoObjectGame
                 }
 
                 //boost speed
+                // The speed along the drive direction: a car knocked the other way is not counted as fast.
+                float driveSpeed = Vector3.Dot(m_Rigidbody.velocity, this.rootTrasform.forward) * (isBackward ? -1f : 1f);
                 float cur_boost_1 = this.cur_Speed;
                 // Nitro adds 5 to force and to both speed thresholds; without nitro the margin is
                 // 1.
@@ -443,10 +445,10 @@ public class CarController : MonoObjectGame
                         cur_boost_1 = this.cur_Speed;
                     }
                 }
-                // Throttle falls as speed nears the target: at speed 0 the rate is 1.1, and at the
-                // target it is 0.1. Above about 1.1x the target it goes negative and pushes
-                // backward. cur_boost_1 must be non-zero.
-                float curRate = 1.1f - m_Rigidbody.velocity.magnitude/cur_boost_1;
+                // Throttle falls as the drive speed nears the target: at speed 0 the rate is 1.1, and at
+                // the target it is 0.1. Above about 1.1x the target it goes negative and brakes.
+                // cur_boost_1 must be non-zero.
+                float curRate = 1.1f - driveSpeed/cur_boost_1;
                 if (isNitro)
                 {
                     curRate = 1;
@@ -455,7 +457,7 @@ public class CarController : MonoObjectGame
                 // Reverse drives at 75% force, and the speed cap below drops to 80% of m_Maxspeed.
                 // Force and cap use the serialized m_HorsePower/m_Maxspeed, not the cur_ values.
                 Vector3 addForce = this.rootTrasform.forward * (m_HorsePower + plus) * (isBackward ? -0.75f : 1) * curRate;
-                if (m_Rigidbody.velocity.magnitude < m_Maxspeed * (isBackward ? 0.8f : 1f) + plus)
+                if (driveSpeed < m_Maxspeed * (isBackward ? 0.8f : 1f) + plus)
                 {
                     // From near standstill the velocity is set directly to 0.5 along the drive
                     // direction, so the car starts moving even if the acceleration would be too

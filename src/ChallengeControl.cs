@@ -69,7 +69,7 @@ public class ChallengeControl : SingletonMono<ChallengeControl>
         else if(challenge.type == ChallengeType.Unlock)
         {
             // For Unlock, nameID holds a car id as text; int.Parse throws if it is not numeric.
-            if (GameData.userData.CheckOwnCar(int.Parse(level.nameID)))
+            if (GameData.userData.CheckOwnCar(int.Parse(level.nameID)) && data.isClaim == false)
             {
                 return true;
             }

@@ -84,7 +84,7 @@ public class GameSparksManager : SingletonPersistent<GameSparksManager>
 				isNewUser = response.NewPlayer;
 
 				if(isNewUser == false){
-					Request_LoadFromCloud();
+					isLoadDataUser = true;
 					Request_GetRank(true);
 				}else {
 					isLoadDataUser = true;

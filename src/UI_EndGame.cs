@@ -24,8 +24,8 @@ public class UI_EndGame : MonoUIMenu
         txt_car.Set(LogicGame.count_car + LogicGame.count_police);
         txt_checkpoint.Set(LogicGame.checkpoint);
         txt_score.Set((int)LogicGame.totalScore);
-        // Displays the current cash plus this run's score.
-        txt_cash.Set(GameData.userData.cash + (int)LogicGame.totalScore);
+        // Displays the current cash, which DoEndGame has already credited with this run's score.
+        txt_cash.Set(GameData.userData.cash);
         txt_rank.SetUnKnown();
         txt_wrank.enabled = false;
         // -1 means no rank was received. Otherwise the display value is set to 999999 before the

@@ -466,7 +466,7 @@ public class UI_Manager : SingletonMono<UI_Manager>
     {
         ui_pause.Show(false);
         SoundManager.Play_Btn_Click();
-        SoundManager.Pause_SFX_In_Game();
+        SoundManager.Resume_SFX_In_Game();
         GamePlay.Instance.Pause(false);
     }
 

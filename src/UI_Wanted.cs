@@ -110,7 +110,7 @@ public class UI_Wanted : MonoUIMenu
             SetActive(stars[i].gameObject, i < ud.wanted_max);
             stars[i].color = i < ud.wanted ? color_on : color_off;
         }
-        SetActive(btn_video.gameObject, ud.wanted > 0);
+        SetActive(btn_video.gameObject, ud.wanted > 0 && SingletonPersistent<AdsControl>.Instance.IsVideoReady());
 
         bool showTime = isClockShow && ud.wanted > 0;
         SetActive(clock, showTime);

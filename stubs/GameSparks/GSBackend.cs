@@ -130,12 +130,6 @@ namespace GameSparks.Core
 					player["save"] = (string)attributes["JSON_DATA"];
 					Save(state);
 					return new JObject();
-				case "EVENT_LOAD":
-					if (player["save"] == null)
-					{
-						return Error("playerJsonData", "NOT_FOUND");
-					}
-					return new JObject { ["scriptData"] = new JObject { ["playerJsonData"] = player["save"] } };
 				default:
 					return Error("eventKey", "INVALID");
 			}

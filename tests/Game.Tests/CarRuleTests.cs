@@ -139,6 +139,13 @@ public class CarRuleTests : GameTest
 	}
 
 	[Fact]
+	public void Controller_ACarKnockedBackwardPastTopSpeedIsSlowedByTheForwardStick()
+	{
+		ToPlay();
+		Assert.True(Drive(-40f, 0f) > -38f);
+	}
+
+	[Fact]
 	public void Controller_GearsShiftUpWithSpeed()
 	{
 		ToPlay();

@@ -61,6 +61,7 @@ public class GarageRuleTests : GameTest
 	public void PageLike_NeedsAConnectionThenOpensThePageAndUnlocks()
 	{
 		CarInfo car = ToCar(3);
+		Assert.DoesNotContain("text: $", Screen());
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Do("tap UI_GarageControl.OnClick_buy");
 		Assert.Contains("text: LIKE OUR FACEBOOK?", Screen());

@@ -53,7 +53,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_BackendSignsInPostsScoresAndLoadsTheCloudSaveOfAReturningPlayer()
+	public void Job03_BackendSignsInPostsScoresAndAReturningPlayerKeepsTheLocalSave()
 	{
 		ToMenu();
 		Assert.True(GameSparksManager.isNewUser);
@@ -64,8 +64,9 @@ public class JobTests : GameTest
 		GameData.userData.cash = 7;
 		Do("key C", "wait 0.2");
 		Assert.False(GameSparksManager.isNewUser);
-		Assert.Contains("-->response EVENT_LOAD", log.ToString());
-		Assert.Equal(15000, GameData.userData.cash);
+		Assert.True(GameSparksManager.isLoadDataUser);
+		Assert.DoesNotContain("EVENT_LOAD", log.ToString());
+		Assert.Equal(7, GameData.userData.cash);
 	}
 
 	[Fact]
@@ -280,6 +281,7 @@ public class JobTests : GameTest
 		Assert.Equal(1, GameData.userData.wanted);
 		string screen = Screen();
 		Assert.Contains("text: 600", screen);
+		Assert.Contains("text: 15,600", screen);
 		Assert.Contains("button: buttonHome enabled", screen.Replace("btn_home", "buttonHome"));
 		Do("tap UI_EndGame.Onclick_Home", "wait 1");
 		Assert.Null(Menu(UI.EndGame));
@@ -313,6 +315,7 @@ public class JobTests : GameTest
 		Do("tap UI_PauseControl.OnClick_Resume", "wait 0.1");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Null(Menu(UI.Pause));
+		Assert.False(SoundManager.isPause_SFX_InGame);
 	}
 
 	[Fact]
@@ -357,7 +360,9 @@ public class JobTests : GameTest
 		GameData.userData.wanted_time = now - 2.5 * 3600.0;
 		Do("wait 1.1");
 		Assert.Equal(1, GameData.userData.wanted);
-		Assert.Matches("text: (29:5|30:00)", Screen());
+		string screen = Screen();
+		Assert.Matches("text: (29:5|30:00)", screen);
+		Assert.DoesNotContain("btn_video", screen);
 	}
 
 	[Fact]

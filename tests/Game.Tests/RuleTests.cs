@@ -157,6 +157,8 @@ public class RuleTests : GameTest
 		Assert.True(control.CheckChallengeCompleted(pick));
 		Find<UI_MainMenu>().CheckAnyChallengeCompleted();
 		Assert.Contains("CHALLENGE COMPLETED!", Screen());
+		control.Get(pick.type).isClaim = true;
+		Assert.False(control.CheckChallengeCompleted(pick));
 	}
 
 	[Fact]
@@ -213,22 +215,6 @@ public class RuleTests : GameTest
 		Assert.Equal(2, Count("Error Posting Score..."));
 		Assert.Equal(-1, GameSparksManager.GetRank_World());
 		Assert.Equal(-1, GameSparksManager.GetRank_Last());
-	}
-
-	[Fact]
-	public void Backend_LoadWithNothingSavedLogsAnErrorAndKeepsLocalData()
-	{
-		Load("Scene_Play");
-		Do("wait 0.5");
-		GameData.userData.cash = 777;
-		UserData local = GameData.userData;
-		GameSparksManager.isLoadDataUser = false;
-		Do("key C", "wait 0.2");
-		Assert.False(GameSparksManager.isNewUser);
-		Assert.Contains("Error EVENT_LOAD...", log.ToString());
-		Assert.True(GameSparksManager.isLoadDataUser);
-		Assert.Same(local, GameData.userData);
-		Assert.Equal(777, GameData.userData.cash);
 	}
 
 	int Count(string text)
