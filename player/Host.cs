@@ -1,18 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
 /// The player's side of the engine: registers scenes and prefabs, and carries out one command line
-/// at a time (wait, axis, key, tap, type, show), printing what it finds to the console.
+/// at a time (wait, axis, key, tap, hold, release, type, show), printing what it finds to the console.
 /// </summary>
 public static class Host
 {
-	const string Usage = "commands: wait S | axis H V | key K | tap Type.Method [arg] | type TEXT | show | quit";
+	const string Usage = "commands: wait S | axis H V | key K | tap NAME [N] | hold NAME | release NAME | type TEXT | show | quit";
 
 	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
@@ -52,8 +52,12 @@ public static class Host
 				Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), args[0], true));
 				PlayerLoop.Frame();
 				return;
-			case "tap" when args.Length >= 1:
-				Tap(args[0], args.Length > 1 ? rest.Substring(rest.IndexOf(' ') + 1).Trim() : null);
+			case "tap" when args.Length == 1 || args.Length == 2:
+				Shown(args[0], args.Length == 2 ? int.Parse(args[1], Inv) : 0)?.onClick.Invoke();
+				return;
+			case "hold" when args.Length == 1:
+			case "release" when args.Length == 1:
+				Hold(args[0], cmd == "hold");
 				return;
 			case "type":
 				InputField field = Last<InputField>(typeof(InputField));
@@ -71,7 +75,7 @@ public static class Host
 		}
 		catch (Exception e)
 		{
-			Console.WriteLine("error: " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e).Message);
+			Console.WriteLine("error: " + e.Message);
 			return;
 		}
 		Console.WriteLine(Usage);
@@ -102,79 +106,46 @@ public static class Host
 		return best as T;
 	}
 
-	static void Tap(string target, string arg)
+	/// <summary>
+	/// The shown button called name, as `show` prints it: the nth in that order, or with no n the one
+	/// activated last; null, with the reason printed, when there is none or it is disabled.
+	/// </summary>
+	static Button Shown(string name, int n)
 	{
-		int dot = target.LastIndexOf('.');
-		Type type = dot > 0 ? typeof(GamePlay).Assembly.GetType(target.Substring(0, dot)) : null;
-		if (type == null)
+		List<Button> found = new List<Button>();
+		Walk(c => { if (c is Button && c.name == name) found.Add((Button)c); });
+		Button button = n > 0 ? found.ElementAtOrDefault(n - 1) : found.OrderBy(b => b.gameObject.activationOrder).LastOrDefault();
+		if (button == null)
 		{
-			Console.WriteLine("error: no type " + target);
-			return;
+			Console.WriteLine("error: no button " + name + " on screen");
 		}
-		string name = target.Substring(dot + 1);
-		int count = arg == null ? 0 : 1;
-		MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
-			.Where(m => m.Name == name && !m.IsGenericMethod)
-			.Select(m => new { m, ps = m.GetParameters() })
-			.Where(x => x.ps.Length >= count && x.ps.Skip(count).All(p => p.HasDefaultValue) && (count == 0 || Convertible(x.ps[0].ParameterType)))
-			.OrderBy(x => x.ps.Length).Select(x => x.m).FirstOrDefault();
-		if (method == null)
+		else if (!button.interactable)
 		{
-			Console.WriteLine("error: no public method " + target + (arg == null ? "()" : "(" + arg + ")"));
-			return;
+			Console.WriteLine("error: " + name + " is disabled");
+			return null;
 		}
-		object self = null;
-		if (!method.IsStatic)
-		{
-			self = Last<object>(type);
-			if (self == null)
-			{
-				Console.WriteLine("error: no live " + type.Name);
-				return;
-			}
-		}
-		ParameterInfo[] ps = method.GetParameters();
-		object[] values = ps.Select(p => p.HasDefaultValue ? p.DefaultValue : null).ToArray();
-		if (count == 1)
-		{
-			values[0] = Convert(ps[0].ParameterType, arg);
-		}
-		method.Invoke(self, values);
+		return button;
 	}
 
-	static bool Convertible(Type t)
+	/// <summary>Presses (hold) or lets go (release) a shown button held down, such as turbo.</summary>
+	static void Hold(string name, bool down)
 	{
-		return t == typeof(bool) || t == typeof(int) || t == typeof(float) || t == typeof(string) || t.IsEnum;
-	}
-
-	static object Convert(Type t, string s)
-	{
-		if (t == typeof(string)) return s;
-		if (t == typeof(bool)) return bool.Parse(s);
-		if (t == typeof(int)) return int.Parse(s, Inv);
-		if (t == typeof(float)) return float.Parse(s, Inv);
-		return Enum.Parse(t, s, true);
+		Button button = Shown(name, 0);
+		PointerHold hold = button == null ? null : button.GetComponent<PointerHold>();
+		if (button != null && hold == null)
+		{
+			Console.WriteLine("error: " + name + " is not held");
+		}
+		else if (hold != null)
+		{
+			(down ? hold.down : hold.up).Invoke();
+		}
 	}
 
 	/// <summary>Prints the screen: texts, buttons and bars below full, in hierarchy order.</summary>
 	static void Show()
 	{
-		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-		{
-			if (t.parent == null)
-			{
-				Show(t);
-			}
-		}
-	}
-
-	static void Show(Transform t)
-	{
-		if (!t.gameObject.activeInHierarchy)
-		{
-			return;
-		}
-		foreach (Component c in t.GetComponents<Component>())
+		Walk(c =>
 		{
 			if (c is Text && ((Text)c).enabled)
 			{
@@ -188,10 +159,34 @@ public static class Host
 			{
 				Console.WriteLine("bar: " + c.name + " " + ((Image)c).fillAmount.ToString("0.00", Inv));
 			}
+		});
+	}
+
+	/// <summary>Visits the components of the objects on screen (active in the hierarchy), in hierarchy order.</summary>
+	static void Walk(Action<Component> visit)
+	{
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+		{
+			if (t.parent == null)
+			{
+				Walk(t, visit);
+			}
+		}
+	}
+
+	static void Walk(Transform t, Action<Component> visit)
+	{
+		if (!t.gameObject.activeInHierarchy)
+		{
+			return;
+		}
+		foreach (Component c in t.GetComponents<Component>())
+		{
+			visit(c);
 		}
 		for (int i = 0; i < t.childCount; i++)
 		{
-			Show(t.GetChild(i));
+			Walk(t.GetChild(i), visit);
 		}
 	}
 }

@@ -89,11 +89,11 @@ public static class Prefabs
 		UI_MainMenu main = Menu<UI_MainMenu>("UI_MainMenu", UI.Main);
 		Transform box = Ui.Rect("container", main.transform);
 		main.twA_Container = Ui.Alpha(box.gameObject, 0f, 1f, 1f);
-		main.btn_play = Ui.Button("btn_play", box);
-		main.btn_garage = Ui.Button("btn_garage", box);
-		main.challengeNotify = Ui.Text("challenge_badge", Ui.Button("btn_challenge", box).transform, "CHALLENGE COMPLETED!").gameObject;
-		Ui.Button("btn_fb", box);
-		Ui.Button("btn_invite", box);
+		main.btn_play = Ui.Button("btn_play", box, main.OnClick_StartGame);
+		main.btn_garage = Ui.Button("btn_garage", box, main.OnClick_Garage);
+		main.challengeNotify = Ui.Text("challenge_badge", Ui.Button("btn_challenge", box, main.OnClick_Challenge).transform, "CHALLENGE COMPLETED!").gameObject;
+		Ui.Button("btn_fb", box, main.OnClick_FB);
+		Ui.Button("btn_invite", box, main.OnClick_FB_Invite);
 		main.txt_rank = Ui.Text("txt_rank", main.transform);
 		Register(main);
 
@@ -107,15 +107,15 @@ public static class Prefabs
 		g.img_bar_att = Ui.Image("bar_att", t);
 		g.go_lock = Ui.Image("img_lock", t).gameObject;
 		g.img_lock_FB = Ui.Image("img_lock_FB", t);
-		g.btn_left = Ui.Button("btn_left", t);
-		g.btn_right = Ui.Button("btn_right", t);
-		g.btn_buy = Ui.Button("btn_buy", t);
+		g.btn_left = Ui.Button("btn_left", t, g.OnClick_Arrow_left);
+		g.btn_right = Ui.Button("btn_right", t, g.OnClick_Arrow_right);
+		g.btn_buy = Ui.Button("btn_buy", t, g.OnClick_buy);
 		g.text_price = Ui.Text("txt_price", g.btn_buy.transform);
-		g.btn_drive = Ui.Button("btn_drive", t);
-		g.btn_likeFB = Ui.Button("btn_likeFB", t);
-		g.btn_InviteFB = Ui.Button("btn_InviteFB", t);
+		g.btn_drive = Ui.Button("btn_drive", t, g.OnClick_Drive);
+		g.btn_likeFB = Ui.Button("btn_likeFB", t, g.OnClick_buy);
+		g.btn_InviteFB = Ui.Button("btn_InviteFB", t, g.OnClick_buy);
 		g.text_price_invite = Ui.Text("txt_invite", g.btn_InviteFB.transform);
-		Ui.Button("btn_back", t);
+		Ui.Button("btn_back", t, g.OnClick_Back);
 		Register(g);
 
 		UI_PopUpBox p = Menu<UI_PopUpBox>("UI_PopUp", UI.PopUp);
@@ -123,13 +123,13 @@ public static class Prefabs
 		p.text_title = Ui.Text("txt_title", t);
 		p.text_content = Ui.Text("txt_content", t);
 		p.itemContainer = Ui.Rect("item_container", t);
-		p.btn_yes = Ui.Button("btn_yes", t);
+		p.btn_yes = Ui.Button("btn_yes", t, p.OnClick_Yes);
 		p.text_yes = Ui.Text("txt_yes", p.btn_yes.transform, "YES");
-		p.btn_no = Ui.Button("btn_no", t);
+		p.btn_no = Ui.Button("btn_no", t, p.OnClick_No);
 		p.text_no = Ui.Text("txt_no", p.btn_no.transform, "NO");
-		p.btn_ok = Ui.Button("btn_ok", t);
+		p.btn_ok = Ui.Button("btn_ok", t, p.OnClick_OK);
 		p.text_ok = Ui.Text("txt_ok", p.btn_ok.transform, "OK");
-		p.btn_ok_FB = Ui.Button("btn_ok_FB", t);
+		p.btn_ok_FB = Ui.Button("btn_ok_FB", t, p.OnClick_Yes);
 		Register(p);
 
 		UI_EndGame e = Menu<UI_EndGame>("UI_EndGame", UI.EndGame);
@@ -143,9 +143,9 @@ public static class Prefabs
 		e.txt_cash = Count("CASH", t);
 		e.txt_wrank = Ui.Text("txt_wrank", t, "WORLD RANK");
 		e.txt_rank = Count(null, t);
-		e.buttonHome = Ui.Button("btn_home", t);
+		e.buttonHome = Ui.Button("btn_home", t, e.Onclick_Home);
 		e.buttonHome.interactable = false;
-		e.buttonAds = Ui.Button("btn_ads", t);
+		e.buttonAds = Ui.Button("btn_ads", t, e.OnClick_video);
 		e.buttonAds.gameObject.SetActive(false);
 		Ui.Anim(e.gameObject, 1.5f, true, (0.3f, "Play_SFX_Show_text"), (0.6f, "Play_SFX_Show_text"), (0.9f, "Play_SFX_Show_text"),
 			(1.48f, "Show_wanted"), (1.49f, "Show_Ads"), (1.5f, "EnableButtonHome"));
@@ -162,11 +162,12 @@ public static class Prefabs
 		}
 		w.clock = Ui.Rect("clock", t).gameObject;
 		w.txt_time = Ui.Text("txt_time", w.clock.transform);
-		w.btn_video = Ui.Button("btn_video", t);
+		w.btn_video = Ui.Button("btn_video", t, w.OnClick_video);
 		Register(w);
 
 		MonoUIMenu tutorial = Menu<MonoUIMenu>("UI_Tutorial", UI.Tutorial);
 		Ui.Text("txt_tutorial", tutorial.transform, "DRIVE WITH THE JOYSTICK, HOLD TURBO FOR NITRO, REACH THE CHECKPOINTS");
+		Ui.Button("btn_close", tutorial.transform, () => tutorial.Show(false));
 		Register(tutorial);
 
 		MonoUIMenu wait = Menu<MonoUIMenu>("UI_WaitScreen", UI.WaitScreen);
@@ -176,7 +177,7 @@ public static class Prefabs
 		UI_InputName input = Menu<UI_InputName>("UI_InputName", UI.InputName);
 		Ui.Text("txt_title", input.transform, "ENTER YOUR NAME");
 		input.inputField = Ui.Rect("input_name", input.transform).gameObject.AddComponent<InputField>();
-		Ui.Button("btn_continue", input.transform);
+		Ui.Button("btn_continue", input.transform, input.OnClick_continue);
 		Register(input);
 
 		UI_FadeOut fade = Menu<UI_FadeOut>("UI_FadeOut", UI.FadeOut);
@@ -185,24 +186,24 @@ public static class Prefabs
 
 		UI_WatchAdsGetLife life = Menu<UI_WatchAdsGetLife>("UI_WatchAdsGetLife", UI.WatchAdsGetLife);
 		Ui.Text("txt_title", life.transform, "WATCH A VIDEO FOR ONE MORE LIFE?");
-		Ui.Button("btn_watch", life.transform);
-		Ui.Button("btn_no", life.transform);
+		Ui.Button("btn_watch", life.transform, life.OnClick_Watch);
+		Ui.Button("btn_no", life.transform, life.OnClick_No);
 		Register(life);
 
 		UI_Challenge ch = Menu<UI_Challenge>("UI_Challenge", UI.Challenge);
 		Ui.Text("txt_title", ch.transform, "CHALLENGES");
 		ch.scroll_container = Ui.Rect("scroll_container", ch.transform);
-		Ui.Button("btn_close", ch.transform);
+		Ui.Button("btn_close", ch.transform, ch.OnClick_close);
 		ch.entry_prefab = ChallengeItem(item);
 		Register(ch);
 
 		UI_PauseControl pause = Menu<UI_PauseControl>("UI_Pause", UI.Pause);
 		t = pause.transform;
 		Ui.Text("txt_title", t, "PAUSED");
-		Ui.Button("btn_resume", t);
-		Ui.Button("btn_home", t);
-		pause.img_sfx = Ui.Button("btn_sfx", t).GetComponent<Image>();
-		pause.img_mbg = Ui.Button("btn_mbg", t).GetComponent<Image>();
+		Ui.Button("btn_resume", t, pause.OnClick_Resume);
+		Ui.Button("btn_home", t, pause.OnClick_ReturnHome);
+		pause.img_sfx = Ui.Button("btn_sfx", t, pause.OnClick_SFX).GetComponent<Image>();
+		pause.img_mbg = Ui.Button("btn_mbg", t, pause.OnClick_MBG).GetComponent<Image>();
 		pause.spr_sfx = new[] { new Sprite { name = "sfx_on" }, new Sprite { name = "sfx_off" } };
 		pause.spr_mbg = new[] { new Sprite { name = "music_on" }, new Sprite { name = "music_off" } };
 		Register(pause);
@@ -242,7 +243,7 @@ public static class Prefabs
 		c.txt_progress = Ui.Text("txt_progress", t);
 		c.img_progress_bar = Ui.Image("progress_bar", t);
 		c.reward_container = Ui.Rect("reward_container", t);
-		c.btn_claim = Ui.Button("btn_claim", t);
+		c.btn_claim = Ui.Button("btn_claim", t, c.OnClick_Claim);
 		c.img_claimed = Ui.Image("img_claimed", t);
 		Ui.Text("txt_claimed", c.img_claimed.transform, "CLAIMED");
 		c.item_prefab = item;

@@ -89,9 +89,12 @@ public static class Scenes
 
 		ui.ui_turbo = Ui.Rect("ui_turbo", canvas, 400f, -700f).gameObject.AddComponent<UI_Turbo>();
 		ui.ui_turbo.img_turbo = Ui.Image("turbo_gauge", ui.ui_turbo.transform, Color.cyan);
+		PointerHold turbo = Ui.Button("btn_turbo", ui.ui_turbo.transform).gameObject.AddComponent<PointerHold>();
+		turbo.down.AddListener(UI_Manager.Turn_On);
+		turbo.up.AddListener(UI_Manager.Turn_Off);
 		ui.ui_turbo.gameObject.SetActive(false);
 
-		ui.btn_pause = Ui.Button("btn_pause", canvas);
+		ui.btn_pause = Ui.Button("btn_pause", canvas, ui.OnClick_Pause);
 		ui.btn_pause.gameObject.SetActive(false);
 
 		ui.InputCanvas = Ui.Rect("InputCanvas", canvas).gameObject;

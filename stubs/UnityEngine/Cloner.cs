@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Instantiate's copy (hierarchy cloned, fresh components given the original's serialized fields, references into the copy remapped).
+// Stand-in for the Unity engine: Instantiate's copy (hierarchy cloned, fresh components given the original's serialized fields, references and wired listeners into the copy remapped).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -88,6 +88,11 @@ internal static class Cloner
 		if (v == null || type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type)) return true;
 		bool list = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
 		Type e = type.IsArray ? type.GetElementType() : list ? type.GetGenericArguments()[0] : null;
+		if (v is Events.UnityAction call)
+		{
+			result = Rebind(call, map);
+			return true;
+		}
 		if (depth > 10 || typeof(Delegate).IsAssignableFrom(type)) return false;
 		if (e != null)
 		{
@@ -107,5 +112,18 @@ internal static class Cloner
 			? Activator.CreateInstance(rt, true) : RuntimeHelpers.GetUninitializedObject(rt);
 		CopyFields(v, result, map, false);
 		return true;
+	}
+
+	/// <summary>A wired listener calls the copy: its target remapped, or a lambda's captured objects.</summary>
+	static Delegate Rebind(Delegate d, Dictionary<Object, Object> map)
+	{
+		object target = d.Target;
+		if (target is Object o) target = map.TryGetValue(o, out Object m) ? m : o;
+		else if (target != null)
+		{
+			target = RuntimeHelpers.GetUninitializedObject(target.GetType());
+			CopyFields(d.Target, target, map, false);
+		}
+		return target == null ? d : Delegate.CreateDelegate(d.GetType(), target, d.Method);
 	}
 }

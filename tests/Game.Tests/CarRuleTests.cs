@@ -63,7 +63,7 @@ public class CarRuleTests : GameTest
 		ToPlay();
 		CarUserControl a = NearCop(6f), b = NearCop(-6f);
 		Assert.Equal(75f, Lost(() => Hit(MainCar, a, Vector3.right, Vector3.right)));
-		Do("tap UI_Manager.OnClick_Pause", "wait 0.9");
+		Do("tap btn_pause", "wait 0.9");
 		Assert.Equal(0f, Lost(() => Hit(MainCar, a, Vector3.right, Vector3.right)));
 		Assert.Equal(75f, Lost(() => Hit(MainCar, b, Vector3.right, Vector3.right)));
 		Do("wait 0.1");

@@ -75,6 +75,13 @@ public abstract class GameTest : IDisposable
 		return log.ToString().Substring(from);
 	}
 
+	/// <summary>Taps the row's claim button, counted among the shown ones as `show` prints them.</summary>
+	protected void Claim(UI_Challenge_Item row)
+	{
+		string screen = Screen();
+		Do("tap btn_claim " + screen.Substring(0, screen.IndexOf("text: " + row.txt_des.text)).Split("button: btn_claim").Length);
+	}
+
 	protected static T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();
@@ -86,13 +93,13 @@ public abstract class GameTest : IDisposable
 	protected void ToMenu(string name = "Driver")
 	{
 		Load("Scene_Play");
-		Do("wait 1", "type " + name, "tap UI_InputName.OnClick_continue", "wait 4");
+		Do("wait 1", "type " + name, "tap btn_continue", "wait 4");
 	}
 
 	/// <summary>From the menu into a run, past the start fade and the tutorial.</summary>
 	protected void ToPlay()
 	{
 		ToMenu();
-		Do("tap UI_MainMenu.OnClick_StartGame", "wait 3");
+		Do("tap btn_play", "wait 3");
 	}
 }

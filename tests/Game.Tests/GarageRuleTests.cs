@@ -9,10 +9,10 @@ public class GarageRuleTests : GameTest
 	CarInfo ToCar(int id)
 	{
 		ToMenu();
-		Do("tap UI_MainMenu.OnClick_Garage");
+		Do("tap btn_garage");
 		for (int i = 0; i < id; i++)
 		{
-			Do("tap UI_GarageControl.OnClick_Arrow_right");
+			Do("tap btn_right");
 		}
 		CarInfo car = SingletonMono<ResourceManager>.Instance.GetCar(id);
 		Assert.Contains("text: " + car.name, Screen());
@@ -24,15 +24,15 @@ public class GarageRuleTests : GameTest
 	{
 		CarInfo car = ToCar(1);
 		GameData.userData.cash = car.price - 1;
-		Do("tap UI_GarageControl.OnClick_buy");
+		Do("tap btn_buy");
 		Assert.Contains("text: NOT ENOUGH MONEY", Screen());
 		Assert.Null(Find<UI_PopUpBox>());
 		GameData.userData.cash = car.price + 100;
-		Do("tap UI_GarageControl.OnClick_buy");
+		Do("tap btn_buy");
 		Assert.Contains("text: ARE YOU SURE?", Screen());
 		Assert.Equal(car.price + 100, GameData.userData.cash);
 		Assert.False(GameData.CheckOwnCar(car.id));
-		Do("tap UI_PopUpBox.OnClick_Yes", "wait 0.2");
+		Do("tap btn_yes", "wait 0.2");
 		Assert.Equal(100, GameData.userData.cash);
 		Assert.True(GameData.CheckOwnCar(car.id));
 		Assert.Contains("text: CONGRATULATION", Screen());
@@ -47,11 +47,11 @@ public class GarageRuleTests : GameTest
 		{
 			GameData.userData.AddInviteFriends("friend" + i);
 		}
-		Do("tap UI_GarageControl.OnClick_buy", "wait 0.2");
+		Do("tap btn_InviteFB", "wait 0.2");
 		Assert.Contains("Facebook invite", log.ToString());
 		Assert.False(GameData.CheckOwnCar(car.id));
 		GameData.userData.AddInviteFriends("friend0");
-		Do("tap UI_GarageControl.OnClick_buy", "wait 0.2");
+		Do("tap btn_InviteFB", "wait 0.2");
 		Assert.True(GameData.CheckOwnCar(car.id));
 		Assert.Equal(car.id, GameData.userData.curIDCar);
 		Assert.Equal(15000, GameData.userData.cash);
@@ -63,15 +63,15 @@ public class GarageRuleTests : GameTest
 		CarInfo car = ToCar(3);
 		Assert.DoesNotContain("text: $", Screen());
 		Application.internetReachability = NetworkReachability.NotReachable;
-		Do("tap UI_GarageControl.OnClick_buy");
+		Do("tap btn_likeFB");
 		Assert.Contains("text: LIKE OUR FACEBOOK?", Screen());
-		Do("tap UI_PopUpBox.OnClick_Yes", "wait 1.1");
+		Do("tap btn_yes", "wait 1.1");
 		Assert.Contains("text: NO INTERNET", Screen());
 		Assert.DoesNotContain("OpenURL", log.ToString());
 		Assert.False(GameData.CheckOwnCar(car.id));
 
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		Do("tap UI_PopUpBox.OnClick_OK", "tap UI_GarageControl.OnClick_buy", "tap UI_PopUpBox.OnClick_Yes", "wait 1.1");
+		Do("tap btn_ok", "tap btn_likeFB", "tap btn_yes", "wait 1.1");
 		Assert.Contains("OpenURL", log.ToString());
 		Assert.False(GameData.CheckOwnCar(car.id));
 		Do("wait 2");

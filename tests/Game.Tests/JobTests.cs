@@ -73,10 +73,10 @@ public class JobTests : GameTest
 	public void Job04_ShortNameIsRefusedAndAGoodOneIsSavedAndSent()
 	{
 		Load("Scene_Play");
-		Do("wait 1", "type Bob", "tap UI_InputName.OnClick_continue");
+		Do("wait 1", "type Bob", "tap btn_continue");
 		Assert.Contains("NAME MUST BE AT LEAST 4 CHARACTERS LONG", Screen());
 		Assert.False(GameData.userData.isInputName);
-		Do("type Bobby", "tap UI_InputName.OnClick_continue", "wait 0.1");
+		Do("type Bobby", "tap btn_continue", "wait 0.1");
 		Assert.Null(Find<UI_InputName>());
 		Assert.Contains("\"displayName\":\"Bobby\"", PlayerPrefs.GetString(TagDefine.saveData));
 		Assert.Contains("response AccountDetailsRequest succeeded", log.ToString());
@@ -93,7 +93,7 @@ public class JobTests : GameTest
 		Assert.Equal(0f, game.cameraFilterPack_Colors_Brightness._Brightness);
 		Assert.Equal(TypeCarControl.NPC, MainCar.typeControl);
 		Vector3 start = MainCar.transform.position;
-		Do("type Driver", "tap UI_InputName.OnClick_continue", "wait 1.5");
+		Do("type Driver", "tap btn_continue", "wait 1.5");
 		float brightness = game.cameraFilterPack_Colors_Brightness._Brightness;
 		Assert.InRange(brightness, 0.1f, 0.99f);
 		Do("wait 2.5");
@@ -110,7 +110,7 @@ public class JobTests : GameTest
 	public void Job06_PlayStartsTheRunWithHudTutorialAndCheckpoint()
 	{
 		ToMenu();
-		Do("tap UI_MainMenu.OnClick_StartGame", "wait 3");
+		Do("tap btn_play", "wait 3");
 		Assert.Equal(STATE.Play, Find<GamePlay>().curState);
 		Assert.Equal(TypeCarControl.User, MainCar.typeControl);
 		Assert.Contains("button: btn_pause enabled", Screen());
@@ -139,11 +139,11 @@ public class JobTests : GameTest
 		ToPlay();
 		UnityEngine.UI.Image gauge = Find<UI_Turbo>().img_turbo;
 		Assert.Equal(1f, gauge.fillAmount);
-		Do("tap UI_Manager.Turn_On", "wait 0.5");
+		Do("hold btn_turbo", "wait 0.5");
 		float burnt = gauge.fillAmount;
 		Assert.True(burnt < 0.8f);
 		Assert.True(MainCar.carController.turbo_anchor.GetComponentInChildren<ParticleSystem>().isPlaying);
-		Do("tap UI_Manager.Turn_Off", "wait 2");
+		Do("release btn_turbo", "wait 2");
 		Assert.True(gauge.fillAmount > burnt);
 	}
 
@@ -283,7 +283,7 @@ public class JobTests : GameTest
 		Assert.Contains("text: 600", screen);
 		Assert.Contains("text: 15,600", screen);
 		Assert.Contains("button: buttonHome enabled", screen.Replace("btn_home", "buttonHome"));
-		Do("tap UI_EndGame.Onclick_Home", "wait 1");
+		Do("tap btn_home", "wait 1");
 		Assert.Null(Menu(UI.EndGame));
 		Assert.Equal(STATE.Menu, Find<GamePlay>().curState);
 	}
@@ -296,7 +296,7 @@ public class JobTests : GameTest
 		KillMainCar();
 		Do("wait 5");
 		Assert.NotNull(Menu(UI.WatchAdsGetLife));
-		Do("tap UI_WatchAdsGetLife.OnClick_Watch", "wait 3");
+		Do("tap btn_watch", "wait 3");
 		Assert.False(MainCar.IsDie());
 		Assert.Equal(MainCar.AIControl.HpMax, MainCar.AIControl.HpCur);
 		Assert.Null(Menu(UI.EndGame));
@@ -307,12 +307,12 @@ public class JobTests : GameTest
 	public void Job19_PauseResumeAndSoundSwitches()
 	{
 		ToPlay();
-		Do("tap UI_Manager.OnClick_Pause");
+		Do("tap btn_pause");
 		Assert.True(Time.timeScale < 0.001f);
-		Do("tap UI_PauseControl.OnClick_SFX", "tap UI_PauseControl.OnClick_MBG");
+		Do("tap btn_sfx", "tap btn_mbg");
 		Assert.False(SoundManager.Instance.isSoundOn);
 		Assert.False(SoundManager.Instance.isMusicOn);
-		Do("tap UI_PauseControl.OnClick_Resume", "wait 0.1");
+		Do("tap btn_resume", "wait 0.1");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Null(Menu(UI.Pause));
 		Assert.False(SoundManager.isPause_SFX_InGame);
@@ -322,16 +322,16 @@ public class JobTests : GameTest
 	public void Job20_GarageBuysACarAfterConfirmAndPutsItOnTheCar()
 	{
 		ToMenu();
-		Do("tap UI_MainMenu.OnClick_Garage", "tap UI_GarageControl.OnClick_Arrow_right");
+		Do("tap btn_garage", "tap btn_right");
 		CarInfo car = SingletonMono<ResourceManager>.Instance.GetCar(1);
 		Assert.Contains("text: " + car.name, Screen());
-		Do("tap UI_GarageControl.OnClick_buy");
+		Do("tap btn_buy");
 		Assert.Contains("ARE YOU SURE?", Screen());
-		Do("tap UI_PopUpBox.OnClick_Yes", "wait 0.5");
+		Do("tap btn_yes", "wait 0.5");
 		Assert.Equal(15000 - car.price, GameData.userData.cash);
 		Assert.True(GameData.CheckOwnCar(1));
 		Assert.Equal(1, GameData.userData.curIDCar);
-		Do("tap UI_PopUpBox.OnClick_OK", "tap UI_GarageControl.OnClick_Back", "wait 0.1");
+		Do("tap btn_ok", "tap btn_back", "wait 0.1");
 		Assert.NotNull(MainCar.transform.Find("CarBody_main_1"));
 		Assert.Equal(car.hp, MainCar.AIControl.HpMax);
 	}
@@ -342,10 +342,10 @@ public class JobTests : GameTest
 		ToMenu();
 		ChallengeInfo info = Find<ChallengeControl>().list_Challenge.First(c => c.type == ChallengeType.PASS_CHECKPOINT);
 		GameData.userData.Challenge_Get(ChallengeType.PASS_CHECKPOINT).count = info.level_list[0].amount;
-		Do("tap UI_MainMenu.OnClick_Challenge");
+		Do("tap btn_challenge");
 		UI_Challenge_Item row = UnityEngine.Object.FindObjectsOfType<UI_Challenge_Item>().First(r => r.txt_des.text == string.Format(info.des, info.level_list[0].amount));
 		Assert.True(row.btn_claim.interactable);
-		row.OnClick_Claim();
+		Claim(row);
 		Assert.Equal(15000 + info.level_list[0].reward_list[0].amount, GameData.userData.cash);
 		Assert.Equal(1, GameData.userData.Challenge_Get(ChallengeType.PASS_CHECKPOINT).level);
 		Assert.False(row.btn_claim.interactable);
@@ -372,11 +372,11 @@ public class JobTests : GameTest
 		int yes = 0;
 		Find<UI_Manager>().Show_PopUp_YESNO("TITLE", "QUESTION", () => yes++);
 		Assert.Contains("text: QUESTION", Screen());
-		Do("tap UI_PopUpBox.OnClick_Yes");
+		Do("tap btn_yes");
 		Assert.Equal(1, yes);
 		UI_Manager.Show_PopUp_OK_With_Item_Amount("GIFT", new[] { new Item_Amount { type = ItemType.CASH, amount = 500 } });
 		Assert.Contains("500", Screen());
-		Do("tap UI_PopUpBox.OnClick_OK");
+		Do("tap btn_ok");
 		for (int i = 0; i < 4; i++)
 		{
 			UI_Manager.Show_Notify("NOTICE " + i);

@@ -168,9 +168,9 @@ public class RuleTests : GameTest
 		ChallengeInfo cops = Challenge(ChallengeType.HIT_POLICE);
 		ChallengeDataUser data = GameData.userData.Challenge_Get(cops.type);
 		data.count = cops.level_list[0].amount + 1;
-		Do("tap UI_MainMenu.OnClick_Challenge");
+		Do("tap btn_challenge");
 		UI_Challenge_Item row = UnityEngine.Object.FindObjectsOfType<UI_Challenge_Item>().First(r => r.txt_des.text == string.Format(cops.des, cops.level_list[0].amount));
-		row.OnClick_Claim();
+		Claim(row);
 		Assert.Equal(1, data.level);
 		Assert.False(data.isClaim);
 		Assert.Equal(15000 + cops.level_list[0].reward_list[0].amount, GameData.userData.cash);
@@ -181,7 +181,7 @@ public class RuleTests : GameTest
 		data.level = last;
 		data.count = cops.level_list[last].amount + 1;
 		row.Init(cops);
-		row.OnClick_Claim();
+		Claim(row);
 		Assert.Equal(last, data.level);
 		Assert.True(data.isClaim);
 		Assert.True(row.img_claimed.gameObject.activeSelf);
