@@ -210,6 +210,7 @@ public static class Scenes
 			prop.AddComponent<Prop>().fracturedPrefab = fractured;
 		}
 		GameObject water = Ui.Go("Water", t, 225f, 0f, 0f);
+		water.layer = 4;
 		Trigger(water, new Vector3(30f, 4f, 80f));
 		water.AddComponent<Water>();
 	}

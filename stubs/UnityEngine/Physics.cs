@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: plain physics (bodies integrated over flat ground at y = 0, overlapping boxes as contacts and triggers); raycasts find nothing.
+// Stand-in for the Unity engine: plain physics (bodies integrated over flat ground at y = 0, none within triggers on the Water layer, overlapping boxes as contacts and triggers); raycasts find nothing.
 using System;
 using System.Collections.Generic;
 
@@ -8,6 +8,7 @@ public static class Physics
 {
 	public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 	static Dictionary<long, Collider[]> touching = new Dictionary<long, Collider[]>();
+	static Bounds[] water = new Bounds[0];
 
 	public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = -5) => false;
 
@@ -17,7 +18,10 @@ public static class Physics
 		return false;
 	}
 
-	internal static void Reset() { touching.Clear(); }
+	internal static void Reset() { touching.Clear(); water = new Bounds[0]; }
+
+	/// <summary>No ground at p: within the x/z of a trigger on the Water layer (4) as of the last step, and not above its top.</summary>
+	internal static bool OverWater(Vector3 p) => Array.Exists(water, w => p.x >= w.min.x && p.x <= w.max.x && p.z >= w.min.z && p.z <= w.max.z && p.y <= w.max.y);
 
 	static bool Dynamic(Rigidbody rb) => rb != null && !rb.isKinematic;
 	static GameObject Body(Collider c) => c.attachedRigidbody?.gameObject ?? c.transform.root.gameObject;
@@ -26,7 +30,7 @@ public static class Physics
 	/// <summary>
 	/// One fixed step: bodies move; then every pair of enabled colliders of different roots whose
 	/// bounds overlap (non-triggers within a 0.05 skin) is a contact: triggers send Enter/Stay/Exit,
-	/// others OnCollisionEnter/Exit to both bodies. Wheels take no part.
+	/// others OnCollisionEnter/Exit to both bodies. Wheels take no part. Water-layer triggers are kept for OverWater.
 	/// </summary>
 	internal static void Step(float dt)
 	{
@@ -40,6 +44,7 @@ public static class Physics
 				else if (c is Collider && ((Collider)c).enabled && !(c is WheelCollider)) cols.Add((Collider)c);
 			}
 		}
+		water = cols.FindAll(c => c.isTrigger && c.gameObject.layer == 4).ConvertAll(c => c.bounds).ToArray();
 		int n = cols.Count;
 		Bounds[] b = cols.ConvertAll(c => c.bounds).ToArray();
 		Rigidbody[] rbs = cols.ConvertAll(c => c.attachedRigidbody).ToArray();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: a plain rigid body (forces gathered and applied each fixed step, gravity, drag, ground at y = 0, tyre grip).
+// Stand-in for the Unity engine: a plain rigid body (forces gathered and applied each fixed step, gravity, drag, ground at y = 0 save within water, whose sides hold a body below ground, tyre grip).
 using System;
 using System.Linq;
 
@@ -47,7 +47,13 @@ public sealed class Rigidbody : Component
 			if (angularVelocity.y == 0f) angularVelocity.y = 1E-05f;
 		}
 		Vector3 p = t.position + velocity * dt;
-		if (p.y < 0f)
+		// Below ground a body is in water, whose sides hold it.
+		if (t.position.y < 0f && !Physics.OverWater(p))
+		{
+			p = new Vector3(t.position.x, p.y, t.position.z);
+			velocity = new Vector3(0f, velocity.y, 0f);
+		}
+		if (p.y < 0f && !Physics.OverWater(p))
 		{
 			p.y = 0f;
 			if (velocity.y < 0f) velocity.y = 0f;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: a wheel; it touches the flat ground when its centre is within radius + 0.1 of y = 0. Wheels take no part in contacts.
+// Stand-in for the Unity engine: a wheel; it touches the flat ground when its centre is within radius + 0.1 of y = 0 and it is not within water. Wheels take no part in contacts.
 namespace UnityEngine;
 
 public sealed class WheelCollider : Collider
@@ -11,6 +11,6 @@ public sealed class WheelCollider : Collider
 	{
 		Vector3 p = transform.position;
 		hit = new WheelHit { point = new Vector3(p.x, 0f, p.z), normal = Vector3.up, collider = this };
-		return enabled && p.y <= radius + 0.1f;
+		return enabled && Mathf.Abs(p.y) <= radius + 0.1f && !Physics.OverWater(p);
 	}
 }

@@ -251,6 +251,8 @@ public class JobTests : GameTest
 		Do("wait 0.1");
 		Assert.True(MainCar.IsDie());
 		Assert.True(MainCar.carController.isDieBySinking);
+		Do("wait 1");
+		Assert.True(MainCar.transform.position.y < 0f);
 		Do("wait 6");
 		Assert.NotNull(Menu(UI.EndGame));
 	}
