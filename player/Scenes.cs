@@ -47,7 +47,7 @@ public static class Scenes
 		Clock();
 
 		Ui.Add<SoundManager>("SoundManager");
-		Ui.Add<PrefabGame>("PrefabGame").color_die = new Color(0.15f, 0.15f, 0.15f, 1f);
+		Ui.Add<PrefabGame>("PrefabGame");
 		ResourceManager res = Data(Ui.Add<ResourceManager>("ResourceManager"));
 		res.pf_item_amount = Resources.Load<GameObject>("UI_An_Item");
 		Data(Ui.Add<ChallengeControl>("ChallengeControl"));

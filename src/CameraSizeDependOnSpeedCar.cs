@@ -29,15 +29,7 @@ public class CameraSizeDependOnSpeedCar : MonoObjectGame
 		{
 			return;
 		}
-		if (cam == null)
-		{
-			cam = GetComponentInChildren<Camera>();
-		}
 		CarUserControl car = SingletonMono<MapControl>.Instance.mainChar;
-		if (cam == null || car == null || car.rigidBody == null)
-		{
-			return;
-		}
 		float size = Mathf.Lerp(minSize, maxSize, car.rigidBody.velocity.magnitude / maxSpeed);
 		cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, size, Mathf.Min(1f, Time.deltaTime * zoomRate));
 	}

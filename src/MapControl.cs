@@ -24,10 +24,6 @@ public class MapControl : SingletonMono<MapControl>
 
 	public override void UpdateGame()
 	{
-		if (mainChar == null)
-		{
-			return;
-		}
 		mainChar.UpdateGame();
 		npcManager.UpdateGame();
 		if (GamePlay.IsStatePlay())
@@ -47,10 +43,6 @@ public class MapControl : SingletonMono<MapControl>
 
 	public override void FixedUpdateGame()
 	{
-		if (mainChar == null)
-		{
-			return;
-		}
 		mainChar.FixedUpdateGame();
 		npcManager.FixedUpdateGame();
 		if (GamePlay.IsStatePlay())
@@ -65,10 +57,6 @@ public class MapControl : SingletonMono<MapControl>
 
 	public override void LateUpdateGame()
 	{
-		if (mainChar == null)
-		{
-			return;
-		}
 		mainChar.LateUpdateGame();
 		npcManager.LateUpdateGame();
 		if (GamePlay.IsStatePlay())

@@ -66,11 +66,7 @@ public static class MyUtils
 	/// </summary>
 	public static void SmoothSlowMotion(float scale, float timeIn, float timeHold, float timeOut)
 	{
-		GamePlay host = SingletonMono<GamePlay>.Instance;
-		if (host != null)
-		{
-			host.StartCoroutine(DoSlowMotion(++slowMotionId, scale, timeIn, timeHold, timeOut));
-		}
+		SingletonMono<GamePlay>.Instance.StartCoroutine(DoSlowMotion(++slowMotionId, scale, timeIn, timeHold, timeOut));
 	}
 
 	private static IEnumerator DoSlowMotion(int id, float scale, float timeIn, float timeHold, float timeOut)
@@ -120,12 +116,7 @@ public static class MyUtils
 	/// </summary>
 	public static Vector2 WorldToScreen(Vector3 world, RectTransform canvas)
 	{
-		Camera cam = Camera.main;
-		if (cam == null)
-		{
-			return Vector2.zero;
-		}
-		Vector3 vp = cam.WorldToViewportPoint(world);
+		Vector3 vp = Camera.main.WorldToViewportPoint(world);
 		Vector2 size = canvas.sizeDelta;
 		return new Vector2((vp.x - 0.5f) * size.x, (vp.y - 0.5f) * size.y);
 	}

@@ -16,13 +16,13 @@ public class PrefabGame : SingletonMono<PrefabGame>
 		PrefabGame self = Instance;
 		GameObject go = null;
 		List<GameObject> list;
-		if (self != null && self.pool.TryGetValue(name, out list))
+		if (self.pool.TryGetValue(name, out list))
 		{
 			while (go == null && list.Count > 0)
 			{
 				go = list[list.Count - 1];
 				list.RemoveAt(list.Count - 1);
-				if (go != null && go.activeSelf)
+				if (go.activeSelf)
 				{
 					go = null;
 				}
@@ -30,13 +30,7 @@ public class PrefabGame : SingletonMono<PrefabGame>
 		}
 		if (go == null)
 		{
-			Object res = Resources.Load(name);
-			if (res == null)
-			{
-				Debug.LogError("PrefabGame: no resource " + name);
-				return null;
-			}
-			go = Object.Instantiate(res) as GameObject;
+			go = Object.Instantiate(Resources.Load(name)) as GameObject;
 			go.name = name;
 		}
 		go.transform.SetParent(parent, false);
@@ -46,16 +40,8 @@ public class PrefabGame : SingletonMono<PrefabGame>
 
 	public static void PushBackPool(GameObject go, string name)
 	{
-		if (go == null)
-		{
-			return;
-		}
 		go.SetActive(false);
 		PrefabGame self = Instance;
-		if (self == null)
-		{
-			return;
-		}
 		go.transform.SetParent(self.transform, false);
 		List<GameObject> list;
 		if (!self.pool.TryGetValue(name, out list))

@@ -89,41 +89,32 @@ public class SoundManager : SingletonMono<SoundManager>
 	public static void PlayMusic_Menu(bool b)
 	{
 		SoundManager s = Instance;
-		if (s != null)
-		{
-			s.isMenuMusic = b;
-			s.RefreshMusic();
-		}
+		s.isMenuMusic = b;
+		s.RefreshMusic();
 	}
 
 	public static void PlayMusic_Action(bool b)
 	{
 		SoundManager s = Instance;
-		if (s != null)
-		{
-			s.isActionMusic = b;
-			s.isActionPaused = false;
-			s.RefreshMusic();
-		}
+		s.isActionMusic = b;
+		s.isActionPaused = false;
+		s.RefreshMusic();
 	}
 
 	public static void Pause_MBG_Action()
 	{
 		SoundManager s = Instance;
-		if (s != null)
+		s.isActionPaused = true;
+		if (s.src_action != null)
 		{
-			s.isActionPaused = true;
-			if (s.src_action != null)
-			{
-				s.src_action.Pause();
-			}
+			s.src_action.Pause();
 		}
 	}
 
 	public static void Resume_MBG_Action()
 	{
 		SoundManager s = Instance;
-		if (s != null && s.isActionPaused)
+		if (s.isActionPaused)
 		{
 			s.isActionPaused = false;
 			if (s.src_action != null && s.isActionMusic && s.isMusicOn)
@@ -163,7 +154,7 @@ public class SoundManager : SingletonMono<SoundManager>
 		SoundManager s = Instance;
 		foreach (AudioSource a in Object.FindObjectsOfType<AudioSource>())
 		{
-			if (s == null || (a != s.src_menu && a != s.src_action && a != s.src_ui))
+			if (a != s.src_menu && a != s.src_action && a != s.src_ui)
 			{
 				yield return a;
 			}
@@ -203,10 +194,6 @@ public class SoundManager : SingletonMono<SoundManager>
 	public static void Play_Turbo(bool b)
 	{
 		SoundManager s = Instance;
-		if (s == null)
-		{
-			return;
-		}
 		if (b && CanPlaySFX(true))
 		{
 			AudioSource src = s.Source(ref s.src_turbo, true);
@@ -227,7 +214,7 @@ public class SoundManager : SingletonMono<SoundManager>
 	private static void PlayUI(string name)
 	{
 		SoundManager s = Instance;
-		if (s != null && CanPlaySFX(false))
+		if (CanPlaySFX(false))
 		{
 			s.Source(ref s.src_ui, false).PlayOneShot(s.Clip(name));
 		}
@@ -236,7 +223,7 @@ public class SoundManager : SingletonMono<SoundManager>
 	private static void PlaySFX(string name)
 	{
 		SoundManager s = Instance;
-		if (s != null && CanPlaySFX(true))
+		if (CanPlaySFX(true))
 		{
 			s.Source(ref s.src_sfx, false).PlayOneShot(s.Clip(name));
 		}

@@ -37,7 +37,7 @@ public class WheelControl : MonoBehaviour
 
 	public void StopPlayWheelTrail()
 	{
-		if (wheelTrail != null && !wheelTrail.isStopped)
+		if (!wheelTrail.isStopped)
 		{
 			wheelTrail.Stop();
 		}
@@ -45,10 +45,6 @@ public class WheelControl : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		if (wheel == null || body == null)
-		{
-			return;
-		}
 		WheelHit hit;
 		isGrounded = wheel.GetGroundHit(out hit);
 		Vector3 side = Vector3.Cross(Vector3.up, body.transform.forward).normalized;
@@ -72,10 +68,6 @@ public class WheelControl : MonoBehaviour
 
 	private void Update()
 	{
-		if (wheelTrail == null)
-		{
-			return;
-		}
 		if (isGrounded && Mathf.Abs(sideSpeed) > slideSpeedForTrail)
 		{
 			if (wheelTrail.isStopped)

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The garage's three ways to unlock a car: cash, invitations and a page like.</summary>
+/// <summary>The garage's other ways to unlock a car than cash (Job20): invitations and a page like.</summary>
 public class GarageRuleTests : GameTest
 {
 	/// <summary>From the main menu into the garage, then right to car id.</summary>
@@ -17,25 +17,6 @@ public class GarageRuleTests : GameTest
 		CarInfo car = SingletonMono<ResourceManager>.Instance.GetCar(id);
 		Assert.Contains("text: " + car.name, Screen());
 		return car;
-	}
-
-	[Fact]
-	public void Cash_TooLittleGetsANoticeEnoughAsksThenChargesAndUnlocks()
-	{
-		CarInfo car = ToCar(1);
-		GameData.userData.cash = car.price - 1;
-		Do("tap btn_buy");
-		Assert.Contains("text: NOT ENOUGH MONEY", Screen());
-		Assert.Null(Find<UI_PopUpBox>());
-		GameData.userData.cash = car.price + 100;
-		Do("tap btn_buy");
-		Assert.Contains("text: ARE YOU SURE?", Screen());
-		Assert.Equal(car.price + 100, GameData.userData.cash);
-		Assert.False(GameData.CheckOwnCar(car.id));
-		Do("tap btn_yes", "wait 0.2");
-		Assert.Equal(100, GameData.userData.cash);
-		Assert.True(GameData.CheckOwnCar(car.id));
-		Assert.Contains("text: CONGRATULATION", Screen());
 	}
 
 	[Fact]

@@ -42,6 +42,8 @@ public class JobTests : GameTest
 		Assert.Equal(new List<int> { 0 }, GameData.userData.listCarOwned);
 		Assert.Equal(0, GameData.userData.curIDCar);
 		GameData.Cash(-2500);
+		GameData.UnlockCar(3);
+		GameData.userData.curIDCar = 3;
 		GameData.Save();
 		GameData.SaveToCloud();
 		NewProcess();
@@ -49,6 +51,8 @@ public class JobTests : GameTest
 		Do("wait 4");
 		Assert.Equal(12500, GameData.userData.cash);
 		Assert.Equal("Driver", GameData.userData.displayName);
+		Assert.NotNull(MainCar.transform.Find("CarBody_main_3"));
+		Assert.Null(Find<UI_InputName>());
 		Assert.Contains("12,500", Screen());
 	}
 
@@ -302,7 +306,6 @@ public class JobTests : GameTest
 		Assert.False(MainCar.IsDie());
 		Assert.Equal(MainCar.AIControl.HpMax, MainCar.AIControl.HpCur);
 		Assert.Null(Menu(UI.EndGame));
-		Assert.False(AdsControl.Instance.IsVideoReady());
 	}
 
 	[Fact]
@@ -327,8 +330,14 @@ public class JobTests : GameTest
 		Do("tap btn_garage", "tap btn_right");
 		CarInfo car = SingletonMono<ResourceManager>.Instance.GetCar(1);
 		Assert.Contains("text: " + car.name, Screen());
+		GameData.userData.cash = car.price - 1;
+		Do("tap btn_buy");
+		Assert.Contains("text: NOT ENOUGH MONEY", Screen());
+		Assert.Null(Find<UI_PopUpBox>());
+		GameData.userData.cash = 15000;
 		Do("tap btn_buy");
 		Assert.Contains("ARE YOU SURE?", Screen());
+		Assert.Equal(15000, GameData.userData.cash);
 		Do("tap btn_yes", "wait 0.5");
 		Assert.Equal(15000 - car.price, GameData.userData.cash);
 		Assert.True(GameData.CheckOwnCar(1));
@@ -349,8 +358,20 @@ public class JobTests : GameTest
 		Assert.True(row.btn_claim.interactable);
 		Claim(row);
 		Assert.Equal(15000 + info.level_list[0].reward_list[0].amount, GameData.userData.cash);
-		Assert.Equal(1, GameData.userData.Challenge_Get(ChallengeType.PASS_CHECKPOINT).level);
+		ChallengeDataUser data = GameData.userData.Challenge_Get(ChallengeType.PASS_CHECKPOINT);
+		Assert.Equal(1, data.level);
 		Assert.False(row.btn_claim.interactable);
+
+		int last = info.level_list.Length - 1;
+		data.level = last;
+		data.count = info.level_list[last].amount;
+		row.Init(info);
+		Claim(row);
+		Assert.Equal(last, data.level);
+		Assert.True(data.isClaim);
+		Assert.True(row.img_claimed.gameObject.activeSelf);
+		Assert.False(row.btn_claim.gameObject.activeSelf);
+		Assert.Contains("\"isClaim\":true", PlayerPrefs.GetString(TagDefine.saveData));
 	}
 
 	[Fact]

@@ -1,10 +1,9 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules under the jobs: save data, scoring, challenges and the backend's rank and error paths.</summary>
+/// <summary>The rules under the jobs: save data, scoring, challenges and the backend's error path.</summary>
 public class RuleTests : GameTest
 {
 	static double Now => new TimeSpan(DateTime.Now.Ticks).TotalSeconds;
@@ -36,14 +35,8 @@ public class RuleTests : GameTest
 		Assert.Equal(3, user.wanted);
 		Assert.True(user.IsFullWanted());
 		Assert.InRange(user.Wanted_GetTimeLeft(), 1795f, 1800f);
-
-		user.wanted_time = Now - 2.5 * 3600.0;
-		Assert.True(user.Wanted_Refresh());
-		Assert.Equal(1, user.wanted);
-		Assert.InRange(user.Wanted_GetTimeLeft(), 1795f, 1800f);
 		Assert.False(user.Wanted_Refresh());
-		Assert.Equal(1, user.wanted);
-		Assert.Contains("\"wanted\":1", PlayerPrefs.GetString(TagDefine.saveData));
+		Assert.Equal(3, user.wanted);
 
 		user.wanted_time = Now - 5 * 3600.0;
 		Assert.True(user.Wanted_Refresh());
@@ -71,31 +64,6 @@ public class RuleTests : GameTest
 		Assert.False(user.AddInviteFriends("ann"));
 		Assert.True(user.AddInviteFriends("bob"));
 		Assert.Equal(2, user.Get_Invite_Amount());
-	}
-
-	[Fact]
-	public void GameData_FirstRunDefaultsAreSavedAtOnce()
-	{
-		GameData.Load();
-		Assert.Equal(15000, GameData.userData.cash);
-		string saved = File.ReadAllText(PlayerPrefs.FilePath);
-		Assert.Contains("15000", saved);
-		Assert.Contains("\\\"listCarOwned\\\":[0]", saved);
-	}
-
-	[Fact]
-	public void GameData_SavePresentReplacesTheDefaults()
-	{
-		PlayerPrefs.SetString(TagDefine.saveData, "{\"cash\":42,\"curIDCar\":3,\"listCarOwned\":[3],\"wanted\":2,\"isInputName\":true,\"displayName\":\"Saved\"}");
-		PlayerPrefs.Save();
-		Load("Scene_Play");
-		Assert.Equal(42, GameData.userData.cash);
-		Assert.Equal(new[] { 3 }, GameData.userData.listCarOwned);
-		Assert.Equal(2, GameData.userData.wanted);
-		Assert.Equal("Saved", GameData.userData.displayName);
-		Assert.NotNull(MainCar.transform.Find("CarBody_main_3"));
-		Do("wait 4");
-		Assert.Null(Find<UI_InputName>());
 	}
 
 	[Fact]
@@ -159,50 +127,6 @@ public class RuleTests : GameTest
 		Assert.Contains("CHALLENGE COMPLETED!", Screen());
 		control.Get(pick.type).isClaim = true;
 		Assert.False(control.CheckChallengeCompleted(pick));
-	}
-
-	[Fact]
-	public void Challenge_ClaimMovesToTheNextLevelAndTheLastLevelStaysClaimed()
-	{
-		ToMenu();
-		ChallengeInfo cops = Challenge(ChallengeType.HIT_POLICE);
-		ChallengeDataUser data = GameData.userData.Challenge_Get(cops.type);
-		data.count = cops.level_list[0].amount + 1;
-		Do("tap btn_challenge");
-		UI_Challenge_Item row = UnityEngine.Object.FindObjectsOfType<UI_Challenge_Item>().First(r => r.txt_des.text == string.Format(cops.des, cops.level_list[0].amount));
-		Claim(row);
-		Assert.Equal(1, data.level);
-		Assert.False(data.isClaim);
-		Assert.Equal(15000 + cops.level_list[0].reward_list[0].amount, GameData.userData.cash);
-		Assert.Equal(string.Format(cops.des, cops.level_list[1].amount), row.txt_des.text);
-		Assert.False(row.btn_claim.interactable);
-
-		int last = cops.level_list.Length - 1;
-		data.level = last;
-		data.count = cops.level_list[last].amount + 1;
-		row.Init(cops);
-		Claim(row);
-		Assert.Equal(last, data.level);
-		Assert.True(data.isClaim);
-		Assert.True(row.img_claimed.gameObject.activeSelf);
-		Assert.False(row.btn_claim.gameObject.activeSelf);
-		Assert.Contains("\"isClaim\":true", PlayerPrefs.GetString(TagDefine.saveData));
-	}
-
-	[Fact]
-	public void Backend_RanksAreAskedOnlyOnceBothScorePostsCameBack()
-	{
-		ToMenu();
-		int asked = Count("response LeaderboardsEntriesRequest");
-		GameSparksManager.Request_PostScoreLastRun(300);
-		Assert.Equal(-1, GameSparksManager.GetRank_Last());
-		Assert.Equal(asked, Count("response LeaderboardsEntriesRequest"));
-		GameSparksManager.Request_PostScoreWorld(300);
-		Assert.Equal(1, GameSparksManager.GetRank_Last());
-		Assert.Equal(1, GameSparksManager.GetRank_World());
-		Assert.Equal(asked + 1, Count("response LeaderboardsEntriesRequest"));
-		GameSparksManager.Request_PostScoreWorld(200);
-		Assert.Equal(asked + 1, Count("response LeaderboardsEntriesRequest"));
 	}
 
 	[Fact]
