@@ -25,8 +25,6 @@ namespace SimpleJSON
 			}
 		}
 
-		public int Count { get { return token is JContainer ? ((JContainer)token).Count : 0; } }
-
 		public string Value
 		{
 			get
@@ -50,17 +48,6 @@ namespace SimpleJSON
 		}
 
 		public int AsInt { get { return (int)Number; } }
-
-		public float AsFloat { get { return (float)Number; } }
-
-		public bool AsBool
-		{
-			get
-			{
-				bool result;
-				return bool.TryParse(Value, out result) ? result : Number != 0;
-			}
-		}
 
 		public override string ToString()
 		{

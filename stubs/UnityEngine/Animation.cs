@@ -12,8 +12,6 @@ public sealed class Animation : Behaviour
 	[NonSerialized] int next;
 	[NonSerialized] int plays;
 
-	public bool isPlaying => current != null;
-
 	public bool Play()
 	{
 		if (clip == null || !isActiveAndEnabled) return false;

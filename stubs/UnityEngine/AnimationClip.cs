@@ -6,7 +6,6 @@ namespace UnityEngine;
 public sealed class AnimationClip : Object
 {
 	public float length = 1f;
-	public bool legacy = true;
 	List<AnimationEvent> list = new List<AnimationEvent>();
 
 	public AnimationEvent[] events => list.ToArray();

@@ -8,5 +8,4 @@ public sealed class AnimationEvent
 	public string stringParameter;
 	public float floatParameter;
 	public int intParameter;
-	public Object objectReferenceParameter;
 }

@@ -16,11 +16,5 @@ public sealed class Animator : Behaviour
 	}
 
 	public void SetInteger(int id, int value) { values[id] = value; }
-	public void SetInteger(string name, int value) { values[StringToHash(name)] = value; }
-	public void SetFloat(int id, float value) { values[id] = value; }
-	public void SetFloat(string name, float value) { values[StringToHash(name)] = value; }
-	public void SetBool(int id, bool value) { values[id] = value; }
-	public void SetBool(string name, bool value) { values[StringToHash(name)] = value; }
 	public void SetTrigger(int id) { values[id] = true; }
-	public void SetTrigger(string name) { values[StringToHash(name)] = true; }
 }

@@ -8,7 +8,6 @@ public struct Bounds
 
 	public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 
-	public Vector3 size => extents * 2f;
 	public Vector3 min => center - extents;
 	public Vector3 max => center + extents;
 

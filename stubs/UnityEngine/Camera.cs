@@ -30,10 +30,4 @@ public sealed class Camera : Behaviour
 		return new Vector3(0.5f + Vector3.Dot(d, t.right) / (2f * orthographicSize * aspect),
 			0.5f + Vector3.Dot(d, t.up) / (2f * orthographicSize), Vector3.Dot(d, t.forward));
 	}
-
-	public Vector3 WorldToScreenPoint(Vector3 position)
-	{
-		Vector3 v = WorldToViewportPoint(position);
-		return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: the base of everything attached to a GameObject.
-using System;
-
 namespace UnityEngine;
 
 public class Component : Object
@@ -12,15 +10,12 @@ public class Component : Object
 	public string tag { get => go.tag; set => go.tag = value; }
 	public override string name { get => go.name; set => go.name = value; }
 
-	public bool CompareTag(string t) => go.tag == t;
 	public T GetComponent<T>() => go.GetComponent<T>();
-	public Component GetComponent(Type t) => go.GetComponent(t);
 	public T[] GetComponents<T>() => go.GetComponents<T>();
 	public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 	public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 	public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
 	public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
-	public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
 
 	/// <summary>Its object became live (active in hierarchy, Awake not deferred) or stopped being so.</summary>
 	internal virtual void Activated() { }

@@ -4,6 +4,4 @@ namespace UnityEngine;
 public struct ContactPoint
 {
 	public Vector3 point;
-	public Collider thisCollider;
-	public Collider otherCollider;
 }

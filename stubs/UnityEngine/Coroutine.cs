@@ -8,7 +8,6 @@ namespace UnityEngine;
 public sealed class Coroutine : YieldInstruction
 {
 	internal readonly MonoBehaviour owner;
-	internal readonly IEnumerator root;
 	readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 	internal bool done;
 	int resumeFrame;
@@ -19,7 +18,6 @@ public sealed class Coroutine : YieldInstruction
 	internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 	{
 		this.owner = owner;
-		root = routine;
 		stack.Push(routine);
 	}
 

@@ -22,14 +22,7 @@ public sealed class GameObject : Object
 	/// <summary>Host API: counter value stamped each time this object became active in hierarchy.</summary>
 	public int activationOrder { get; internal set; }
 
-	public GameObject() : this("New Game Object") { }
-
 	public GameObject(string name) : this(name, true) { }
-
-	public GameObject(string name, params Type[] components) : this(name, true)
-	{
-		foreach (Type t in components) AddComponent(t);
-	}
 
 	internal GameObject(string name, bool register)
 	{
@@ -57,7 +50,6 @@ public sealed class GameObject : Object
 		PlayerLoop.Refresh(this);
 	}
 
-	public bool CompareTag(string t) => tag == t;
 	public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
 	public Component AddComponent(Type t)
@@ -98,7 +90,6 @@ public sealed class GameObject : Object
 	}
 
 	public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-	public Component GetComponent(Type t) => components.FirstOrDefault(t.IsInstanceOfType);
 	public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 	public T GetComponentInChildren<T>(bool includeInactive = false) => Tree(includeInactive).OfType<T>().FirstOrDefault();
 	public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).OfType<T>().ToArray();
@@ -135,6 +126,4 @@ public sealed class GameObject : Object
 		}
 		if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 	}
-
-	public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 }

@@ -15,9 +15,7 @@ public static class Input
 	public static void PressKey(KeyCode key) { pressed.Add(key); }
 
 	public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0f;
-	public static float GetAxisRaw(string name) => GetAxis(name);
 	public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-	public static bool GetKey(KeyCode key) => down.Contains(key);
 
 	internal static void BeginFrame() { down = pressed; pressed = new HashSet<KeyCode>(); }
 	internal static void EndFrame() { down.Clear(); }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: a material's named colours ("_Color" is .color).
+// Stand-in for the Unity engine: a material's named colours (set by name).
 using System.Collections.Generic;
 
 namespace UnityEngine;
@@ -15,15 +15,7 @@ public sealed class Material : Object
 		colors = new Dictionary<string, Color>(source.colors);
 	}
 
-	public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-
 	public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
-
-	public Color GetColor(string propertyName)
-	{
-		Color c;
-		return colors.TryGetValue(propertyName, out c) ? c : Color.black;
-	}
 
 	internal override Object CloneRaw() { return new Material(this); }
 }

@@ -40,14 +40,9 @@ public class MonoBehaviour : Behaviour
 		return co;
 	}
 
-	public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-	public void StopCoroutine(IEnumerator routine) { PlayerLoop.coroutines.ForEach(c => c.done |= c.owner == this && c.root == routine); }
-	public void StopAllCoroutines() { PlayerLoop.coroutines.ForEach(c => c.done |= c.owner == this); }
 
 	/// <summary>Calls the method named after time scaled seconds, in the frame's Invoke phase.</summary>
 	public void Invoke(string methodName, float time) { PlayerLoop.timers.Add((this, methodName, Time.time + time)); }
-	public void CancelInvoke() { CancelInvoke(null); }
-	public void CancelInvoke(string methodName) { PlayerLoop.timers.RemoveAll(t => t.mb == this && (methodName == null || t.method == methodName)); }
 
 	/// <summary>Calls mb's instance method of that name (most derived, any access, none or one parameter); false when it has none.</summary>
 	internal static bool Call(MonoBehaviour mb, string method, object arg)

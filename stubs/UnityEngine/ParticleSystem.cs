@@ -43,7 +43,5 @@ public sealed class ParticleSystem : Component
 		public float constant;
 
 		public MinMaxCurve(float constant) { this.constant = constant; }
-
-		public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
 	}
 }

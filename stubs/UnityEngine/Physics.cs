@@ -10,8 +10,6 @@ public static class Physics
 	static Dictionary<long, Collider[]> touching = new Dictionary<long, Collider[]>();
 	static Bounds[] water = new Bounds[0];
 
-	public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = -5) => false;
-
 	public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = -5)
 	{
 		hitInfo = default(RaycastHit);
@@ -108,7 +106,7 @@ public static class Physics
 		float ix = Dynamic(rx) ? 1f / rx.mass : 0f, iy = Dynamic(ry) ? 1f / ry.mass : 0f;
 		float approach = Vector3.Dot(vx - vy, normal);
 		float impulse = ix + iy > 0f ? Math.Max(0f, -approach) / (ix + iy) : 0f;
-		Collision[] r = { Side(x, y, ry, normal * impulse, vy - vx, (lo + hi) * 0.5f), Side(y, x, rx, normal * -impulse, vx - vy, (lo + hi) * 0.5f) };
+		Collision[] r = { Side(y, ry, normal * impulse, vy - vx, (lo + hi) * 0.5f), Side(x, rx, normal * -impulse, vx - vy, (lo + hi) * 0.5f) };
 		if (dt > 0f && o.x > 0f && o.y > 0f && o.z > 0f)
 		{
 			float depth = Math.Min(o.x, o.z) / (ix + iy);
@@ -120,7 +118,7 @@ public static class Physics
 		return r;
 	}
 
-	static Collision Side(Collider self, Collider other, Rigidbody otherBody, Vector3 impulse, Vector3 relative, Vector3 point)
+	static Collision Side(Collider other, Rigidbody otherBody, Vector3 impulse, Vector3 relative, Vector3 point)
 	{
 		Transform t = otherBody != null ? otherBody.transform : other.transform;
 		return new Collision
@@ -128,10 +126,9 @@ public static class Physics
 			impulse = impulse,
 			relativeVelocity = relative,
 			rigidbody = otherBody,
-			collider = other,
 			transform = t,
 			gameObject = t.gameObject,
-			contacts = new[] { new ContactPoint { point = point, thisCollider = self, otherCollider = other } }
+			contacts = new[] { new ContactPoint { point = point } }
 		};
 	}
 }

@@ -31,13 +31,10 @@ public static class PlayerPrefs
 	}
 
 	public static bool HasKey(string key) => Data.ContainsKey(key);
-	public static void DeleteKey(string key) { Data.Remove(key); }
 	public static void SetString(string key, string value) { Data[key] = value ?? ""; }
 	public static void SetInt(string key, int value) { Data[key] = value; }
-	public static void SetFloat(string key, float value) { Data[key] = value; }
 	public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
 	public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-	public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
 	static T Get<T>(string key, T defaultValue) => Data.TryGetValue(key, out object v) && v is T ? (T)v : defaultValue;
 
 	public static void Save()

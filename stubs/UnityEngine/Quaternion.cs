@@ -68,26 +68,11 @@ public struct Quaternion
 
 	public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
-	public static float Angle(Quaternion a, Quaternion b)
-	{
-		float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-		return d > 0.999999f ? 0f : (float)(Math.Acos(d) * 360.0 / Math.PI);
-	}
-
 	/// <summary>Facing forward with no roll (the up given is taken as world up).</summary>
 	public static Quaternion LookRotation(Vector3 forward, Vector3 up = default(Vector3))
 	{
 		Vector3 f = forward.normalized;
 		return f == Vector3.zero ? identity : Euler((float)(-Math.Asin(f.y) * 180.0 / Math.PI), (float)(Math.Atan2(f.x, f.z) * 180.0 / Math.PI), 0f);
-	}
-
-	public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => Slerp(a, b, t);
-
-	public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-	{
-		Quaternion r = Inverse(a) * b;
-		float angle = Angle(a, b) * (r.w < 0f ? -1f : 1f);
-		return angle == 0f ? b : a * AngleAxis(angle * Mathf.Clamp01(t), new Vector3(r.x, r.y, r.z));
 	}
 
 	public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

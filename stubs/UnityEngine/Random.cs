@@ -10,5 +10,4 @@ public static class Random
 	/// <summary>Integers: max excluded. Floats: both ends included.</summary>
 	public static int Range(int min, int max) => max > min ? min + rng.Next(max - min) : min;
 	public static float Range(float min, float max) => min + (max - min) * (float)rng.NextDouble();
-	public static float value => (float)rng.NextDouble();
 }

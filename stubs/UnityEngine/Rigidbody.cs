@@ -19,8 +19,6 @@ public sealed class Rigidbody : Component
 	[NonSerialized] readonly Vector3[] push = new Vector3[6], turn = new Vector3[6];
 
 	public float mass { get => m; set => m = Math.Max(1E-07f, value); }
-	public Vector3 position { get => transform.position; set => transform.position = value; }
-	public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
 	public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) { push[(int)mode] += f; }
 

@@ -1,8 +1,7 @@
-// Stand-in for the Unity engine: a sprite renderer (sprite and tint).
+// Stand-in for the Unity engine: a sprite renderer (its tint).
 namespace UnityEngine;
 
 public sealed class SpriteRenderer : Renderer
 {
-	public Sprite sprite;
 	public Color color = Color.white;
 }

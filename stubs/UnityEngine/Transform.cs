@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine: position, rotation and scale in a parent/children hierarchy.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
 	internal Vector3 lp;
 	internal Quaternion lr = Quaternion.identity;
@@ -30,7 +29,6 @@ public class Transform : Component, IEnumerable
 	public Transform root => par == null ? this : par.root;
 	public int childCount => kids.Count;
 	public Transform GetChild(int index) => kids[index];
-	public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
 
 	public Vector3 TransformPoint(Vector3 p)
 	{
@@ -45,8 +43,6 @@ public class Transform : Component, IEnumerable
 	}
 
 	static Vector3 Inv(Vector3 s) => new Vector3(s.x != 0f ? 1f / s.x : 0f, s.y != 0f ? 1f / s.y : 0f, s.z != 0f ? 1f / s.z : 0f);
-
-	public void SetParent(Transform p) { SetParent(p, true); }
 
 	public void SetParent(Transform p, bool worldPositionStays)
 	{

@@ -10,21 +10,16 @@ public struct Vector3
 	public float z;
 
 	public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-	public Vector3(float x, float y) : this(x, y, 0f) { }
 
 	public static Vector3 zero => new Vector3(0f, 0f, 0f);
 	public static Vector3 one => new Vector3(1f, 1f, 1f);
 	public static Vector3 up => new Vector3(0f, 1f, 0f);
-	public static Vector3 down => new Vector3(0f, -1f, 0f);
-	public static Vector3 left => new Vector3(-1f, 0f, 0f);
-	public static Vector3 back => new Vector3(0f, 0f, -1f);
 	public static Vector3 right => new Vector3(1f, 0f, 0f);
 	public static Vector3 forward => new Vector3(0f, 0f, 1f);
 
 	public float sqrMagnitude => x * x + y * y + z * z;
 	public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 	public Vector3 normalized => Normalize(this);
-	public void Normalize() { this = Normalize(this); }
 
 	public static Vector3 Normalize(Vector3 v) => v.magnitude > 1E-05f ? v / v.magnitude : zero;
 	public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
@@ -32,8 +27,6 @@ public struct Vector3
 	public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 	public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-	public static Vector3 Project(Vector3 v, Vector3 n) => Dot(n, n) < 1E-15f ? zero : n * (Dot(v, n) / Dot(n, n));
-	public static Vector3 ProjectOnPlane(Vector3 v, Vector3 n) => v - Project(v, n);
 
 	public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
 	{

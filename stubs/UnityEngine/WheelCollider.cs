@@ -10,7 +10,7 @@ public sealed class WheelCollider : Collider
 	public bool GetGroundHit(out WheelHit hit)
 	{
 		Vector3 p = transform.position;
-		hit = new WheelHit { point = new Vector3(p.x, 0f, p.z), normal = Vector3.up, collider = this };
+		hit = default(WheelHit);
 		return enabled && Mathf.Abs(p.y) <= radius + 0.1f && !Physics.OverWater(p);
 	}
 }

@@ -14,7 +14,6 @@ public sealed class NavMeshAgent : Behaviour
 
 	public bool isOnNavMesh => isActiveAndEnabled;
 	public bool hasPath => path && isOnNavMesh;
-	public Vector3 destination { get => target; set => SetDestination(value); }
 	public float remainingDistance => path ? Flat(target - nextPosition).magnitude : 0f;
 
 	/// <summary>When false the agent moves only its own nextPosition, not the transform.</summary>

@@ -1,16 +1,9 @@
-// Stand-in for the Unity engine: a UI text field; focused once selected or activated while active.
-using System;
-
+// Stand-in for the Unity engine: a UI text field (its text; activating it does nothing here).
 namespace UnityEngine.UI;
 
 public class InputField : Selectable
 {
 	public string text = "";
-	[NonSerialized] bool focused;
 
-	public bool isFocused => focused && isActiveAndEnabled;
-
-	public override void Select() { focused = true; }
-	public void ActivateInputField() { focused = true; }
-	public void DeactivateInputField() { focused = false; }
+	public void ActivateInputField() { }
 }
