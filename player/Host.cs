@@ -60,7 +60,7 @@ public static class Host
 				Hold(args[0], cmd == "hold");
 				return;
 			case "type":
-				InputField field = Last<InputField>(typeof(InputField));
+				InputField field = Last<InputField>();
 				if (field == null)
 				{
 					Console.WriteLine("error: no active input field");
@@ -93,12 +93,12 @@ public static class Host
 	}
 
 	/// <summary>The live component of exactly this type whose object was activated last.</summary>
-	static T Last<T>(Type type) where T : class
+	static T Last<T>() where T : Component
 	{
 		Component best = null;
 		foreach (Component c in UnityEngine.Object.FindObjectsOfType<Component>())
 		{
-			if (c.GetType() == type && (best == null || c.gameObject.activationOrder > best.gameObject.activationOrder))
+			if (c.GetType() == typeof(T) && (best == null || c.gameObject.activationOrder > best.gameObject.activationOrder))
 			{
 				best = c;
 			}
