@@ -52,7 +52,7 @@ public class UI_Challenge_Item : MonoBehaviour
             CarInfo carInfo = ResourceManager.Instance.GetCar(int.Parse(challengeLvl.nameID));
             txt_des.text = string.Format(info.des,carInfo.name);
             
-            if(SingletonMono<ChallengeControl>.Instance.CheckChallengeCompleted(info)){
+            if(SingletonMono<ChallengeControl>.Instance.CheckChallengeCompleted(info) || cdu.isClaim){
                 p = 1;
             }else{
                 p = 0;

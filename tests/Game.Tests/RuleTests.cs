@@ -127,6 +127,18 @@ public class RuleTests : GameTest
 		Assert.Contains("CHALLENGE COMPLETED!", Screen());
 		control.Get(pick.type).isClaim = true;
 		Assert.False(control.CheckChallengeCompleted(pick));
+
+		ChallengeLevel last = pick.level_list[pick.level_list.Length - 1];
+		control.Get(pick.type).level = pick.level_list.Length - 1;
+		control.Get(pick.type).isClaim = false;
+		GameData.UnlockCar(int.Parse(last.nameID));
+		Do("tap btn_challenge");
+		string des = string.Format(pick.des, ResourceManager.Instance.GetCar(int.Parse(last.nameID)).name);
+		UI_Challenge_Item row = UnityEngine.Object.FindObjectsOfType<UI_Challenge_Item>().First(r => r.txt_des.text == des);
+		Claim(row);
+		Assert.True(row.img_claimed.gameObject.activeSelf);
+		Assert.False(row.btn_claim.gameObject.activeSelf);
+		Assert.DoesNotContain("CHALLENGE COMPLETED!", Screen());
 	}
 
 	[Fact]
