@@ -154,7 +154,6 @@ public class CarBaseControl
 				control.carController.SmokeParticle (false);
 				if (HpCur <= 0) {
 					
-					SoundManager.Play_Car_Explosion ();
 					Die ();
 				}
 			} else {

@@ -168,7 +168,7 @@ public class CarController : MonoObjectGame
             }
             else
             {
-                sirenControl.Resume();
+                sirenControl?.Resume();
             }
         }
 

@@ -82,9 +82,9 @@ public class CarNPCManager : MonoObjectGame
             count += 1;
             if (count > 200)
                 return;
-            // The int overload of Random.Range excludes the max, so the last node in AllNodeOnMap
-            // is never picked.
-            int index = UnityEngine.Random.Range(0, SingletonMono<MapControl>.Instance.AllNodeOnMap.Length - 1);
+            // The int overload of Random.Range excludes the max, so any node in AllNodeOnMap can
+            // be picked.
+            int index = UnityEngine.Random.Range(0, SingletonMono<MapControl>.Instance.AllNodeOnMap.Length);
             var curNode = SingletonMono<MapControl>.Instance.AllNodeOnMap[index];
             // Assumes every node has at least one connection; the car is placed at a random point
             // along the edge to the first one.

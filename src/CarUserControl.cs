@@ -346,11 +346,11 @@ public class CarUserControl : MonoObjectGame
 
     public void PlusNitroCooldown(float value)
     {
-        // Lowers the recharge time; if it would drop below 1 s it is set to 2 s instead.
+        // Lowers the recharge time, but not below 1 s.
         this.turbo_cooldown_time_cur -= this.turbo_cooldown_time * value;
         if(this.turbo_cooldown_time_cur < 1f)
         {
-            this.turbo_cooldown_time_cur = 2f;
+            this.turbo_cooldown_time_cur = 1f;
         }
     }
 
@@ -476,9 +476,8 @@ public class CarUserControl : MonoObjectGame
         }
         if (isTurbo_2)
         {
-            // Uses fixedDeltaTime although this runs from UpdateGame, so the drain rate depends on
-            // frame rate.
-            cur_TurboTime -= Time.fixedDeltaTime;
+            // Runs from UpdateGame, so it drains by the frame's time: a full gauge burns in 1 s.
+            cur_TurboTime -= Time.deltaTime;
             if (cur_TurboTime < 0)
             {
                 cur_TurboTime = 0;
@@ -496,7 +495,7 @@ public class CarUserControl : MonoObjectGame
             {
                 // A full refill takes turbo_cooldown_time_cur seconds, e.g. 10 s from empty at
                 // default.
-                cur_TurboTime += Time.fixedDeltaTime / this.turbo_cooldown_time_cur;
+                cur_TurboTime += Time.deltaTime / this.turbo_cooldown_time_cur;
             }
             if (cur_TurboTime > cur_TurboTimeMax)
                 cur_TurboTime = cur_TurboTimeMax;

@@ -57,11 +57,11 @@ public class ChallengeControl : SingletonMono<ChallengeControl>
         // data.level must be a valid index into level_list or this throws.
         ChallengeLevel level = challenge.level_list[levelIndex];
 
-        // Counter challenges complete only when count is strictly above the level amount and the
-        // reward is unclaimed.
+        // Counter challenges complete once count reaches the level amount and the reward is
+        // unclaimed.
         if (challenge.type == ChallengeType.Beat_Cop_Car || challenge.type == ChallengeType.Survive_time || challenge.type == ChallengeType.Money_Gain || challenge.type == ChallengeType.Money_Spend)
         {
-            if (count > level.amount && data.isClaim == false)
+            if (count >= level.amount && data.isClaim == false)
             {
                 return true;
 			}

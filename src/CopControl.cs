@@ -112,12 +112,12 @@ public class CopControl : CarBaseControl
 			}
 			else
 			{
-				// timeMoveBackWard is never reset here, so after the first reverse each later
-				// reverse lasts only one step.
+				// Each reverse lasts 1 s; the timer restarts for the next one.
 				this.timeMoveBackWard += Time.deltaTime;
 				if (this.timeMoveBackWard > 1.0f)
 				{
 					this.moveBackWard = false;
+					this.timeMoveBackWard = 0;
 				}
 			}
 			if (!moveBackWard)

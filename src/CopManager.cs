@@ -113,9 +113,8 @@ public class CopManager : MonoObjectGame
 			{
 				break;
 			}
-			// The integer Range excludes its upper bound, so the last node in AllNodeOnMap is
-			// never picked.
-			int num2 = UnityEngine.Random.Range(0, SingletonMono<MapControl>.Instance.AllNodeOnMap.Length - 1);
+			// The integer Range excludes its upper bound, so any node in AllNodeOnMap can be picked.
+			int num2 = UnityEngine.Random.Range(0, SingletonMono<MapControl>.Instance.AllNodeOnMap.Length);
 			GizmobCell gizmobCell = SingletonMono<MapControl>.Instance.AllNodeOnMap[num2];
 			// Each node must have at least one connection; the point lies on the segment toward
 			// connectList[0].
@@ -155,14 +154,17 @@ public class CopManager : MonoObjectGame
 	}
 
 	/// <summary>
-	/// Kills every cop through its AI but leaves them in the list; they are removed once they go
-	/// off-screen.
+	/// Kills every living cop through its AI but leaves them in the list; they are removed once
+	/// they go off-screen. Cops already dead are not killed again.
 	/// </summary>
 	public void Destroy_All_Cop()
 	{
 		foreach (CarUserControl item in listCop)
 		{
-			item.AIControl.Die();
+			if (!item.IsDie())
+			{
+				item.AIControl.Die();
+			}
 		}
 	}
 }

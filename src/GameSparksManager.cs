@@ -191,9 +191,9 @@ public class GameSparksManager : SingletonPersistent<GameSparksManager>
 	// ====================================================== //
 
 	public static void Request_changename(string nameTo){
-		new AccountDetailsRequest().Send((response) => {
+		new ChangeUserDetailsRequest().SetDisplayName(nameTo).Send((response) => {
 			if (!response.HasErrors) {
-				Debug.Log("response AccountDetailsRequest succeeded");
+				Debug.Log("response ChangeUserDetailsRequest succeeded");
 				// Marks the name as synced and saves both locally and to the cloud. This keeps
 				// OnLoadFromCloudResponse from sending the request again on the next load.
 				GameData.userData.isInputNameSaveToClould = true;

@@ -41,7 +41,7 @@ public class MainQuest : MonoObjectGame {
 			maxTry--;
 
 			// Prefers a checkpoint from 69 to 250 units away from the player.
-			if (checkPoint != curCheckPoint && (d < 250 && d>69 || maxTry ==0) ) {
+			if (checkPoint != curCheckPoint && (d < 250 && d>69 || maxTry <=0) ) {
 				break;
 			}
 			

@@ -31,7 +31,7 @@ public class UI_Notify : MonoUIMenu
     }
 
     /// <summary>
-    /// Reuses the first inactive item. When all are showing, a new item is instantiated.
+    /// Reuses the first inactive item. When all are showing, a new item is instantiated and pooled.
     /// </summary>
     UI_NotifyItem GetNotifyItem()
     {
@@ -48,6 +48,7 @@ public class UI_Notify : MonoUIMenu
         if (res == null)
         {
             res = CreateNotifyItem();
+            listItem.Add(res);
         }
         return res;
     }

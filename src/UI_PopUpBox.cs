@@ -98,6 +98,7 @@ public class UI_PopUpBox : MonoUIMenu
 
         text_title.text = title;
         text_content.text = des;
+        text_yes.text = yes;
         text_no.text = no;
         this.cb_yes = callback_yes;
         this.cb_no = callback_no;

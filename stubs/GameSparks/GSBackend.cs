@@ -10,7 +10,7 @@ using GameSparks.Api.Messages;
 namespace GameSparks.Core
 {
 	/// <summary>
-	/// State file: {"device": id, "players": {userId: {"device", "userName", "password", "scores": {board: n}, "save"}}}.
+	/// State file: {"device": id, "players": {userId: {"device", "userName", "password", "displayName", "scores": {board: n}, "save"}}}.
 	/// One device per state file; who is signed in is kept per process only.
 	/// </summary>
 	internal static class GSBackend
@@ -81,14 +81,17 @@ namespace GameSparks.Core
 			return found == null ? Error("DETAILS", "UNRECOGNISED") : SignIn(state, found.Name, false);
 		}
 
-		public static JObject AccountDetails()
+		public static JObject ChangeUserDetails(string displayName)
 		{
-			var player = SignedPlayer(Load());
+			var state = Load();
+			var player = SignedPlayer(state);
 			if (player == null)
 			{
 				return Error("authentication", "NOTAUTHORIZED");
 			}
-			return new JObject { ["userId"] = signedUser, ["userName"] = player["userName"], ["displayName"] = player["displayName"] };
+			player["displayName"] = displayName;
+			Save(state);
+			return new JObject();
 		}
 
 		public static JObject LogEvent(string eventKey, JObject attributes)

@@ -83,8 +83,10 @@ public class JobTests : GameTest
 		Do("type Bobby", "tap btn_continue", "wait 0.1");
 		Assert.Null(Find<UI_InputName>());
 		Assert.Contains("\"displayName\":\"Bobby\"", PlayerPrefs.GetString(TagDefine.saveData));
-		Assert.Contains("response AccountDetailsRequest succeeded", log.ToString());
+		Assert.Contains("response ChangeUserDetailsRequest succeeded", log.ToString());
 		Assert.True(GameData.userData.isInputNameSaveToClould);
+		string backend = System.IO.File.ReadAllText(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(PlayerPrefs.FilePath), "GameSparks.json"));
+		Assert.Contains("\"displayName\": \"Bobby\"", backend);
 	}
 
 	[Fact]
@@ -145,7 +147,8 @@ public class JobTests : GameTest
 		Assert.Equal(1f, gauge.fillAmount);
 		Do("hold btn_turbo", "wait 0.5");
 		float burnt = gauge.fillAmount;
-		Assert.True(burnt < 0.8f);
+		// A full gauge burns in 1 s of game time, whatever the frame rate.
+		Assert.InRange(burnt, 0.45f, 0.55f);
 		Assert.True(MainCar.carController.turbo_anchor.GetComponentInChildren<ParticleSystem>().isPlaying);
 		Do("release btn_turbo", "wait 2");
 		Assert.True(gauge.fillAmount > burnt);
@@ -180,6 +183,19 @@ public class JobTests : GameTest
 		float before = Vector3.Distance(cop.transform.position, MainCar.transform.position);
 		Do("wait 2");
 		Assert.True(Vector3.Distance(cop.transform.position, MainCar.transform.position) < before);
+
+		// Held fast, the cop reverses for about a second each time it is stuck, not only the first time.
+		cop.rigidBody.isKinematic = true;
+		cop.rigidBody.velocity = Vector3.zero;
+		System.Reflection.FieldInfo back = typeof(CopControl).GetField("moveBackWard", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		string trace = "";
+		for (int i = 0; i < 240; i++)
+		{
+			PlayerLoop.Frame();
+			trace += (bool)back.GetValue(cop.AIControl) ? "R" : ".";
+		}
+		string[] reverses = trace.Split('.', System.StringSplitOptions.RemoveEmptyEntries);
+		Assert.True(reverses.Length >= 2 && reverses[1].Length >= 45, trace);
 	}
 
 	[Fact]
@@ -228,6 +244,24 @@ public class JobTests : GameTest
 		Assert.True(MainCar.AIControl.HpCur >= 100f + MainCar.AIControl.HpMax_begin / 4f);
 		Assert.Contains("+25% HP", Screen());
 		Assert.NotSame(first, SingletonMono<MapControl>.Instance.mainQuest.curCheckPoint);
+
+		// Far from every checkpoint, the pick after the 50th try is any other one, even when the 50th is the current one.
+		MainQuest quest = SingletonMono<MapControl>.Instance.mainQuest;
+		MainCar.transform.position += new Vector3(5000f, 0f, 5000f);
+		int count = quest.listCheckPoint.Length, current = System.Array.IndexOf(quest.listCheckPoint, quest.curCheckPoint);
+		int seed = -1, fiftieth = -1;
+		while (fiftieth != current)
+		{
+			Random.InitState(++seed);
+			for (int i = 0; i < 50; i++)
+			{
+				fiftieth = Random.Range(0, count);
+			}
+		}
+		Random.InitState(seed);
+		var pick = System.Threading.Tasks.Task.Run(quest.RandomCheckPoint);
+		Assert.True(pick.Wait(5000));
+		Assert.NotSame(quest.curCheckPoint, pick.Result);
 	}
 
 	[Fact]
@@ -298,14 +332,24 @@ public class JobTests : GameTest
 	public void Job18_ReadyVideoRevivesTheCar()
 	{
 		ToPlay();
+		Do("wait 2");
 		AdsControl.Instance.SetVideoReady(true);
 		KillMainCar();
 		Do("wait 5");
 		Assert.NotNull(Menu(UI.WatchAdsGetLife));
-		Do("tap btn_watch", "wait 3");
+		Do("tap btn_watch", "wait 2");
+		CarUserControl wreck = SingletonMono<MapControl>.Instance.copManager.listCop[0];
+		wreck.transform.position = MainCar.transform.position + new Vector3(6f, 0f, 0f);
+		wreck.GetDamage(100000f);
+		Assert.True(wreck.IsDie());
+		float mass = wreck.rigidBody.mass;
+		Do("wait 1");
 		Assert.False(MainCar.IsDie());
 		Assert.Equal(MainCar.AIControl.HpMax, MainCar.AIControl.HpCur);
 		Assert.Null(Menu(UI.EndGame));
+		// The revive kills the living cops; one already dead is not killed again.
+		Assert.Contains(wreck, SingletonMono<MapControl>.Instance.copManager.listCop);
+		Assert.Equal(mass, wreck.rigidBody.mass);
 	}
 
 	[Fact]
@@ -393,8 +437,11 @@ public class JobTests : GameTest
 	{
 		ToMenu();
 		int yes = 0;
-		Find<UI_Manager>().Show_PopUp_YESNO("TITLE", "QUESTION", () => yes++);
+		Find<UI_Manager>().Show_PopUp_YESNO("TITLE", "QUESTION", () => yes++, null, "BUY");
 		Assert.Contains("text: QUESTION", Screen());
+		// A Facebook question that replaces it labels its own yes.
+		Find<UI_Manager>().Show_PopUp_YESNO_FB("LIKE?", "QUESTION", () => yes++);
+		Assert.DoesNotContain("text: BUY", Screen());
 		Do("tap btn_yes");
 		Assert.Equal(1, yes);
 		UI_Manager.Show_PopUp_OK_With_Item_Amount("GIFT", new[] { new Item_Amount { type = ItemType.CASH, amount = 500 } });

@@ -99,13 +99,13 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void Challenge_CounterTypeCompletesOnlyAboveTheAmountAndUnclaimed()
+	public void Challenge_CounterTypeCompletesAtTheAmountAndUnclaimed()
 	{
 		ToMenu();
 		ChallengeControl control = Find<ChallengeControl>();
 		ChallengeInfo cops = Challenge(ChallengeType.Beat_Cop_Car);
 		ChallengeDataUser data = control.Get(cops.type);
-		data.count = cops.level_list[0].amount;
+		data.count = cops.level_list[0].amount - 1;
 		Assert.False(control.CheckChallengeCompleted(cops));
 		data.count++;
 		Assert.True(control.CheckChallengeCompleted(cops));
