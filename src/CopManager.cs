@@ -61,16 +61,16 @@ public class CopManager : MonoObjectGame
 		}
 		// Only living cops count toward the cap of maxCop; dead ones still in the list do not
 		// block a new spawn.
-		int num = 0;
+		int aliveCops = 0;
 		foreach (CarUserControl item in listCop)
 		{
 			if (!item.IsDie())
 			{
-				num++;
+				aliveCops++;
 			}
 		}
 		timeDelaySpawnCopCur -= Time.deltaTime;
-		if (timeDelaySpawnCopCur <= 0f && num < maxCop)
+		if (timeDelaySpawnCopCur <= 0f && aliveCops < maxCop)
 		{
 			// The next spawn comes 1 to 2 seconds later, from a range of timeDelaySpawnCop to
 			// timeDelaySpawnCop + 1.
@@ -105,43 +105,43 @@ public class CopManager : MonoObjectGame
 		{
 			return;
 		}
-		int num = 0;
+		int count = 0;
 		while (true)
 		{
-			num++;
-			if (num > 400)
+			count++;
+			if (count > 400)
 			{
 				break;
 			}
 			// The integer Range excludes its upper bound, so any node in AllNodeOnMap can be picked.
-			int num2 = UnityEngine.Random.Range(0, SingletonMono<MapControl>.Instance.AllNodeOnMap.Length);
-			GizmobCell gizmobCell = SingletonMono<MapControl>.Instance.AllNodeOnMap[num2];
+			int index = UnityEngine.Random.Range(0, SingletonMono<MapControl>.Instance.AllNodeOnMap.Length);
+			GizmobCell curNode = SingletonMono<MapControl>.Instance.AllNodeOnMap[index];
 			// Each node must have at least one connection; the point lies on the segment toward
 			// connectList[0].
-			Vector3 normalized = (gizmobCell.connectList[0].transform.position - gizmobCell.transform.position).normalized;
-			Vector3 vector = gizmobCell.transform.position + normalized * UnityEngine.Random.Range(0f, (gizmobCell.connectList[0].transform.position - gizmobCell.transform.position).magnitude);
+			Vector3 dir = (curNode.connectList[0].transform.position - curNode.transform.position).normalized;
+			Vector3 finalPos = curNode.transform.position + dir * UnityEngine.Random.Range(0f, (curNode.connectList[0].transform.position - curNode.transform.position).magnitude);
 			// Keeps only points outside the screen area but inside it widened by 0.4, so cops
 			// appear just past the edge.
-			if (MyUtils.CheckInScreen(vector, SingletonMono<MapControl>.Instance.mainChar.transform.position, 0f) || !MyUtils.CheckInScreen(vector, SingletonMono<MapControl>.Instance.mainChar.transform.position, 0.4f))
+			if (MyUtils.CheckInScreen(finalPos, SingletonMono<MapControl>.Instance.mainChar.transform.position, 0f) || !MyUtils.CheckInScreen(finalPos, SingletonMono<MapControl>.Instance.mainChar.transform.position, 0.4f))
 			{
 				continue;
 			}
-			bool flag = true;
+			bool isFarFromCops = true;
 			foreach (CarUserControl item in listCop)
 			{
-				if (Vector3.Distance(vector, item.transform.position) < 10f)
+				if (Vector3.Distance(finalPos, item.transform.position) < 10f)
 				{
-					flag = false;
+					isFarFromCops = false;
 					break;
 				}
 			}
-			if (flag)
+			if (isFarFromCops)
 			{
-				CarUserControl orNew = PrefabGame.Get<CarUserControl>("CarControl");
-				orNew.Init(TypeCarControl.Cop);
-				orNew.transform.position = vector;
-				orNew.gameObject.SetActive(true);
-				listCop.Add(orNew);
+				CarUserControl cop = PrefabGame.Get<CarUserControl>("CarControl");
+				cop.Init(TypeCarControl.Cop);
+				cop.transform.position = finalPos;
+				cop.gameObject.SetActive(true);
+				listCop.Add(cop);
 				break;
 			}
 		}

@@ -19,8 +19,7 @@ public class FracturedDieTimer : MonoBehaviour
 	{
 		if (!Application.isPlaying)
 		{
-			Collider[] componentsInChildren = GetComponentsInChildren<Collider>();
-			foreach (Collider collider in componentsInChildren)
+			foreach (Collider collider in GetComponentsInChildren<Collider>())
 			{
 				collider.isTrigger = false;
 			}
@@ -36,18 +35,16 @@ public class FracturedDieTimer : MonoBehaviour
 				rigidbody.drag = 1f;
 				rigidbody.angularDrag = 1f;
 			}
-			MeshRenderer[] componentsInChildren3 = GetComponentsInChildren<MeshRenderer>();
-			foreach (MeshRenderer meshRenderer in componentsInChildren3)
+			foreach (MeshRenderer meshRenderer in GetComponentsInChildren<MeshRenderer>())
 			{
 				meshRenderer.enabled = true;
 				meshRenderer.receiveShadows = false;
 			}
-			FracturedChunk[] componentsInChildren4 = GetComponentsInChildren<FracturedChunk>();
-			foreach (FracturedChunk obj in componentsInChildren4)
+			foreach (FracturedChunk chunk in GetComponentsInChildren<FracturedChunk>())
 			{
 				// Strips FracturedChunk components so that only plain rigidbodies stay on the
 				// pieces.
-				Object.DestroyImmediate(obj);
+				Object.DestroyImmediate(chunk);
 			}
 		}
 	}
@@ -62,8 +59,7 @@ public class FracturedDieTimer : MonoBehaviour
 	private void FixedUpdate()
 	{
 		m_fTimer += Time.deltaTime;
-		Rigidbody[] array = listRigid;
-		foreach (Rigidbody rigidbody in array)
+		foreach (Rigidbody rigidbody in listRigid)
 		{
 			// Caps each piece at 15 units per second so debris does not fly off.
 			if (rigidbody.velocity.magnitude > 15f)
