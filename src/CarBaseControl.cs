@@ -63,11 +63,11 @@ public class CarBaseControl
 				CarUserControl otherControl = collision.transform.root.GetComponent<CarUserControl> ();
 				Vector3 otherVelocity = otherControl.AIControl.self_last_vel;
 				Vector3 other_velocity  = collision.rigidbody.velocity;
-				float my_mass = collision.rigidbody.mass;
+				float other_mass = collision.rigidbody.mass;
 				// The other car's pre-hit velocity, dotted with the relative velocity, scaled by
 				// the other body's mass. For example, a dot of 400 with mass 1500 gives 400 * 1500
 				// * 0.0005 = 300.
-				float damaged = Mathf.Abs (Vector3.Dot (otherVelocity, collision.relativeVelocity)) * my_mass * 0.0005f;
+				float damaged = Mathf.Abs (Vector3.Dot (otherVelocity, collision.relativeVelocity)) * other_mass * 0.0005f;
 					
 				// Only the faster car pushes both bodies and spawns the burst, so a two-car crash
 				// plays one effect.

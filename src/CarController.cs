@@ -317,8 +317,8 @@ public class CarController : MonoObjectGame
                     if (this.isLastBackward == true)
                     {
                         isBackward = true;
-                        float cos = MyUtils.normalAngle2(CarController.normalAngle(targetAngle.y) - CarController.normalAngle(rootTrasform.localEulerAngles.y));
-                        if (Math.Abs(cos) <= 120)
+                        float angleDiff = MyUtils.normalAngle2(CarController.normalAngle(targetAngle.y) - CarController.normalAngle(rootTrasform.localEulerAngles.y));
+                        if (Math.Abs(angleDiff) <= 120)
                         {
                             isBackward = false;
                             this.isLastBackward = false;
@@ -329,8 +329,8 @@ public class CarController : MonoObjectGame
                         //check vehicle is backward
                         if (curVeclocity.magnitude < 1f && !this.isLastBackward)
                         {
-                            float y2 = MyUtils.normalAngle2(rootTrasform.localEulerAngles.y - this.targetAngle.y);
-                            if (Math.Abs(y2) > 150)
+                            float angleDiff = MyUtils.normalAngle2(rootTrasform.localEulerAngles.y - this.targetAngle.y);
+                            if (Math.Abs(angleDiff) > 150)
                             {
                                 isBackward = true;
                             }
@@ -426,7 +426,7 @@ public class CarController : MonoObjectGame
                 //boost speed
                 // The speed along the drive direction: a car knocked the other way is not counted as fast.
                 float driveSpeed = Vector3.Dot(m_Rigidbody.velocity, this.rootTrasform.forward) * (isBackward ? -1f : 1f);
-                float cur_boost_1 = this.cur_Speed;
+                float targetSpeed = this.cur_Speed;
                 // Nitro adds 5 to force and to both speed thresholds; without nitro the margin is
                 // 1.
                 int plus = isNitro ? 5 : 1;
@@ -438,17 +438,17 @@ public class CarController : MonoObjectGame
                 {
                     if (m_Rigidbody.velocity.magnitude < cur_maxSpeed)
                     {
-                        cur_boost_1 = m_Rigidbody.velocity.magnitude + (Time.fixedDeltaTime * this.m_HorsePower * 10);
+                        targetSpeed = m_Rigidbody.velocity.magnitude + (Time.fixedDeltaTime * this.m_HorsePower * 10);
                     }
                     else
                     {
-                        cur_boost_1 = this.cur_Speed;
+                        targetSpeed = this.cur_Speed;
                     }
                 }
                 // Throttle falls as the drive speed nears the target: at speed 0 the rate is 1.1, and at
                 // the target it is 0.1. Above about 1.1x the target it goes negative and brakes.
-                // cur_boost_1 must be non-zero.
-                float curRate = 1.1f - driveSpeed/cur_boost_1;
+                // targetSpeed must be non-zero.
+                float curRate = 1.1f - driveSpeed/targetSpeed;
                 if (isNitro)
                 {
                     curRate = 1;

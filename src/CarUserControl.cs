@@ -316,9 +316,9 @@ public class CarUserControl : MonoObjectGame
         return this.AIControl.HpCur;
     }
 
-    public void Plus50PercentHp()
+    public void Plus25PercentHp()
     {
-        // Adds a quarter of max HP, not half, clamped to max.
+        // Adds a quarter of max HP, clamped to max.
         this.AIControl.HpCur += this.AIControl.HpMax / 4;
         this.AIControl.HpCur = Mathf.Min(this.AIControl.HpCur, this.AIControl.HpMax);
         this.carController.UpdateStatusSmoke(this.AIControl.HpCur / this.AIControl.HpMax);
@@ -441,10 +441,10 @@ public class CarUserControl : MonoObjectGame
     #endregion
     #region Turbo
     /// <summary>
-    /// isTurbo_1 is the input request; isTurbo_2 is whether turbo is actually burning.
+    /// isTurboRequested is the input request; isTurboBurning is whether turbo is actually burning.
     /// </summary>
-    bool isTurbo_1 = false;
-    bool isTurbo_2 = false;
+    bool isTurboRequested = false;
+    bool isTurboBurning = false;
     float cur_TurboTime = 1;
     float cur_TurboTimeMax = 1;
     float cur_TurboTimeMin = 0.33f;
@@ -454,39 +454,39 @@ public class CarUserControl : MonoObjectGame
     {
         if (!IsMainUser())
             return;
-        if (isTurbo_1)
+        if (isTurboRequested)
         {
             // A new burn needs more than a third of the gauge; an ongoing burn continues until it
             // runs out.
             if (cur_TurboTime > cur_TurboTimeMin)
             {
-                if (!isTurbo_2)
+                if (!isTurboBurning)
                     SoundManager.Play_Turbo(true);
-                isTurbo_2 = true;
+                isTurboBurning = true;
             }
         }
         else
         {
-            if (isTurbo_2)
+            if (isTurboBurning)
             {
                 SoundManager.Play_Turbo(false);
                 SoundManager.Play_Turbo_end();
             }
-            isTurbo_2 = false;
+            isTurboBurning = false;
         }
-        if (isTurbo_2)
+        if (isTurboBurning)
         {
             // Runs from UpdateGame, so it drains by the frame's time: a full gauge burns in 1 s.
             cur_TurboTime -= Time.deltaTime;
             if (cur_TurboTime < 0)
             {
                 cur_TurboTime = 0;
-                if (isTurbo_2)
+                if (isTurboBurning)
                 {
                     SoundManager.Play_Turbo(false);
                     SoundManager.Play_Turbo_end();
                 }
-                isTurbo_2 = false;
+                isTurboBurning = false;
             }
         }
         else
@@ -502,7 +502,7 @@ public class CarUserControl : MonoObjectGame
         }
         if (this.carController != null)
         {
-            this.carController.SetNitro(isTurbo_2);
+            this.carController.SetNitro(isTurboBurning);
         }
         UI_Manager.SetTurboCircle(cur_TurboTime / cur_TurboTimeMax);
     }
@@ -516,7 +516,7 @@ public class CarUserControl : MonoObjectGame
         // Input is ignored until a body exists.
         if (this.carController != null)
         {
-            isTurbo_1 = b;
+            isTurboRequested = b;
         }
     }
     #endregion

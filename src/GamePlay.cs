@@ -177,24 +177,24 @@ public class GamePlay : SingletonMono<GamePlay>
 		SoundManager.PlayMusic_Action(true);
 		cameraFilterPack_TV_80.enabled = true;
 		cameraFilterPack_TV_80.Fade = 1f;
-		float timeCount2 = 1f;
+		float timeCount = 1f;
 		float time = Time.realtimeSinceStartup;
 		float from = camSmoothFollow.smoothDampTime;
 		UI_Manager.Refresh_GameplayScore();
 		while (true)
 		{
-			timeCount2 -= Time.deltaTime * 0.5f;
+			timeCount -= Time.deltaTime * 0.5f;
 			// A 3% lerp each frame, so the easing depends on frame rate.
 			camSmoothFollow.smoothDampTime = Mathf.Lerp(camSmoothFollow.smoothDampTime, 0.15f, 0.03f);
-			if (timeCount2 < 0f)
+			if (timeCount < 0f)
 			{
 				break;
 			}
-			cameraFilterPack_TV_80.Fade = timeCount2;
+			cameraFilterPack_TV_80.Fade = timeCount;
 			yield return new WaitForEndOfFrame();
 		}
-		timeCount2 = 0f;
-		cameraFilterPack_TV_80.Fade = timeCount2;
+		timeCount = 0f;
+		cameraFilterPack_TV_80.Fade = timeCount;
 		cameraFilterPack_TV_80.enabled = false;
 		UI_Manager.SetUpForPlayScene();
 		SingletonMono<MapControl>.Instance.mainChar.SetAudio(true);

@@ -38,7 +38,7 @@ public class GameSparksManager : SingletonPersistent<GameSparksManager>
 	/// Counts successful score posts since the last PostScore. The rank request goes out only once
 	/// both have come back, at a count of 2.
 	/// </summary>
-	static int isReadyGetRank = 0;
+	static int countScorePosted = 0;
 	void Start(){
 
 		GameSparks.Api.Messages.NewHighScoreMessage.Listener += HighScoreMessageHandler;
@@ -98,7 +98,7 @@ public class GameSparksManager : SingletonPersistent<GameSparksManager>
 			Debug.Log("-->response EVENT_POST_SCORE_LAST_RUN:" + response.JSONString);
 			// Either post response can arrive first. Each one bumps the counter, and only the
 			// second passes the check in Request_GetRank.
-			isReadyGetRank++;
+			countScorePosted++;
 			Request_GetRank();
 		}
 		else
@@ -113,7 +113,7 @@ public class GameSparksManager : SingletonPersistent<GameSparksManager>
 		if (!response.HasErrors)
 		{
 			Debug.Log("-->response EVENT_POST_SCORE..." + response.JSONString);
-			isReadyGetRank++;
+			countScorePosted++;
 			Request_GetRank();
 		}
 		else
@@ -131,7 +131,7 @@ public class GameSparksManager : SingletonPersistent<GameSparksManager>
 		// Resets the counter and clears both ranks to -1, so stale ranks are not shown while the
 		// new posts are in flight. A failed post leaves the counter short and no rank is
 		// requested.
-		isReadyGetRank = 0;
+		countScorePosted = 0;
 		rank_world = -1;
 		rank_last = -1;
 
@@ -157,8 +157,8 @@ public class GameSparksManager : SingletonPersistent<GameSparksManager>
 	{
 		// Zeroed before sending, so a later call only fires again after two more successful posts,
 		// unless it is forced.
-		if(isReadyGetRank == 2 || force){
-			isReadyGetRank = 0;
+		if(countScorePosted == 2 || force){
+			countScorePosted = 0;
 			new LeaderboardsEntriesRequest().SetLeaderboards(list_leaderboard)
 							.Send(new System.Action<LeaderboardsEntriesResponse>(OnGetRankResponse));
 		}

@@ -83,8 +83,7 @@ public class MainQuest : MonoObjectGame {
 
         CarUserControl mainChar = SingletonMono<MapControl>.Instance.mainChar;
         UI_Manager.Show_Notify("+25% HP",SingletonMono<ResourceManager>.Instance.ColorInGame[2]);
-        // The notice says +25% HP.
-        mainChar.Plus50PercentHp();
+        mainChar.Plus25PercentHp();
         UI_Manager.SetHpRatio(mainChar.GetCurrentRatioHp());
 
         SingletonMono<MapControl>.Instance.CreateQuest();

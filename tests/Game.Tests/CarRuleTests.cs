@@ -101,7 +101,7 @@ public class CarRuleTests : GameTest
 		Assert.False(smoking());
 		MainCar.GetDamage(rule.HpMax * 0.02f);
 		Assert.True(smoking());
-		MainCar.Plus50PercentHp();
+		MainCar.Plus25PercentHp();
 		Assert.False(smoking());
 	}
 

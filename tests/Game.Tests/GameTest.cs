@@ -35,7 +35,7 @@ public abstract class GameTest : IDisposable
 		GameSparksManager.isNewUser = false;
 		GameSparksManager.rank_world = GameSparksManager.rank_last = -1;
 		GameSparksManager.GetRank_CallBack = null;
-		typeof(GameSparksManager).GetField("isReadyGetRank", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		typeof(GameSparksManager).GetField("countScorePosted", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
 		LogicGame.multiplyFactor = 1;
 		LogicGame.totalScore = LogicGame.timePlay = 0;
 		LogicGame.count_prop = LogicGame.count_car = LogicGame.count_police = LogicGame.checkpoint = 0;
