@@ -62,7 +62,6 @@ public class CarBaseControl
 				timeCollision = Time.realtimeSinceStartup;
 				CarUserControl otherControl = collision.transform.root.GetComponent<CarUserControl> ();
 				Vector3 otherVelocity = otherControl.AIControl.self_last_vel;
-				Vector3 other_velocity  = collision.rigidbody.velocity;
 				float other_mass = collision.rigidbody.mass;
 				// The other car's pre-hit velocity, dotted with the relative velocity, scaled by
 				// the other body's mass. For example, a dot of 400 with mass 1500 gives 400 * 1500

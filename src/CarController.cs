@@ -660,7 +660,7 @@ public class CarController : MonoObjectGame
             {
                 // The copy is parented to the wheel first so it takes its transform, then
                 // unparented to fall freely.
-                GameObject wheel = GameObject.Instantiate(w.gameObject, w.transform.position, w.transform.rotation, w.transform) as GameObject;
+                GameObject wheel = GameObject.Instantiate(w.gameObject, w.transform.position, w.transform.rotation, w.transform);
                 wheel.transform.localScale = Vector3.one;
                 wheel.transform.parent = null;
                 BoxCollider bc = wheel.AddComponent<BoxCollider>();

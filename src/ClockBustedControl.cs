@@ -89,13 +89,13 @@ public class ClockBustedControl : SingletonMono<ClockBustedControl>
             if (b)
             {
                 content.SetActive(true);
-                (content.GetComponent<TweenScale>() as UITweener).PlayForward();
-                (content.GetComponent<TweenAlpha>() as UITweener).PlayForward();
+                content.GetComponent<TweenScale>().PlayForward();
+                content.GetComponent<TweenAlpha>().PlayForward();
             }
             else
             {
-                (content.GetComponent<TweenScale>() as UITweener).PlayReverse();
-                (content.GetComponent<TweenAlpha>() as UITweener).PlayReverse();
+                content.GetComponent<TweenScale>().PlayReverse();
+                content.GetComponent<TweenAlpha>().PlayReverse();
             }
         }
 
@@ -108,10 +108,10 @@ public class ClockBustedControl : SingletonMono<ClockBustedControl>
         {
             if (b)
             {
-                (content.GetComponent<TweenColor>() as UITweener).PlayForward();
-                (this.GetComponent<TweenScale>() as UITweener).PlayForward();
+                content.GetComponent<TweenColor>().PlayForward();
+                this.GetComponent<TweenScale>().PlayForward();
             }else{
-                (content.GetComponent<TweenColor>() as UITweener).PlayReverse();
+                content.GetComponent<TweenColor>().PlayReverse();
                 // The pulse is stopped by disabling, not reversed, so the scale stays wherever it
                 // was.
                 this.GetComponent<TweenScale>().enabled = false;

@@ -50,7 +50,7 @@ public class CopSirenControl : MonoSFX
 	{
 		// Checks at most once every 60 frames whether to restart or stop the siren, to follow
 		// pause and player death.
-		if (base.transform.root.gameObject.activeInHierarchy && (bool)source && !source.isPlaying && !SoundManager.isPause_SFX_InGame && Time.frameCount % 60 == 0)
+		if (base.transform.root.gameObject.activeInHierarchy && source && !source.isPlaying && !SoundManager.isPause_SFX_InGame && Time.frameCount % 60 == 0)
 		{
 			if (!SingletonMono<MapControl>.Instance.mainChar.IsDie())
 			{

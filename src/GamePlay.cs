@@ -178,8 +178,6 @@ public class GamePlay : SingletonMono<GamePlay>
 		cameraFilterPack_TV_80.enabled = true;
 		cameraFilterPack_TV_80.Fade = 1f;
 		float timeCount = 1f;
-		float time = Time.realtimeSinceStartup;
-		float from = camSmoothFollow.smoothDampTime;
 		UI_Manager.Refresh_GameplayScore();
 		while (true)
 		{

@@ -233,7 +233,7 @@ public class GunnerControl : MonoObjectGame {
 
 		SoundManager.Play_Gun_shot(gun.type);
 
-		UI_Manager.Refresh_GunStatus( (float) clip_count / (float) clipAmount);
+		UI_Manager.Refresh_GunStatus( (float) clip_count / clipAmount);
 	}
 
 	public void GetUp(bool b){

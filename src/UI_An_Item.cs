@@ -10,6 +10,6 @@ public class UI_An_Item : MonoBehaviour
 
     public void Init(Item_Amount item)
     {
-        txt_amount.text = MyUtils.convertNumberToStringWithCommas((int)item.amount) + " " + item.type;
+        txt_amount.text = MyUtils.convertNumberToStringWithCommas(item.amount) + " " + item.type;
     }
 }

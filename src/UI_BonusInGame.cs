@@ -53,8 +53,7 @@ public class UI_BonusInGame : MonoUIMenu
                 return item;
             }
         }
-        UI_BonusInGame_Item_Cash ret = CreateItem_Cash();
-        return ret;
+        return CreateItem_Cash();
     }
 
     UI_BonusInGame_Item_Cash CreateItem_multiply()
@@ -76,7 +75,6 @@ public class UI_BonusInGame : MonoUIMenu
                 return item;
             }
         }
-        UI_BonusInGame_Item_Cash ret = CreateItem_multiply();
-        return ret;
+        return CreateItem_multiply();
     }
 }

@@ -26,8 +26,7 @@ public class UI_Notify : MonoUIMenu
     UI_NotifyItem CreateNotifyItem()
     {
         var go = Instantiate(pf_textNotify, transform);
-        var o = go.GetComponent<UI_NotifyItem>();
-        return o;
+        return go.GetComponent<UI_NotifyItem>();
     }
 
     /// <summary>
