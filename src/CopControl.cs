@@ -46,7 +46,7 @@ public class CopControl : CarBaseControl
         base.Init();
         Vector3 targetDir = (target.transform.position - control.transform.position).normalized;
         // Faces the cop toward the target at spawn; Atan2(x, z) gives the yaw in degrees.
-        Vector3 tempDir = new Vector3(0, Mathf.Atan2(targetDir.x, targetDir.z) * 180 / 3.1415927f, 0);
+        Vector3 tempDir = new Vector3(0, Mathf.Atan2(targetDir.x, targetDir.z) * 180 / Mathf.PI, 0);
         control.transform.rotation = Quaternion.Euler(tempDir);
         UpdateGame();
     }

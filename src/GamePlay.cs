@@ -67,7 +67,7 @@ public class GamePlay : SingletonMono<GamePlay>
 		Vector3 dir = delta.normalized;
 		Vector3 pos = node.transform.position + dir * UnityEngine.Random.Range(0f, delta.magnitude);
 		// Yaw taken from the road direction; atan2(x, z) gives 0 degrees along +Z.
-		Vector3 targetAngle = new Vector3(0f, Mathf.Atan2(dir.x, dir.z) * 180f / (float)System.Math.PI, 0f);
+		Vector3 targetAngle = new Vector3(0f, Mathf.Atan2(dir.x, dir.z) * 180f / Mathf.PI, 0f);
 		Quaternion rotation = Quaternion.Euler(targetAngle);
 		control.transform.position = pos;
 		control.transform.rotation = rotation;

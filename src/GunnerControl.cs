@@ -202,7 +202,7 @@ public class GunnerControl : MonoObjectGame {
 		// up to offsetX degrees, following the sine of that yaw. For example, at 90° the lean is
 		// -15°.
 		rt.y -= transform.root.eulerAngles.y;
-		rt.x= Mathf.Sin(0.0174532924f * rt.y) * -offsetX;
+		rt.x= Mathf.Sin(Mathf.Deg2Rad * rt.y) * -offsetX;
 		animTransform.localEulerAngles = rt ;
 
 	}

@@ -144,7 +144,7 @@ public class UserData
 		}
 		else
 		{
-			wanted_time += 3600.0;
+			wanted_time += wanted_cooldown_one_star;
 		}
 	}
 
@@ -156,7 +156,7 @@ public class UserData
 	{
 		double totalSeconds = new TimeSpan(DateTime.Now.Ticks).TotalSeconds;
 		bool result = false;
-		while (totalSeconds - wanted_time >= 3600.0)
+		while (totalSeconds - wanted_time >= wanted_cooldown_one_star)
 		{
 			Wanted_Sub();
 			result = true;
@@ -172,7 +172,7 @@ public class UserData
 	{
 		double totalSeconds = new TimeSpan(DateTime.Now.Ticks).TotalSeconds;
 		// Seconds until the next star drops; negative when a refresh is overdue.
-		return (float)(3600.0 - totalSeconds + wanted_time);
+		return (float)(wanted_cooldown_one_star - totalSeconds + wanted_time);
 	}
 
 	public void Challenge_Count(ChallengeType challengeType)
