@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The garage's other ways to unlock a car than cash (Job20): invitations and a page like.</summary>
+/// <summary>The garage's other ways to unlock a car than cash: invitations and a page like.</summary>
 public class GarageRuleTests : GameTest
 {
 	/// <summary>From the main menu into the garage, then right to car id.</summary>

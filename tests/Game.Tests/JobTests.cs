@@ -17,7 +17,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job01_IntroCountsWhilePlaySceneLoadsThenFades()
+	public void IntroCountsWhilePlaySceneLoadsThenFades()
 	{
 		Load("Intro");
 		UnityEngine.UI.Text text = Find<IntroControl>().m_Text;
@@ -35,7 +35,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_FirstRunCreatesTheSaveAndLaterRunsLoadIt()
+	public void FirstRunCreatesTheSaveAndLaterRunsLoadIt()
 	{
 		ToMenu();
 		Assert.Equal(15000, GameData.userData.cash);
@@ -57,7 +57,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_BackendSignsInPostsScoresAndAReturningPlayerKeepsTheLocalSave()
+	public void BackendSignsInPostsScoresAndAReturningPlayerKeepsTheLocalSave()
 	{
 		ToMenu();
 		Assert.True(GameSparksManager.isNewUser);
@@ -74,7 +74,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_ShortNameIsRefusedAndAGoodOneIsSavedAndSent()
+	public void ShortNameIsRefusedAndAGoodOneIsSavedAndSent()
 	{
 		Load("Scene_Play");
 		Do("wait 1", "type Bob", "tap btn_continue");
@@ -90,7 +90,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_OpeningCruisesBehindTheFilterThenFadesInTheMenu()
+	public void OpeningCruisesBehindTheFilterThenFadesInTheMenu()
 	{
 		Load("Scene_Play");
 		Do("wait 1");
@@ -113,7 +113,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_PlayStartsTheRunWithHudTutorialAndCheckpoint()
+	public void PlayStartsTheRunWithHudTutorialAndCheckpoint()
 	{
 		ToMenu();
 		Do("tap btn_play", "wait 3");
@@ -126,7 +126,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_JoystickSteersAndThrottles()
+	public void JoystickSteersAndThrottles()
 	{
 		ToPlay();
 		Vector3 start = MainCar.transform.position;
@@ -140,7 +140,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_TurboBurnsTheGaugeAndRefillsOnRelease()
+	public void TurboBurnsTheGaugeAndRefillsOnRelease()
 	{
 		ToPlay();
 		UnityEngine.UI.Image gauge = Find<UI_Turbo>().img_turbo;
@@ -155,7 +155,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_TrafficSpawnsOffScreenDrivesAndIsRecycled()
+	public void TrafficSpawnsOffScreenDrivesAndIsRecycled()
 	{
 		ToMenu();
 		CarNPCManager traffic = SingletonMono<MapControl>.Instance.npcManager;
@@ -173,7 +173,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_CopsSpawnOffScreenAndChase()
+	public void CopsSpawnOffScreenAndChase()
 	{
 		ToPlay();
 		CopManager cops = SingletonMono<MapControl>.Instance.copManager;
@@ -199,7 +199,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_CrashDamagesThePlayerWithinTheClampAndKillsAWeakCop()
+	public void CrashDamagesThePlayerWithinTheClampAndKillsAWeakCop()
 	{
 		ToPlay();
 		Do("wait 2");
@@ -220,7 +220,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_GunnerShootsTheNearestCopInRange()
+	public void GunnerShootsTheNearestCopInRange()
 	{
 		ToPlay();
 		Do("wait 2");
@@ -233,7 +233,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_CheckpointRaisesMultiplierHealsAndSetsTheNext()
+	public void CheckpointRaisesMultiplierHealsAndSetsTheNext()
 	{
 		ToPlay();
 		MainQuestCheckPoint first = SingletonMono<MapControl>.Instance.mainQuest.curCheckPoint;
@@ -265,7 +265,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_KillsScoreBaseTimesMultiplierTimesFiveWithPopupAndCount()
+	public void KillsScoreBaseTimesMultiplierTimesFiveWithPopupAndCount()
 	{
 		ToPlay();
 		LogicGame.multiplyFactor = 2.5f;
@@ -279,7 +279,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_PropBreaksIntoDebrisAndWaterSinksTheCarAndEndsTheRun()
+	public void PropBreaksIntoDebrisAndWaterSinksTheCarAndEndsTheRun()
 	{
 		ToPlay();
 		MainCar.transform.position = new Vector3(20f, 0f, 0f);
@@ -297,7 +297,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_BustedClockShowsAndTurnsRedZToggles()
+	public void BustedClockShowsAndTurnsRedZToggles()
 	{
 		ToMenu();
 		ClockBustedControl clock = Find<ClockBustedControl>();
@@ -310,7 +310,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_DeathEndsTheRunWithCashScoreStatsAndAWantedStar()
+	public void DeathEndsTheRunWithCashScoreStatsAndAWantedStar()
 	{
 		ToPlay();
 		LogicGame.totalScore = 600f;
@@ -329,7 +329,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_ReadyVideoRevivesTheCar()
+	public void ReadyVideoRevivesTheCar()
 	{
 		ToPlay();
 		Do("wait 2");
@@ -353,7 +353,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_PauseResumeAndSoundSwitches()
+	public void PauseResumeAndSoundSwitches()
 	{
 		ToPlay();
 		Do("tap btn_pause");
@@ -368,7 +368,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_GarageBuysACarAfterConfirmAndPutsItOnTheCar()
+	public void GarageBuysACarAfterConfirmAndPutsItOnTheCar()
 	{
 		ToMenu();
 		Do("tap btn_garage", "tap btn_right");
@@ -392,7 +392,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_FullChallengeIsClaimedForItsRewardAndMovesOn()
+	public void FullChallengeIsClaimedForItsRewardAndMovesOn()
 	{
 		ToMenu();
 		ChallengeInfo info = Find<ChallengeControl>().list_Challenge.First(c => c.type == ChallengeType.PASS_CHECKPOINT);
@@ -419,7 +419,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_OneWantedStarDropsPerFullHour()
+	public void OneWantedStarDropsPerFullHour()
 	{
 		ToMenu();
 		double now = new System.TimeSpan(System.DateTime.Now.Ticks).TotalSeconds;
@@ -433,7 +433,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_PopupsCallBackAndNoticesStackAndClear()
+	public void PopupsCallBackAndNoticesStackAndClear()
 	{
 		ToMenu();
 		int yes = 0;
@@ -457,14 +457,14 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_TestApiLogsTheUserNameSignIn()
+	public void TestApiLogsTheUserNameSignIn()
 	{
 		Load("TestAPI");
 		Assert.Contains("DeviceAuthenticationRequest.HasErrors:True", log.ToString());
 	}
 
 	[Fact]
-	public void Job25_HudCashRollsMultiplierShowsAndJoystickLineFollows()
+	public void HudCashRollsMultiplierShowsAndJoystickLineFollows()
 	{
 		ToPlay();
 		UnityEngine.UI.Text cash = Find<UI_CashControl>().text_cash;
