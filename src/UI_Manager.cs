@@ -430,8 +430,8 @@ public class UI_Manager : SingletonMono<UI_Manager>
 
     public static void Refresh_Multiply()
     {
-        // A factor of exactly 1 blanks the multiplier text. See UI_Multiply.RefreshCash.
-        UI_Manager.Instance.ui_multiply.RefreshCash(LogicGame.multiplyFactor);
+        // A factor of exactly 1 blanks the multiplier text. See UI_Multiply.RefreshMultiply.
+        UI_Manager.Instance.ui_multiply.RefreshMultiply(LogicGame.multiplyFactor);
     }
 
     public static void Show_BtnPause(bool b)

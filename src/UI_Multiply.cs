@@ -17,7 +17,7 @@ public class UI_Multiply : MonoBehaviour
         }
     }
 
-    public void RefreshCash(float mul)
+    public void RefreshMultiply(float mul)
     {
         // A factor of exactly 1 shows nothing. Other values get one decimal: 2.5 gives "X2.5" and
         // 3 gives "X3.0".
